@@ -1,0 +1,9 @@
+namespace AML.ExternalDataReference
+{
+    /// <summary>
+    /// Empty type used to hold namespace documentation.
+    /// </summary>
+    internal class NamespaceDoc
+    {
+    }
+}
