@@ -4,7 +4,7 @@ namespace AMLEngineExtensions
     using System.Linq;
 
     using CAEX_ClassModel;
-    using CAEX_ClassModel.CAEXFileType;
+    using static CAEX_ClassModel.CAEXFileType;
 
     /// <summary>
     /// Extension methods for specific CAEX elements such as libraries, instance hierarchies and revisions.

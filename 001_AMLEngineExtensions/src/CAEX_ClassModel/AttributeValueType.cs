@@ -125,6 +125,16 @@ namespace CAEX_ClassModel.Validation
         /// Tries to find the referenced class by key
         /// </summary>
         TryFindClassReference = 65536,
+
+        /// <summary>
+        /// generates a unique name for classes with the same path
+        /// </summary>
+        GenerateUniqueNameForDoubleClasses = 131072,
+
+        /// <summary>
+        /// generates a unique name (alias) for doubles
+        /// </summary>
+        GenerateUniqueNameForDoubles = 262144,
 	}
 
 	/// <summary>

@@ -4,7 +4,6 @@ using System.IO;
 using System.IO.Packaging;
 using System.Linq;
 using System.Xml;
-using System.Windows.Media.Media3D;
 
 using AMLEngineExtensions;
 using CAEX_ClassModel;
@@ -280,6 +279,8 @@ namespace AML.Container
 
         private static Stream GetDataStream(string reference, string localPath)
         {
+            //an external reference comes as "path;alias"
+            reference = reference.Split(new char[] { ';' })[0];
             Uri uri;
             if (Uri.TryCreate(reference, UriKind.RelativeOrAbsolute, out uri))
             {
@@ -616,14 +617,14 @@ namespace AML.Container
         {
             internal DocumentTree(string rootPath)
             {
-                RootNodes = rootPath.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
+                RootNodes = rootPath.Split(new char[] { '\\', '/' }, StringSplitOptions.RemoveEmptyEntries);
             }
 
             public string[] RootNodes { get; set; }
 
             internal DocumentNode AddTree(string path)
             {
-                string[] nodes = path.Split(new char[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] nodes = path.Split(new char[] { '\\', '/' }, StringSplitOptions.RemoveEmptyEntries);
                 List<string> noneRootingNodes = new List<string>();
 
                 for (int i = 0; i < nodes.Length; i++)

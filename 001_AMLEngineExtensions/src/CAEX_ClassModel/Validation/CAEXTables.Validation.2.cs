@@ -21,7 +21,7 @@ namespace CAEX_ClassModel.Validation
         /// Gets a list of all validation elements for class paths which are empty or used more than once
         /// </summary>
         /// <returns>List of ValidationElement objects</returns>
-        internal IEnumerable<ValidationElement> ValidationClassPaths(string path)
+        internal IEnumerable<ValidationElement> ValidateClassPath(string path)
         {
             ValidationKey key = new ValidationKey(path, ValidationTypeEnum.ClassPathValidation);
             ElementCollection<XmlElement> elements = PathTable[key.Key];
@@ -53,7 +53,7 @@ namespace CAEX_ClassModel.Validation
 
         #region ExternalReferences
 
-        internal IEnumerable<ValidationElement> ValidationExternalReferences(string alias)
+        internal IEnumerable<ValidationElement> ValidateExternalReference(string alias)
         {
 
             // An alias is reported on every element using it when it is shared or empty; only the
@@ -124,7 +124,7 @@ namespace CAEX_ClassModel.Validation
         /// Gets a list of all validation ID elements ValidationIDElement
         /// </summary>
         /// <returns>List of ValidationIDElements objects</returns>
-        internal IEnumerable<ValidationElement> ValidationIDs(string id)
+        internal IEnumerable<ValidationElement> ValidateID(string id)
         {
             /// First, search for Null-ID
             /// Second, search for guid
@@ -167,7 +167,7 @@ namespace CAEX_ClassModel.Validation
         /// Gets a list of all validation IDReference Elements
         /// </summary>
         /// <returns>List of IDReference objects</returns>
-        internal IEnumerable<ValidationElement> ValidationIDReferences(string reference)
+        internal IEnumerable<ValidationElement> ValidateIDReference(string reference)
         {
             ValidationKey key = new ValidationKey(reference, ValidationTypeEnum.IDReferenceValidation);
             ElementCollection<ReferenceElement> references = IDReferenceTable[reference];
@@ -249,7 +249,7 @@ namespace CAEX_ClassModel.Validation
         /// Gets a list of all ValidationPathReferenceElements
         /// </summary>
         /// <returns>List of PathReference objects</returns>
-        internal IEnumerable<ValidationElement> ValidationPathReferences(string path)
+        internal IEnumerable<ValidationElement> ValidatePathReference(string path)
         {
             ValidationKey key = new ValidationKey(path, ValidationTypeEnum.PathReferenceValidation);
             ElementCollection<ReferenceElement> references = PathReferenceTable[path];

@@ -30,7 +30,7 @@ namespace CAEX_ClassModel.Validation
             // The checks run lazily in a fixed order: version first, then writer header, then
             // schema. Issues therefore reach the caller in that order, and a check only runs once
             // the caller has enumerated past the previous one.
-            var issues = GetAutomationMLVersionValidationIssues();
+            var issues = GetAMLVersionValidationIssues();
             foreach (var issue in issues)
             {
                 yield return issue;
