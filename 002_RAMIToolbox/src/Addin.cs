@@ -17,7 +17,7 @@ namespace RAMIToolbox {
         
         private readonly RAMIToolbox.Logic.CommandHandlerLogic _commandHandler;
         
-        private System.Collections.Generic.List<string> menuFunctions;
+        private System.Collections.Generic.List<string> menuFunctions = new System.Collections.Generic.List<string>(MenuCommands);
         
         /// <summary>
         /// Maps layer package names, matched exactly, to the one-letter code used in step-through
@@ -358,6 +358,7 @@ namespace RAMIToolbox {
         /// </summary>
         /// <param name="repository">EA current session</param>
         public void EA_OnPostOpenDiagram(EA.Repository repository, int diagramId) {
+            this._commandHandler.IsCurrentDiagramOpen = true;
             repository.GetContextItemType();
             EA.Diagram diag = ((EA.Diagram)(repository.GetContextObject()));
             EA.Package parentPackage = repository.GetPackageByID(diag.PackageID);
@@ -405,6 +406,7 @@ namespace RAMIToolbox {
         /// <param name="repository">EA current session</param>
         /// <param name="diagramId">ID of the diagram.</param>
         public void EA_OnPostCloseDiagram(EA.Repository repository, int diagramId) {
+            this._commandHandler.IsCurrentDiagramOpen = false;
             ((IToolboxAddin)(this._core)).EA_OnPostCloseDiagram(repository, diagramId);
         }
         
@@ -497,6 +499,7 @@ namespace RAMIToolbox {
         /// <param name="tabName">Name of the new active document tab.</param>
         /// <param name="diagramId">ID of the diagram.</param>
         public void EA_OnTabChanged(EA.Repository repository, string tabName, int diagramId) {
+            this._commandHandler.IsCurrentDiagramOpen = (diagramId != 0);
             if ((repository.GetCurrentDiagram() != null)) {
                 EA.Diagram diag = repository.GetCurrentDiagram();
                 EA.Package parentPackage = repository.GetPackageByID(diag.PackageID);

@@ -1,7 +1,6 @@
 using EA;
 using RAMIToolbox.Functions.Create_Model_Structure;
 using RAMIToolbox.Model;
-using RAMIToolbox.Model.ObjectiveTools;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,6 +18,8 @@ namespace RAMIToolbox.BaseGUI
         private Repository _repository;
 
         private IToolboxInfo _toolbox;
+
+        private PackageProxy _entryPackage;
 
         private Logger _logger
         {

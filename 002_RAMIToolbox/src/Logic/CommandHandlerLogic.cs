@@ -51,7 +51,7 @@ namespace RAMIToolbox.Logic
                 return false;
             }
         }
-        private bool IsCurrentDiagramOpen { get; set; }
+        internal bool IsCurrentDiagramOpen { get; set; }
 
         public bool IsDiagramOpen()
         {
@@ -121,8 +121,24 @@ namespace RAMIToolbox.Logic
         }
 
         private readonly Dictionary<string, CommandItem> _commandHandlers = new Dictionary<string, CommandItem>();
-        private readonly Dictionary<string, string> _diagMatrixType;
-        private readonly Dictionary<string, string> _matrixTypeClearname;
+        private readonly Dictionary<string, string> _diagMatrixType = new Dictionary<string, string>
+        {
+            { "Business Layer", "RAMIBusinessLayerMatrix" },
+            { "Function Layer", "RAMIFunctionLayerMatrix" },
+            { "Information Layer", "RAMIInformationLayerMatrix" },
+            { "Communication Layer", "RAMICommunicationLayerMatrix" },
+            { "Integration Layer", "RAMIIntegrationLayerMatrix" },
+            { "Asset Layer", "RAMIAssetLayerMatrix" }
+        };
+        private readonly Dictionary<string, string> _matrixTypeClearname = new Dictionary<string, string>
+        {
+            { "RAMIBusinessLayerMatrix", "Business Layer Matrix" },
+            { "RAMIFunctionLayerMatrix", "Function Layer Matrix" },
+            { "RAMIInformationLayerMatrix", "Information Layer Matrix" },
+            { "RAMICommunicationLayerMatrix", "Communication Layer Matrix" },
+            { "RAMIIntegrationLayerMatrix", "Integration Layer Matrix" },
+            { "RAMIAssetLayerMatrix", "Asset Layer Matrix" }
+        };
         private readonly Dictionary<string, string> _diagExplainChapters;
 
         public string currentDockable;
@@ -186,6 +202,8 @@ namespace RAMIToolbox.Logic
                 new CommandItem(OnOptimizeLayout, null, IsDeactivated));
             _commandHandlers.Add(Resources.MenuPredictiveMaintenance,
                 new CommandItem(OnPredictiveMaintenance, null, IsDeactivated));
+            _commandHandlers.Add(Resources.MenuActivityGrouping,
+                new CommandItem(OnActivityGrouping, null, IsDeactivated));
             _commandHandlers.Add(Resources.MenuShowStepThrough,
                 new CommandItem(OnShowStepThrough, null, IsDeactivated));
 
@@ -513,7 +531,7 @@ namespace RAMIToolbox.Logic
         private void OnGoTo(string parameter)
         {
             var transformParams = new TransformParams(parameter);
-            EA.Diagram diagram = ModelElementLogic.FindViewInLevel(Repository, Toolbox, transformParams.Level, transformParams.Viewpoint);
+            EA.Package diagram = ModelElementLogic.FindViewInLevel(Repository, Toolbox, transformParams.Level, transformParams.Viewpoint);
             if (diagram == null)
             {
                 System.Windows.Forms.MessageBox.Show("Please first create suitable Model Structure!");

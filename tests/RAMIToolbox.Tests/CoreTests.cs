@@ -1,0 +1,118 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using RAMIToolbox.Logic;
+using Toolbox.Core.Logic;
+using Xunit;
+
+namespace RAMIToolbox.Tests
+{
+    /// <summary>
+    /// The core as the add-in uses it: its settings file, the matrix of a diagram and the
+    /// carrying of items between a station and its control devices.
+    /// </summary>
+    public class CoreTests
+    {
+        private const string StationGuid = "{5A7E0000-0000-4000-8000-0000000000C4}";
+        private const string DeviceGuid = "{5A7E0000-0000-4000-8000-0000000000C5}";
+        private const string LevelSettings = "CW=null;EN=null;WU=null;WS=" + StationGuid + ";CD=" + DeviceGuid + ";DE=null;PR=null";
+        private const string StationLayers = "RAMI 4.0/Station/Interoperability/";
+        private const string DeviceLayers = "RAMI 4.0/Station/Control Device/Interoperability/";
+        private const string Model = @"<Model><Package Name=""RAMI 4.0"">
+  <Package Name=""Station"" Stereotype=""RAMI::WS"" PackageGUID=""" + StationGuid + @""">
+    <Package Name=""Interoperability"" Stereotype=""RAMI::Interop Layers"">
+      <Package Name=""Function Layer"" Stereotype=""view"">
+        <Element Name=""Weld"" Type=""Activity"" Stereotype=""RAMI::Function"" ElementID=""20""/>
+        <Diagram Name=""Functions"" Type=""RAMI Layers::RAMI Function Layer"">
+          <DiagramObject ElementID=""20"" Position=""l=400;r=500;t=430;b=470;""/>
+        </Diagram>
+      </Package>
+    </Package>
+    <Package Name=""Control Device"" Stereotype=""RAMI::CD"" PackageGUID=""" + DeviceGuid + @""">
+      <Package Name=""Interoperability"" Stereotype=""RAMI::Interop Layers"">
+        <Package Name=""Function Layer"" Stereotype=""view"">
+          <Element Name=""Measure"" Type=""Activity""/>
+        </Package>
+      </Package>
+    </Package>
+  </Package>
+</Package></Model>";
+
+        /// <summary>The text of the message box shown by MessageBox.Show (Mono keeps it in a field of its form).</summary>
+        private static string MessageText(Form form) =>
+            (string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form);
+
+        /// <summary>DBLogic.SearchMatrixLocation for the element: the text of the message it shows.</summary>
+        private static string MatrixLocation(AddinHost host, string elementPath)
+        {
+            string text = null;
+            Dialogs.Answer(f => (text = MessageText(f)) != null && Dialogs.Click(f, "OK"));
+            host.Select(elementPath);
+            DBLogic.SearchMatrixLocation(host.Repository);
+            return text;
+        }
+
+        [Fact]
+        public void Settings_AreWrittenToAddInConfig_AndReadBackByANewAddin()
+        {
+            using (var host = new AddinHost(Model))
+            {
+                host.Addin.Core.SetAddInSetting("LevelSettings", LevelSettings.Split(';'), ";");
+                host.Addin.Core.SetAddInSetting("StepThroughConfig", new[] { "Other.xml" }, ";");
+
+                var addin = new Addin();
+                Assert.Equal(LevelSettings, addin.GetAddInSetting("LevelSettings", ""));
+                Assert.Equal(LevelSettings.Split(';'), addin.Core.GetAddInSetting("LevelSettings", "", ";"));
+                Assert.Equal("Other.xml", Path.GetFileName(addin.DockableConfigPath));
+                Assert.Equal("none", addin.GetAddInSetting("Missing", "none"));
+                Assert.Contains(LevelSettings, File.ReadAllText(AddinHost.ConfigPath));
+            }
+        }
+
+        [Fact]
+        public void Matrix_IsCreatedFoundAndRemoved_AndDBLogicLocatesAnElementInIt()
+        {
+            using (var host = new AddinHost(Model))
+            {
+                var diagram = host.Diagram(StationLayers + "Function Layer/Functions");
+                Assert.Equal("", MatrixLogic.CheckForExistingMatrix(host.Repository, diagram.DiagramGUID));
+
+                MatrixLogic.CreateMatrixInDiagram(host.Repository, diagram, "RAMIBusinessLayerMatrix");
+                MatrixLogic.CreateMatrixInDiagram(host.Repository, diagram, "RAMIFunctionLayerMatrix");
+
+                // The second matrix replaced the first: one set of columns and rows.
+                Assert.Equal("RAMIFunctionLayerMatrix", MatrixLogic.CheckForExistingMatrix(host.Repository, diagram.DiagramGUID));
+                Assert.Equal("Type / Maintenance Usage\nStation", MatrixLocation(host, StationLayers + "Function Layer/Weld"));
+
+                MatrixLogic.RemoveExistingMatrixFromDiagram(host.Repository, diagram.DiagramID, diagram.DiagramGUID);
+                Assert.Equal("", MatrixLogic.CheckForExistingMatrix(host.Repository, diagram.DiagramGUID));
+                Assert.Equal("Not in Matrix!", MatrixLocation(host, StationLayers + "Function Layer/Weld"));
+            }
+        }
+
+        [Fact]
+        public void AllocateAndRefine_CarryTheLayersItemsToTheNextLevelDownAndUp()
+        {
+            using (var host = new AddinHost(Model, ("LevelSettings", LevelSettings)))
+            {
+                var weld = host.Element(StationLayers + "Function Layer/Weld");
+
+                host.Addin.ExecuteCommand("AllocateItems", "wsf");
+                host.Addin.ExecuteCommand("AllocateItems", "wsf");
+                // Control Device is the lowest configured level: nothing below it.
+                host.Addin.ExecuteCommand("AllocateItems", "cdf");
+
+                var allocated = host.Package(DeviceLayers + "Function Layer").Elements.Cast<EA.Element>().Where(e => e.Name == "Weld").ToList();
+                Assert.Single(allocated);
+                Assert.Equal(new[] { "Activity", "Function" }, new[] { allocated[0].Type, allocated[0].Stereotype });
+                var trace = allocated[0].Connectors.Cast<EA.Connector>().Single();
+                Assert.Equal(new object[] { "trace", allocated[0].ElementID, weld.ElementID }, new object[] { trace.Stereotype, trace.ClientID, trace.SupplierID });
+
+                host.Addin.ExecuteCommand("RefineItems", "cdf");
+
+                Assert.Equal(new[] { "Measure", "Weld" }, host.Package(StationLayers + "Function Layer").Elements.Cast<EA.Element>().Select(e => e.Name).OrderBy(n => n));
+            }
+        }
+    }
+}

@@ -1,0 +1,118 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using RAMIToolbox.Properties;
+using Xunit;
+
+namespace RAMIToolbox.Tests
+{
+    /// <summary>
+    /// The add-in's menu commands that work on the model alone: machine code, DIAMOND metamodel,
+    /// metamodel export, search component and FMEA diagram.
+    /// </summary>
+    public class ModelCommandsTests
+    {
+        [Fact]
+        public void CreateMachineCode_SavesTheProcessParametersOfTheBlockAsOneCsvLine()
+        {
+            using (var host = new AddinHost(@"<Model><Package Name=""Plant"">
+                <Element Name=""Plater"" Type=""Class"" Stereotype=""SysML1.4::block"">
+                  <TaggedValue Name=""Präfix"" Value=""P1""/><TaggedValue Name=""Anlage"" Value=""A7""/><TaggedValue Name=""Bohrlochreinigung"" Value=""ja""/></Element></Package></Model>"))
+            using (var code = DesktopFile.OnDesktop("Code.csv"))
+            {
+                Dialogs.Answer(f => JobDialogs.ChooseFile(f, code.Path));
+
+                host.Addin.ExecuteCommand(Resources.MenuCreateMachineCode, "");
+
+                Assert.Equal("P1, , A7, , , , , , , , , , , ja, ", File.ReadAllLines(code.Path).Single());
+            }
+        }
+
+        [Fact]
+        public void NewDIAMONDMetamodel_CreatesTheNamedMetamodelWithItsDiagramAndPackages()
+        {
+            using (var host = new AddinHost(@"<Model><Package Name=""RAMI 4.0""/></Model>"))
+            {
+                Dialogs.Answer(f =>
+                {
+                    Dialogs.Find<TextBox>(f).Text = "Plant";
+                    return Dialogs.Click(f, "OK");
+                });
+
+                host.Addin.EA_MenuClick(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuAMLMetamodel);
+
+                var metamodel = host.Package("DIAMOND Common Concept Model/Plant");
+                Assert.Equal(new[] { "concepts", "relations", "properties" }, metamodel.Packages.Cast<EA.Package>().Select(p => p.Name));
+                var diagram = host.Repository.GetCurrentDiagram();
+                Assert.Equal(("Plant", metamodel.PackageID), (diagram.Name, diagram.PackageID));
+                Assert.Equal("RAMI Diagrams::DIAMOND Common Concept Model", diagram.Type);
+            }
+        }
+
+        [Fact]
+        public void ExportMetamodelToAML_WritesTheLibrariesWithTheAliasesAsAMLBases()
+        {
+            using (var host = new AddinHost(@"<Model><Package Name=""DIAMOND Common Concept Model""><Package Name=""Plant"">
+                <Package Name=""concepts""><Element Name=""Motor"" Type=""Class"" Stereotype=""RAMI::concept"" Alias=""Resource""/></Package>
+                <Package Name=""relations""><Element Name=""Power"" Type=""Class"" Stereotype=""RAMI::relation"" Alias=""Port""/></Package>
+                <Package Name=""properties""><Element Name=""Speed"" Type=""Class"" Stereotype=""RAMI::property"" Alias=""Cardinality""/></Package>
+                </Package></Package></Model>"))
+            using (var file = DesktopFile.OnDesktop("Plant.aml"))
+            {
+                Dialogs.Answer(f => JobDialogs.ChooseFile(f, file.Path));
+
+                host.Addin.EA_MenuClick(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuExportAMLMetamodel);
+
+                var aml = XDocument.Parse(file.Text).Descendants().ToList();
+                string Attribute(string element, string name, string attribute) =>
+                    (string)aml.Single(e => e.Name.LocalName == element && (string)e.Attribute("Name") == name).Attribute(attribute);
+                Assert.Equal("AutomationMLBaseRoleClassLib/AutomationMLBaseRole/Resource", Attribute("RoleClass", "MotorRoleClass", "RefBaseClassPath"));
+                Assert.Equal("AutomationMLInterfaceClassLib/AutomationMLBaseInterface/Port", Attribute("InterfaceClass", "PowerInterfaceClass", "RefBaseClassPath"));
+                Assert.Equal("AutomationMLBaseAttributeTypeLib/Cardinality", Attribute("AttributeType", "SpeedAttributeType", "RefAttributeType"));
+                Assert.Contains(aml, e => e.Name.LocalName == "SystemUnitClass" && (string)e.Attribute("Name") == "Motor");
+            }
+        }
+
+        [Fact]
+        public void SearchComponent_GivesTheTracedElementTheCatalogueEngineClosestInSpeedWithinThePower()
+        {
+            using (var host = new AddinHost(@"<Model><Package Name=""Plant"">
+                <Element Name=""Drive"" Type=""Class"" Stereotype=""RAMI::Functional Group"">
+                  <TaggedValue Name=""Speed max (rpm)"" Value=""1500""/><TaggedValue Name=""Power max (kW)"" Value=""3""/>
+                  <Connector Type=""Abstraction"" Stereotype=""trace"" SupplierID=""8""/></Element>
+                <Element Name=""Motor"" Type=""Class"" ElementID=""8""><TaggedValue Name=""Speed max (rpm)"" Value=""""/>
+                  <TaggedValue Name=""Power max (kW)"" Value=""""/><TaggedValue Name=""Height"" Value=""""/></Element></Package></Model>"))
+            {
+                host.Select("Plant/Drive");
+
+                host.Addin.EA_MenuClick(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuSearchComponent);
+
+                var motor = host.Repository.GetElementByID(8);
+                Assert.Equal("Engine 4P 2.2 kW", motor.Name);
+                Assert.Equal(new[] { "1455", 2.2.ToString(), "100" }, motor.TaggedValues.Cast<EA.TaggedValue>().Select(t => t.Value));
+            }
+        }
+
+        [Fact]
+        public void CreateFMEADiagram_LaysOutTheEffectsChainInItsCompositeDiagram()
+        {
+            using (var host = new AddinHost(@"<Model><Package Name=""FMEA"">
+                <Element Name=""Overheat"" Type=""Class"" Stereotype=""RAMI::Effect"" ElementID=""1""/>
+                <Element Name=""Fan stops"" Type=""Class"" Stereotype=""RAMI::Failure Mode"" ElementID=""2""><Connector Type=""Dependency"" Stereotype=""RAMI::FMEA_flow"" SupplierID=""1""/></Element>
+                <Element Name=""Bearing worn"" Type=""Class"" Stereotype=""RAMI::Cause"" ElementID=""3""><Connector Type=""Dependency"" Stereotype=""RAMI::FMEA_flow"" SupplierID=""2""/></Element>
+                <Element Name=""Lubricate"" Type=""Class"" Stereotype=""RAMI::Countermeasure"" ElementID=""4""><Connector Type=""Dependency"" Stereotype=""RAMI::FMEA_countermeasure"" SupplierID=""3""/></Element>
+                </Package></Model>"))
+            {
+                host.Select("FMEA/Overheat");
+
+                host.Addin.EA_MenuClick(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuFMEAComposite);
+
+                var diagram = host.Repository.GetCurrentDiagram();
+                Assert.Equal(("Overheat", "RAMI Diagrams::RAMI FMEA"), (diagram.Name, diagram.Type));
+                diagram.DiagramObjects.Refresh();
+                Assert.Equal(new[] { 1, 2, 3, 4 }, diagram.DiagramObjects.Cast<EA.DiagramObject>().Select(o => o.ElementID));
+            }
+        }
+    }
+}
