@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using RAMIToolbox.Model;
 
 namespace RAMIToolbox.BaseGUI
 {
@@ -10,20 +11,6 @@ namespace RAMIToolbox.BaseGUI
     /// </summary>
     public partial class SelectMatrixForm : Form
     {
-        /// <summary>
-        /// The matrix types of the six layers with their clear names, in layer order; the same
-        /// types as the step-through's GenerateProperLayer parameters 1 to 6.
-        /// </summary>
-        private static readonly Dictionary<string, string> MatrixTypes = new Dictionary<string, string>
-        {
-            { "RAMIBusinessLayerMatrix", "Business Layer Matrix" },
-            { "RAMIFunctionLayerMatrix", "Function Layer Matrix" },
-            { "RAMIInformationLayerMatrix", "Information Layer Matrix" },
-            { "RAMICommunicationLayerMatrix", "Communication Layer Matrix" },
-            { "RAMIIntegrationLayerMatrix", "Integration Layer Matrix" },
-            { "RAMIAssetLayerMatrix", "Asset Layer Matrix" }
-        };
-
         /// <summary>
         /// The chosen matrix type; empty until OK is clicked.
         /// </summary>
@@ -35,7 +22,7 @@ namespace RAMIToolbox.BaseGUI
         {
             InitializeComponent();
 
-            lsbMatrixTypes.Items.AddRange(MatrixTypes.Values.ToArray());
+            lsbMatrixTypes.Items.AddRange(RAMIConstants.RAMIMatrixTypeClearNames.Values.ToArray());
             lsbMatrixTypes.SelectedIndex = 0;
         }
         #endregion
@@ -44,7 +31,7 @@ namespace RAMIToolbox.BaseGUI
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            MatrixType = MatrixTypes.ElementAt(lsbMatrixTypes.SelectedIndex).Key;
+            MatrixType = RAMIConstants.RAMIMatrixTypeClearNames.ElementAt(lsbMatrixTypes.SelectedIndex).Key;
 
             DialogResult = DialogResult.OK;
             Close();

@@ -130,15 +130,7 @@ namespace RAMIToolbox.Logic
             { "Integration Layer", "RAMIIntegrationLayerMatrix" },
             { "Asset Layer", "RAMIAssetLayerMatrix" }
         };
-        private readonly Dictionary<string, string> _matrixTypeClearname = new Dictionary<string, string>
-        {
-            { "RAMIBusinessLayerMatrix", "Business Layer Matrix" },
-            { "RAMIFunctionLayerMatrix", "Function Layer Matrix" },
-            { "RAMIInformationLayerMatrix", "Information Layer Matrix" },
-            { "RAMICommunicationLayerMatrix", "Communication Layer Matrix" },
-            { "RAMIIntegrationLayerMatrix", "Integration Layer Matrix" },
-            { "RAMIAssetLayerMatrix", "Asset Layer Matrix" }
-        };
+        private readonly Dictionary<string, string> _matrixTypeClearname = RAMIConstants.RAMIMatrixTypeClearNames;
         private readonly Dictionary<string, string> _diagExplainChapters;
 
         public string currentDockable;

@@ -54,5 +54,19 @@ namespace RAMIToolbox.Model
 			{ "DE", "Field Device" },
 			{ "PR", "Product" }
 		};
+
+		/// <summary>
+		/// The matrix types of the six layers with their clear names, in layer order; the same
+		/// types as the step-through's GenerateProperLayer parameters 1 to 6.
+		/// </summary>
+		public static readonly Dictionary<string, string> RAMIMatrixTypeClearNames = new Dictionary<string, string>
+		{
+			{ "RAMIBusinessLayerMatrix", "Business Layer Matrix" },
+			{ "RAMIFunctionLayerMatrix", "Function Layer Matrix" },
+			{ "RAMIInformationLayerMatrix", "Information Layer Matrix" },
+			{ "RAMICommunicationLayerMatrix", "Communication Layer Matrix" },
+			{ "RAMIIntegrationLayerMatrix", "Integration Layer Matrix" },
+			{ "RAMIAssetLayerMatrix", "Asset Layer Matrix" }
+		};
 	}
 }
