@@ -156,12 +156,11 @@ namespace Toolbox.Core
         }
 
         /// <summary>
-        /// Hands the host the content of the add-in's MDG technology file, "" when it is missing.
+        /// Hands the host the fully qualified path of the add-in's MDG technology file.
         /// </summary>
         object IToolboxAddin.EA_OnInitializeTechnologies(EA.Repository repository)
         {
-            var path = _toolbox.MdgTechnologyPath;
-            return File.Exists(path) ? File.ReadAllText(path) : "";
+            return _toolbox.MdgTechnologyPath;
         }
 
         void IToolboxAddin.EA_OnPostInitialized(EA.Repository repository)

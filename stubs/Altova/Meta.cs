@@ -5,29 +5,21 @@ namespace Altova.Xml.Meta
 
     public class ComplexType
     {
-        public ComplexType(TypeInfo info) { TypeInfo = info; }
-
-        public TypeInfo TypeInfo { get; private set; }
+        public ComplexType(TypeInfo info) { }
     }
 
     public class SimpleType
     {
-        public SimpleType(TypeInfo info) { TypeInfo = info; }
-
-        public TypeInfo TypeInfo { get; private set; }
+        public SimpleType(TypeInfo info) { }
     }
 
     public class Attribute
     {
-        public Attribute(MemberInfo info) { MemberInfo = info; }
-
-        public MemberInfo MemberInfo { get; private set; }
+        public Attribute(MemberInfo info) { }
     }
 
     public class Element
     {
-        public Element(MemberInfo info) { MemberInfo = info; }
-
-        public MemberInfo MemberInfo { get; private set; }
+        public Element(MemberInfo info) { }
     }
 }

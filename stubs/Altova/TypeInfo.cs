@@ -30,10 +30,7 @@ namespace Altova.TypeInfo
     {
         public TypeInfo(string name)
         {
-            Name = name;
         }
-
-        public string Name { get; private set; }
     }
 
     /// <summary>

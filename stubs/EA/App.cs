@@ -4,8 +4,6 @@ namespace EA
     /// <summary>The host application; made by the host program around its repository.</summary>
     public class App
     {
-        public App() : this(new Repository()) { }
-
         public App(Repository repository) { Repository = repository; }
 
         /// <summary>The repository the host has open.</summary>

@@ -1,6 +1,4 @@
 // Stand-in for the EA host's EventProperties / EventProperty (the arguments of a broadcast event).
-using System.Linq;
-
 namespace EA
 {
     /// <summary>Arguments the host passes with an event; made by the host program.</summary>
@@ -10,9 +8,8 @@ namespace EA
 
         public EventProperties(params EventProperty[] properties) { _properties = properties; }
 
-        /// <summary>The property at an index (int) or with a name (string).</summary>
-        public EventProperty Get(object index) =>
-            index is string name ? _properties.First(p => p.Name == name) : _properties[System.Convert.ToInt32(index)];
+        /// <summary>The property at an index.</summary>
+        public EventProperty Get(object index) => _properties[System.Convert.ToInt32(index)];
     }
 
     /// <summary>One event argument.</summary>

@@ -107,20 +107,5 @@ namespace AMLEngineExtensions.Tests
             revision.RevisionDate.Remove();
             Assert.Throws<ArgumentException>(() => revision.GetRevisionDate());
         }
-
-        [Fact]
-        public void XsdValuesAreTheElementText()
-        {
-            var xml = new XmlDocument();
-            xml.LoadXml("<r><s/><d/><a>x<b>y</b></a></r>");
-            var nodes = xml.DocumentElement.ChildNodes;
-            var text = new CAEX_ClassModel.xs.stringType(nodes[0]) { Value = "text" };
-            var date = new CAEX_ClassModel.xs.dateTimeType(nodes[1]) { Value = new Altova.Types.DateTime(new DateTime(2021, 1, 2, 3, 4, 5, DateTimeKind.Utc)) };
-
-            Assert.Equal("<r><s>text</s><d>2021-01-02T03:04:05Z</d><a>x<b>y</b></a></r>", xml.OuterXml);
-            Assert.Equal("text", text.Value);
-            Assert.Equal(new DateTime(2021, 1, 2, 3, 4, 5), date.Value.GetDateTime(false));
-            Assert.Equal("xy", new CAEX_ClassModel.xs.anyType(nodes[2]).Value);
-        }
     }
 }

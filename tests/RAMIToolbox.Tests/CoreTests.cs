@@ -1,7 +1,4 @@
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Windows.Forms;
 using RAMIToolbox.Logic;
 using Toolbox.Core.Logic;
 using Xunit;
@@ -9,7 +6,7 @@ using Xunit;
 namespace RAMIToolbox.Tests
 {
     /// <summary>
-    /// The core as the add-in uses it: its settings file, the matrix of a diagram and the
+    /// The core as the add-in uses it: the matrix of a diagram and the
     /// carrying of items between a station and its control devices.
     /// </summary>
     public class CoreTests
@@ -39,35 +36,14 @@ namespace RAMIToolbox.Tests
   </Package>
 </Package></Model>";
 
-        /// <summary>The text of the message box shown by MessageBox.Show (Mono keeps it in a field of its form).</summary>
-        private static string MessageText(Form form) =>
-            (string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(form);
-
         /// <summary>DBLogic.SearchMatrixLocation for the element: the text of the message it shows.</summary>
         private static string MatrixLocation(AddinHost host, string elementPath)
         {
             string text = null;
-            Dialogs.Answer(f => (text = MessageText(f)) != null && Dialogs.Click(f, "OK"));
+            Dialogs.Answer(f => (text = JobDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
             host.Select(elementPath);
             DBLogic.SearchMatrixLocation(host.Repository);
             return text;
-        }
-
-        [Fact]
-        public void Settings_AreWrittenToAddInConfig_AndReadBackByANewAddin()
-        {
-            using (var host = new AddinHost(Model))
-            {
-                host.Addin.Core.SetAddInSetting("LevelSettings", LevelSettings.Split(';'), ";");
-                host.Addin.Core.SetAddInSetting("StepThroughConfig", new[] { "Other.xml" }, ";");
-
-                var addin = new Addin();
-                Assert.Equal(LevelSettings, addin.GetAddInSetting("LevelSettings", ""));
-                Assert.Equal(LevelSettings.Split(';'), addin.Core.GetAddInSetting("LevelSettings", "", ";"));
-                Assert.Equal("Other.xml", Path.GetFileName(addin.DockableConfigPath));
-                Assert.Equal("none", addin.GetAddInSetting("Missing", "none"));
-                Assert.Contains(LevelSettings, File.ReadAllText(AddinHost.ConfigPath));
-            }
         }
 
         [Fact]

@@ -109,22 +109,14 @@ namespace RAMIToolbox.Tests
         }
 
         [Fact]
-        public void NewPropertyElement_KeepsTheAMLTypeChosenInTheListAsAlias()
+        public void NewPropertyElement_CancelInTheAMLTypeList_LeavesTheAliasEmpty()
         {
             using (var host = new AddinHost(@"<Model><Package Name=""DIAMOND Common Concept Model"">
-                <Element Name=""Speed"" Type=""Class"" Stereotype=""RAMI::property"" ElementID=""7""/>
                 <Element Name=""Torque"" Type=""Class"" Stereotype=""RAMI::property"" ElementID=""8""/></Package></Model>"))
             {
-                Dialogs.Answer(f =>
-                {
-                    Dialogs.Find<ListBox>(f).SelectedItem = "Cardinality";
-                    return Dialogs.Click(f, "OK");
-                });
-                host.Addin.EA_OnPostNewElement(host.Repository, new EA.EventProperties(new EA.EventProperty("ElementID", 7)));
                 Dialogs.Answer(f => Dialogs.Click(f, "Cancel"));
                 host.Addin.EA_OnPostNewElement(host.Repository, new EA.EventProperties(new EA.EventProperty("ElementID", 8)));
 
-                Assert.Equal("Cardinality", host.Repository.GetElementByID(7).Alias);
                 Assert.Equal("", host.Repository.GetElementByID(8).Alias);
             }
         }

@@ -59,11 +59,6 @@ namespace CAEX_ClassModel
         {
         }
 
-        public Altova.Xml.Meta.Attribute Info
-        {
-            get { return new Altova.Xml.Meta.Attribute(this.info); }
-        }
-
         /// <summary>
         /// The attribute value, null when the attribute is absent. Setting creates or overwrites it.
         /// </summary>
@@ -128,11 +123,6 @@ namespace CAEX_ClassModel
             get { return this.create(this.owner.GetElementFirst(this.info)); }
         }
 
-        public Altova.Xml.Meta.Element Info
-        {
-            get { return new Altova.Xml.Meta.Element(this.info); }
-        }
-
         public T Last
         {
             get { return this.create(this.owner.GetElementLast(this.info)); }
@@ -170,11 +160,6 @@ namespace CAEX_ClassModel
         public void Remove()
         {
             this.owner.RemoveElement(this.info);
-        }
-
-        public void RemoveAt(int index)
-        {
-            this.owner.RemoveElementAt(this.info, index);
         }
     }
 

@@ -40,22 +40,48 @@ namespace CAEX_ClassModel
 
         #region IClassWithBaseClassReference
 
-        public MemberAttribute_RefBaseClassPath GetRefBaseClassPath => RefBaseClassPath;
+        public MemberAttribute_RefBaseClassPath GetRefBaseClassPath
+        {
+            get { return RefBaseClassPath; }
+        }
 
         [Obsolete("SetRefBaseClassPath is deprecated, please use ReferencedClassPath instead.")]
-        public string SetRefBaseClassPath { set => RefBaseClassPath.Value = value; }
+        public string SetRefBaseClassPath
+        {
+            set { RefBaseClassPath.Value = value; }
+        }
 
-        public string ReferencedClassName => ClassReference.LastPart(RefBaseClassPath.Value);
+        public string ReferencedClassName
+        {
+            get { return ClassReference.LastPart(RefBaseClassPath.Value); }
+        }
 
-        public string ReferencedClassPath { get => RefBaseClassPath.Value; set => RefBaseClassPath.Value = value; }
+        public string ReferencedClassPath
+        {
+            get { return RefBaseClassPath.Value; }
+            set { RefBaseClassPath.Value = value; }
+        }
 
-        public string ClassName => Name.Value;
+        public string ClassName
+        {
+            get { return Name.Value; }
+        }
 
-        public IClassWithBaseClassReference BaseClass { get => ClassReference.GetBaseClass(this); set => ClassReference.SetBaseClass(this, value); }
+        public IClassWithBaseClassReference BaseClass
+        {
+            get { return ClassReference.GetBaseClass(this); }
+            set { ClassReference.SetBaseClass(this, value); }
+        }
 
-        public string IDValue => ID.Value;
+        public string IDValue
+        {
+            get { return ID.Value; }
+        }
 
-        public Queue<IClassWithBaseClassReference> GetReferenceHierarchy<T>(T startElement) where T : class, IClassWithBaseClassReference => ClassReference.Hierarchy(startElement);
+        public Queue<IClassWithBaseClassReference> GetReferenceHierarchy<T>(T startElement) where T : class, IClassWithBaseClassReference
+        {
+            return ClassReference.Hierarchy(startElement);
+        }
 
         #endregion
     }

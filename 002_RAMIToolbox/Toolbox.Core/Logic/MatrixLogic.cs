@@ -43,10 +43,10 @@ namespace Toolbox.Core.Logic
         /// </summary>
         public static string CheckForExistingMatrix(Repository repository, string diagramGuid)
         {
-            var rows = XDocument.Parse(repository.SQLQuery(
-                    "SELECT Client, Type FROM t_xref WHERE Name = '" + MatrixXrefName + "';"))
+            var rows = XDocument.Parse(repository.SQLQuery("SELECT Name, Client, Type FROM t_xref;"))
                 .Root.Descendants("Row");
-            var matrixRow = rows.FirstOrDefault(row => (string)row.Element("Client") == diagramGuid);
+            var matrixRow = rows.FirstOrDefault(row =>
+                (string)row.Element("Name") == MatrixXrefName && (string)row.Element("Client") == diagramGuid);
             return matrixRow == null ? "" : (string)matrixRow.Element("Type") ?? "";
         }
 

@@ -8,8 +8,6 @@ namespace Toolbox.Core.Model
     /// </summary>
     public class PackageProxy : IDualPackage
     {
-        public Repository Repository { get; }
-
         /// <summary>
         /// The package stood for; a chooser that received the proxy may point it at another one.
         /// </summary>
@@ -17,20 +15,17 @@ namespace Toolbox.Core.Model
 
         public PackageProxy(Repository repository, Package package)
         {
-            Repository = repository;
             Package = package;
         }
 
         public string Name
         {
             get { return Package.Name; }
-            set { Package.Name = value; }
         }
 
         public string StereotypeEx
         {
             get { return Package.StereotypeEx; }
-            set { Package.StereotypeEx = value; }
         }
 
         public int PackageID
@@ -53,24 +48,9 @@ namespace Toolbox.Core.Model
             get { return Package.Packages; }
         }
 
-        public Collection Elements
-        {
-            get { return Package.Elements; }
-        }
-
-        public Collection Diagrams
-        {
-            get { return Package.Diagrams; }
-        }
-
         public Element Element
         {
             get { return Package.Element; }
-        }
-
-        public bool Update()
-        {
-            return Package.Update();
         }
     }
 }

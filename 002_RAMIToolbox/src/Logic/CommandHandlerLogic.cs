@@ -121,15 +121,9 @@ namespace RAMIToolbox.Logic
         }
 
         private readonly Dictionary<string, CommandItem> _commandHandlers = new Dictionary<string, CommandItem>();
-        private readonly Dictionary<string, string> _diagMatrixType = new Dictionary<string, string>
-        {
-            { "Business Layer", "RAMIBusinessLayerMatrix" },
-            { "Function Layer", "RAMIFunctionLayerMatrix" },
-            { "Information Layer", "RAMIInformationLayerMatrix" },
-            { "Communication Layer", "RAMICommunicationLayerMatrix" },
-            { "Integration Layer", "RAMIIntegrationLayerMatrix" },
-            { "Asset Layer", "RAMIAssetLayerMatrix" }
-        };
+        private readonly Dictionary<string, string> _diagMatrixType = RAMIConstants.RAMIViewpoints
+            .Zip(RAMIConstants.RAMIMatrixTypeClearNames.Keys, (layer, matrixType) => new { layer, matrixType })
+            .ToDictionary(pair => pair.layer, pair => pair.matrixType);
         private readonly Dictionary<string, string> _matrixTypeClearname = RAMIConstants.RAMIMatrixTypeClearNames;
         private readonly Dictionary<string, string> _diagExplainChapters;
 

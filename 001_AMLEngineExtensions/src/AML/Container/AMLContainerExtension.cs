@@ -4,6 +4,7 @@ using System.IO;
 using System.IO.Packaging;
 using System.Linq;
 using System.Xml;
+using System.Windows.Media.Media3D;
 
 using AMLEngineExtensions;
 using CAEX_ClassModel;
