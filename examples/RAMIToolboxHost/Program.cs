@@ -24,7 +24,8 @@ actions (a verb and its arguments, as separate arguments or as one):
   newdiagram <package path> <name> <type>         add a diagram to a package
   opendiagram <path>                     open a diagram
   tab <path>                             switch to the tab of an open diagram
-  choose <item>                          pick that entry of a list or tree in the next dialog (give it before answer)
+  choose <item>                          tick that check box or option button, else pick that entry of a list or tree,
+                                         else type it into the first editable text or combo box (give it before answer)
   answer <button>                        click that button in the next dialog the add-in shows (give it before the action)
   wait <milliseconds>                    keep the windows running for a while (for windows that are not modal)
 paths are names from a root package separated by '/', e.g. ""RAMI 4.0/Station/Interoperability""";
@@ -38,8 +39,8 @@ paths are names from a root package separated by '/', e.g. ""RAMI 4.0/Station/In
         private static EA.Repository _repository;
         private static RAMIToolbox.Addin _addin;
         private static string _menuHeader;
-        private static readonly Queue<string> Answers = new Queue<string>();
-        private static readonly Queue<string> Choices = new Queue<string>();
+        private static readonly Queue<string[]> Answers = new Queue<string[]>();
+        private static readonly List<string> Choices = new List<string>();
         private static Form _waitingDialog;
 
         [STAThread]
@@ -57,6 +58,8 @@ paths are names from a root package separated by '/', e.g. ""RAMI 4.0/Station/In
                 return 1;
             }
 
+            // The host's installation holds the MDGTechnologies folder that Create Profile writes to (under Mono below the current folder).
+            Directory.CreateDirectory(@"C:\Program Files (x86)\Sparx Systems\EA\MDGTechnologies".Replace('\\', Path.DirectorySeparatorChar));
             var modelPath = Path.GetFullPath(args[0]);
             _repository = new EA.Repository();
             _repository.OpenFile(modelPath);
@@ -196,10 +199,12 @@ paths are names from a root package separated by '/', e.g. ""RAMI 4.0/Station/In
                     PrintMarkedStep();
                     break;
                 case "choose":
-                    Choices.Enqueue(args[0]);
+                    Choices.Add(args[0]);
                     break;
                 case "answer":
-                    Answers.Enqueue(args[0]);
+                    // The button, then the choices given before it for the same dialog.
+                    Answers.Enqueue(new[] { args[0] }.Concat(Choices).ToArray());
+                    Choices.Clear();
                     break;
                 case "wait":
                     var until = DateTime.Now.AddMilliseconds(int.Parse(args[0]));
@@ -232,29 +237,49 @@ paths are names from a root package separated by '/', e.g. ""RAMI 4.0/Station/In
                 return;
             }
             var answer = Answers.Dequeue();
-            if (Choices.Count > 0)
-                Choose(dialog, Choices.Dequeue());
-            var button = Controls(dialog).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == answer);
+            foreach (var choice in answer.Skip(1))
+                Choose(dialog, choice);
+            var button = Controls(dialog).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == answer[0]);
             if (button != null)
             {
-                Console.WriteLine("  clicked " + answer);
+                Console.WriteLine("  clicked " + answer[0]);
                 // Clicked after this tick, so that the timer also answers a dialog the click opens.
-                dialog.BeginInvoke((Action)button.PerformClick);
+                dialog.BeginInvoke((Action)(() =>
+                {
+                    try
+                    {
+                        button.PerformClick();
+                    }
+                    catch (Exception exception)
+                    {
+                        Console.WriteLine("  failed: " + exception.GetType().Name + ": " + exception.Message);
+                    }
+                }));
             }
             else
             {
-                Console.WriteLine("  no button '" + answer + "', dialog closed");
+                Console.WriteLine("  no button '" + answer[0] + "', dialog closed");
                 dialog.Close();
             }
         }
 
-        /// <summary>Picks the entry with the given text in the first list, tree or combo box that has it.</summary>
+        /// <summary>
+        /// Ticks the check box or option button with the given caption, else picks the entry with the
+        /// given text in the first list, tree or combo box that has it, else types the text into the
+        /// first editable text or combo box (the name box of a file dialog, the box of an InputBox).
+        /// </summary>
         private static void Choose(Form dialog, string item)
         {
             foreach (var control in Controls(dialog))
             {
                 switch (control)
                 {
+                    case CheckBox box when Caption(box) == item:
+                        box.Checked = true;
+                        break;
+                    case RadioButton option when Caption(option) == item:
+                        option.Checked = true;
+                        break;
                     case CheckedListBox checkedList when checkedList.Items.Contains(item):
                         checkedList.SetItemChecked(checkedList.Items.IndexOf(item), true);
                         break;
@@ -273,8 +298,16 @@ paths are names from a root package separated by '/', e.g. ""RAMI 4.0/Station/In
                 Console.WriteLine("  chose " + item);
                 return;
             }
-            Console.WriteLine("  no entry '" + item + "'");
+            var editable = Controls(dialog).FirstOrDefault(c => c.Visible && c.Enabled
+                && (c is TextBox text && !text.ReadOnly || c is ComboBox combo && combo.DropDownStyle != ComboBoxStyle.DropDownList));
+            if (editable != null)
+                editable.Text = item;
+            Console.WriteLine(editable != null ? "  typed " + item : "  no entry '" + item + "'");
         }
+
+        /// <summary>The caption of a check box or option button; one without text has it in the first cell of its table row.</summary>
+        private static string Caption(ButtonBase box) =>
+            box.Text != "" || !(box.Parent is TableLayoutPanel table) ? box.Text.Replace("&", "") : table.GetControlFromPosition(0, table.GetRow(box))?.Text;
 
         private static IEnumerable<TreeNode> AllNodes(TreeNodeCollection nodes) =>
             nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(AllNodes(n.Nodes)));
