@@ -71,8 +71,7 @@ paths are names from a root package separated by '/', e.g. ""RAMI 4.0/Station/In
             _addin = new RAMIToolbox.Addin();
             _addin.App = new EA.App(_repository);
             Console.WriteLine("EA_Connect: " + _addin.EA_Connect(_repository));
-            var technology = _addin.EA_OnInitializeTechnologies(_repository) as string;
-            Console.WriteLine("EA_OnInitializeTechnologies: " + (technology ?? "").Length + " characters");
+            Console.WriteLine("EA_OnInitializeTechnologies: " + Path.GetFileName(_addin.EA_OnInitializeTechnologies(_repository) as string));
             _addin.EA_OnPostInitialized(_repository);
             _addin.EA_FileOpen(_repository);
             Console.WriteLine("Model opened: " + modelPath);
