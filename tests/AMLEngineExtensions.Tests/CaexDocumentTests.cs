@@ -63,6 +63,16 @@ namespace AMLEngineExtensions.Tests
         }
 
         [Fact]
+        public void SavedDocumentKnowsItsFilePath()
+        {
+            var doc = CAEXDocument.New_CAEXDocument();
+            doc.CAEXFile.New_InstanceHierarchy("Plant");
+            string path = Path.Combine(TempDir(), "New.aml");
+            doc.SaveToFile(path, true);
+            Assert.Equal(path, doc.GetFileNamePath());
+        }
+
+        [Fact]
         public void ExternalReferencesLoadTheirDocumentsByAlias()
         {
             string dir = TempDir();

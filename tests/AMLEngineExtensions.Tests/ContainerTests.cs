@@ -78,19 +78,28 @@ namespace AMLEngineExtensions.Tests
             {
                 asked.Add(reference);
                 if (reference == "sub/Robot.dae") return new MemoryStream(new byte[] { 1, 2, 3 });
-                return reference == "Logic.xml" ? new UnreadableStream() : null;
+                return reference == "Missing.txt" ? new UnreadableStream() : null;
             };
             var missingParts = new List<string>();
             document.CreateAMLSelfContainingContainerWithAllReferencesResolved(containerPath, resolver, missingParts);
 
             // original references, without fragment; the library's as "path;alias"
             Assert.Equal(new[] { "Lib.aml;lib", "Logic.xml", "Manual.txt", "Missing.txt", "sub/Robot.dae" }, asked.OrderBy(s => s, StringComparer.Ordinal));
-            Assert.Contains("Logic.xml", missingParts);
+            Assert.Contains("Missing.txt", missingParts);
             using (Package package = Package.Open(containerPath, FileMode.Open, FileAccess.Read))
             {
                 Assert.Equal(3, package.GetPart(new Uri("/Robot.dae", UriKind.Relative)).GetStream().Length);
-                Assert.False(package.PartExists(new Uri("/Logic.xml", UriKind.Relative)));
+                Assert.False(package.PartExists(new Uri("/Missing.txt", UriKind.Relative)));
             }
+        }
+
+        [Fact]
+        public void FilesWithoutAStreamAreTakenFromBesideTheDocument()
+        {
+            var document = CAEXDocument.LoadFromFile(Path.Combine(dir, "Plant.aml"));
+            var missingParts = new List<string>();
+            document.CreateAMLSelfContainingContainerWithAllReferencesResolved(Path.Combine(dir, "Plant.amlx"), (reference, relativePath) => reference == "Manual.txt" ? new MemoryStream(new byte[] { 1 }) : null, missingParts);
+            Assert.Equal(new[] { "Missing.txt" }, missingParts);
         }
 
         private class UnreadableStream : MemoryStream

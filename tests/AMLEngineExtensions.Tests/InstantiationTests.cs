@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 using AMLEngineExtensions;
@@ -42,6 +43,20 @@ namespace AMLEngineExtensions.Tests
             Assert.Equal("Roles/Machine", role.RoleReference);
             Assert.Equal(new[] { "Power", "Voltage" }, role.Attribute.Select(a => a.Name.Value));
             Assert.Equal("Supply", role.ExternalInterface.Single().Name.Value);
+        }
+
+        [Fact]
+        public void ResolvingInstantiatesClassesOfReferencedDocuments()
+        {
+            string path = Path.Combine(CaexDocumentTests.TempDir(), "Main.aml");
+            var doc = CAEXDocument.New_CAEXDocument();
+            doc.CAEXFile.New_ExternalReferenceHierarchy(CaexDocumentTests.DataFile("Sample.aml"), "ext");
+            doc.CAEXFile.New_InstanceHierarchy("Plant").New_InternalElement("Cell").New_InternalElement("M", true).RefBaseSystemUnitPath.Value = "ext@Units/Robot";
+            doc.SaveToFile(path, true);
+
+            var cell = CAEXDocument.LoadFromFile(path).CAEXFile.InstanceHierarchy.First.InternalElement.First;
+            cell.ResolveInternalElementReferences(new List<string>());
+            Assert.Equal("5", cell.InternalElement.Single().GetAttribute("Payload").Value);
         }
 
         [Fact]

@@ -43,6 +43,9 @@ namespace CAEX_ClassModel
 
         private CAEXFileType caexFile;
 
+        // The full path the document was last saved to.
+        private string filePath;
+
         /// <summary>
         /// Wraps the model; the document is not registered, see <see cref="CaexDocument"/>.
         /// </summary>
@@ -147,6 +150,7 @@ namespace CAEX_ClassModel
         public void SaveToFile(string path, bool prettyPrint)
         {
             CAEXFile.FileName.Value = Path.GetFileName(path);
+            filePath = Path.GetFullPath(path);
             XmlWriterSettings settings = new XmlWriterSettings { Indent = prettyPrint };
             using (XmlWriter writer = XmlWriter.Create(path, settings))
             {
@@ -155,11 +159,11 @@ namespace CAEX_ClassModel
         }
 
         /// <summary>
-        /// The file of the document, see <see cref="CAEXFileType.GetFileNamePath(XmlElement)"/>.
+        /// The file the document was last saved to, else see <see cref="CAEXFileType.GetFileNamePath(XmlElement)"/>.
         /// </summary>
         public string GetFileNamePath()
         {
-            return CAEXFileType.GetFileNamePath((XmlElement)CAEXFile.Node);
+            return filePath ?? CAEXFileType.GetFileNamePath((XmlElement)CAEXFile.Node);
         }
 
         public IEnumerable<ValidationElement> ValidateIDsAndNames()

@@ -518,7 +518,7 @@ namespace CAEX_ClassModel
               List<string> checkRecursiveClassInstantiation = new List<string>(referencedClassesList);
               checkRecursiveClassInstantiation.Add(refClassPath);
 
-              InternalElementType derivedFromClass = (InternalElementType)sufType.InternalCreateClassInstance(checkRecursiveClassInstantiation);
+              InternalElementType derivedFromClass = new InternalElementType(Node.OwnerDocument.ImportNode(sufType.InternalCreateClassInstance(checkRecursiveClassInstantiation).Node, true));
 
               // The instance built from the class is the target. The element's own content
               // overrides it, including its role, because mergeRole is true.

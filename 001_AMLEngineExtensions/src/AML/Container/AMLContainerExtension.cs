@@ -143,7 +143,7 @@ namespace AML.Container
                 var docNode = referenceKeyValue.Key;
                 var references = referenceKeyValue.Value;
 
-                //get the path in the file system 
+                //get the path in the document tree
                 var localPath = docNode.BuildPath(documentTree).TrimStart(new char[] {'/'});
                 
                 string relativePath;
@@ -171,7 +171,7 @@ namespace AML.Container
                     saved = LoadFromFile(
                         amlContainer,
                         packageRelationshipType,
-                        localPath,
+                        new Uri(new Uri(aMLFilePath), reference.Split(new char[] { ';' })[0]).LocalPath,
                         partUri,
                         root);
                 }
