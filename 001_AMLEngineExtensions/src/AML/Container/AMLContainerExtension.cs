@@ -144,7 +144,7 @@ namespace AML.Container
                 var docNode = referenceKeyValue.Key;
                 var references = referenceKeyValue.Value;
 
-                //get the path in the file system 
+                //get the path in the document tree
                 var localPath = docNode.BuildPath(documentTree).TrimStart(new char[] {'/'});
                 
                 string relativePath;
@@ -172,7 +172,7 @@ namespace AML.Container
                     saved = LoadFromFile(
                         amlContainer,
                         packageRelationshipType,
-                        localPath,
+                        new Uri(new Uri(aMLFilePath), reference.Split(new char[] { ';' })[0]).LocalPath,
                         partUri,
                         root);
                 }
