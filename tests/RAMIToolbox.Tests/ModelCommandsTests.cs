@@ -65,6 +65,7 @@ namespace RAMIToolbox.Tests
                 host.Addin.EA_MenuClick(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuExportAMLMetamodel);
 
                 var aml = XDocument.Parse(file.Text).Descendants().ToList();
+                Assert.All(aml, e => Assert.Equal("http://www.dke.de/CAEX", e.Name.NamespaceName));
                 string Attribute(string element, string name, string attribute) =>
                     (string)aml.Single(e => e.Name.LocalName == element && (string)e.Attribute("Name") == name).Attribute(attribute);
                 Assert.Equal("AutomationMLBaseRoleClassLib/AutomationMLBaseRole/Resource", Attribute("RoleClass", "MotorRoleClass", "RefBaseClassPath"));
@@ -100,7 +101,10 @@ namespace RAMIToolbox.Tests
             using (var host = new AddinHost(@"<Model><Package Name=""FMEA"">
                 <Element Name=""Overheat"" Type=""Class"" Stereotype=""RAMI::Effect"" ElementID=""1""/>
                 <Element Name=""Fan stops"" Type=""Class"" Stereotype=""RAMI::Failure Mode"" ElementID=""2""><Connector Type=""Dependency"" Stereotype=""RAMI::FMEA_flow"" SupplierID=""1""/></Element>
-                <Element Name=""Bearing worn"" Type=""Class"" Stereotype=""RAMI::Cause"" ElementID=""3""><Connector Type=""Dependency"" Stereotype=""RAMI::FMEA_flow"" SupplierID=""2""/></Element>
+                <Element Name=""Bearing worn"" Type=""Class"" Stereotype=""RAMI::Cause"" ElementID=""3""><Connector Type=""Dependency"" Stereotype=""RAMI::FMEA_flow"" SupplierID=""2""/>
+                  <Connector Type=""Dependency"" Stereotype=""RAMI::FMEA_connection"" SupplierID=""5""/><Connector Type=""Dependency"" Stereotype=""RAMI::FMEA_connection"" SupplierID=""7""/></Element>
+                <Element Name=""Fan"" Type=""Class"" Stereotype=""RAMI::Resource"" ElementID=""5""/>
+                <Element Name=""Cooler"" Type=""Class"" ElementID=""6""><Element Name=""Pump"" Type=""Part"" ElementID=""7""/></Element>
                 <Element Name=""Lubricate"" Type=""Class"" Stereotype=""RAMI::Countermeasure"" ElementID=""4""><Connector Type=""Dependency"" Stereotype=""RAMI::FMEA_countermeasure"" SupplierID=""3""/></Element>
                 </Package></Model>"))
             {
@@ -111,7 +115,7 @@ namespace RAMIToolbox.Tests
                 var diagram = host.Repository.GetCurrentDiagram();
                 Assert.Equal(("Overheat", "RAMI Diagrams::RAMI FMEA"), (diagram.Name, diagram.Type));
                 diagram.DiagramObjects.Refresh();
-                Assert.Equal(new[] { 1, 2, 3, 4 }, diagram.DiagramObjects.Cast<EA.DiagramObject>().Select(o => o.ElementID));
+                Assert.Equal(new[] { 1, 2, 3, 5, 6, 7, 4 }, diagram.DiagramObjects.Cast<EA.DiagramObject>().Select(o => o.ElementID));
             }
         }
     }

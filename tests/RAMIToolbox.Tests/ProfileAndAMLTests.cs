@@ -17,11 +17,12 @@ namespace RAMIToolbox.Tests
         private static readonly string DesktopAml = DesktopFile.Desktop + "\\test.aml";
         private const string MdgProfile = @"C:\Program Files (x86)\Sparx Systems\EA\MDGTechnologies\MyProfile.xml";
 
-        /// <summary>A «block» Press holding a port, a tag and an aggregated «block» Ram, shown on a diagram.</summary>
+        /// <summary>A «block» Press holding a port, a tag and an aggregated «block» Ram, shown on a diagram; Ram is connected to Press and its port.</summary>
         private const string PressModel = @"<Model><Package Name=""Plant"">
             <Element Name=""Press"" Type=""Class"" Stereotype=""SysML1.4::block"" ElementID=""1""><TaggedValue Name=""Force"" Value=""100""/>
-              <Element Name=""In"" Type=""Port""/></Element>
-            <Element Name=""Ram"" Type=""Class"" Stereotype=""SysML1.4::block"" ElementID=""2""><Connector Type=""Aggregation"" SupplierID=""1""/></Element>
+              <Element Name=""In"" Type=""Port"" ElementID=""3""/></Element>
+            <Element Name=""Ram"" Type=""Class"" Stereotype=""SysML1.4::block"" ElementID=""2""><Connector Type=""Aggregation"" SupplierID=""1""/>
+              <Connector Type=""Connector"" SupplierID=""1""/><Connector Type=""Connector"" SupplierID=""3""/></Element>
             <Diagram Name=""Blocks"" Type=""Logical""><DiagramObject ElementID=""1""/><DiagramObject ElementID=""2""/></Diagram></Package></Model>";
 
         private static XElement Named(XDocument document, string element, string name) =>
@@ -101,6 +102,7 @@ namespace RAMIToolbox.Tests
                 var exported = Named(XDocument.Parse(output.Text), "InternalElement", "Press");
                 Assert.Equal("100", exported.Elements("Attribute").Single(a => (string)a.Attribute("Name") == "Force").Element("Value").Value);
                 Assert.Equal(("In", "Ram"), ((string)exported.Element("ExternalInterface").Attribute("Name"), (string)exported.Element("InternalElement").Attribute("Name")));
+                Assert.Equal(new[] { "In", "Press" }, exported.Element("InternalElement").Elements("InternalLink").Select(l => (string)l.Attribute("Name")).OrderBy(n => n));
 
                 // (b) that file becomes a model of blocks again.
                 File.Copy(DesktopAml, file.Path);

@@ -86,9 +86,7 @@ namespace RAMIToolbox.Logic
                 {
                     EA.Element client = repo.GetElementByID(con.ClientID);
                     EA.Element supplier = repo.GetElementByID(con.SupplierID);
-                    // Links are keyed by client element, so a second connector from the same
-                    // client throws ArgumentException.
-                    links.Add(client, supplier);
+                    links[client] = supplier;
                 }
                 if (con.Type == "Aggregation" && con.SupplierID == element.ElementID)
                 {
@@ -124,7 +122,7 @@ namespace RAMIToolbox.Logic
                 {
                     EA.Element client = repo.GetElementByID(con.ClientID);
                     EA.Element supplier = repo.GetElementByID(con.SupplierID);
-                    links.Add(client, supplier);
+                    links[client] = supplier;
                 }
                 if (con.Type == "Aggregation" && con.SupplierID == element.ElementID)
                 {

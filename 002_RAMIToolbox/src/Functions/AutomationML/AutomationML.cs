@@ -46,7 +46,7 @@ namespace RAMIToolbox.Functions.AutomationML
                     return;
                 }
                 InternalElementType IE = IH.New_InternalElement(selectedBlock.Name);
-                Dictionary<Element, Element> ie_links = new Dictionary<Element, Element>();
+                List<KeyValuePair<Element, Element>> ie_links = new List<KeyValuePair<Element, Element>>();
                 Dictionary<string, InternalElementType> ies = new Dictionary<string, InternalElementType>();
                 IE.New_SupportedRoleClass(selectedBlock.StereotypeEx, true);
                 ies.Add(selectedBlock.Name, IE);
@@ -56,8 +56,7 @@ namespace RAMIToolbox.Functions.AutomationML
                 foreach (var link in ie_links)
                 {
                     // ies maps both block names and port names to the InternalElement that owns
-                    // them, so a connector is recorded on the block owning its client end. A
-                    // client name not registered in ies throws KeyNotFoundException.
+                    // them, so a connector is recorded on the block owning its client end.
                     ies[link.Key.Name].New_InternalLink(link.Value.Name, true);
                 }
                 // The export always goes to test.aml on the desktop.
@@ -217,15 +216,15 @@ namespace RAMIToolbox.Functions.AutomationML
             }
         }
 
-        private void exportChildren(EA.Element source, InternalElementType IE, ref Dictionary<Element, Element> links, ref Dictionary<string, InternalElementType> elements)
+        private void exportChildren(EA.Element source, InternalElementType IE, ref List<KeyValuePair<Element, Element>> links, ref Dictionary<string, InternalElementType> elements)
         {
             foreach (EA.Connector c in source.Connectors)
             {
-                if (c.Type == "Connector")
+                if (c.Type == "Connector" && c.ClientID == source.ElementID)
                 {
                     EA.Element a = repository.GetElementByID(c.ClientID);
                     EA.Element b = repository.GetElementByID(c.SupplierID);
-                    links.Add(a, b);
+                    links.Add(new KeyValuePair<Element, Element>(a, b));
                 }
                 // Only aggregations with this block as supplier (the whole) are followed, with the
                 // client as the part. This is the same direction importIEs creates, so exported

@@ -303,6 +303,8 @@ namespace RAMIToolbox.Functions.AutomationML
             // A cancelled dialog discards the built document without writing anything.
             if (SF.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
+                // The libraries are created in no namespace; without their xmlns="" they are in the root's.
+                doc.LoadXml(doc.OuterXml.Replace(" xmlns=\"\"", ""));
                 doc.Save(SF.FileName);
             }
 

@@ -85,7 +85,7 @@ namespace RAMIToolbox.Functions.Transformation
                                 element = ModeTo;
                             }
                         }
-                        if (item.Stereotype == "RAMI::FMEA_connection")
+                        if (item.Stereotype == "FMEA_connection")
                         {
                             Element connectionDest = Repository.GetElementByID(item.SupplierID);
                             if (connectionDest.Stereotype == "Resource")
