@@ -364,15 +364,15 @@ namespace RAMIToolbox {
             EA.Package parentPackage = repository.GetPackageByID(diag.PackageID);
             string activeLevel = "";
             string activeParameter = "";
-            // This walks up from the diagram's package towards the root. Each value is overwritten
-            // by any ancestor match until both are set. It stops as soon as both are non-empty, or
-            // when no parent can be resolved.
+            // This walks up from the diagram's package towards the root. The layer is overwritten
+            // by any ancestor match until both are set; the level is the innermost one. It stops
+            // as soon as both are non-empty, or when no parent can be resolved.
             do {
                 if ((parentPackage != null)) {
                     if (ViewPackageNameToParameter.ContainsKey(parentPackage.Name)) {
                         activeParameter = ViewPackageNameToParameter[parentPackage.Name];
                     }
-                    if (ViewPackageNameToLevel.Contains(parentPackage.StereotypeEx)) {
+                    if (activeLevel == "" && ViewPackageNameToLevel.Contains(parentPackage.StereotypeEx)) {
                         activeLevel = parentPackage.StereotypeEx;
                     }
                 }
@@ -512,7 +512,7 @@ namespace RAMIToolbox {
                         if (ViewPackageNameToParameter.ContainsKey(parentPackage.Name)) {
                             activeParameter = ViewPackageNameToParameter[parentPackage.Name];
                         }
-                        if (ViewPackageNameToLevel.Contains(parentPackage.StereotypeEx)) {
+                        if (activeLevel == "" && ViewPackageNameToLevel.Contains(parentPackage.StereotypeEx)) {
                             activeLevel = parentPackage.StereotypeEx;
                         }
                     }

@@ -121,6 +121,7 @@ namespace EA
             if (form == null || form.IsDisposed)
             {
                 form = new Form { Text = title, Width = 400, Height = 600 };
+                form.FormClosing += (sender, e) => { e.Cancel = true; form.Hide(); };
                 control.Dock = DockStyle.Fill;
                 form.Controls.Add(control);
             }

@@ -25,7 +25,10 @@ namespace RAMIToolbox.Tests
         <Element Name=""Assembly"" Type=""Activity""><Element Name=""Pick"" Type=""Action""/><Element Name=""Place"" Type=""Action""/></Element>
         <Diagram Name=""Functions"" Type=""RAMI Layers::RAMI Function Layer""/>
       </Package>
+      <Package Name=""Asset Layer"" Stereotype=""view"" TreePos=""6""/>
+      <Package Name=""PPR"" TreePos=""7""><Diagram Name=""PPR"" Type=""RAMI Diagrams::RAMI PPR""/></Package>
     </Package>
+    <Package Name=""Press"" Stereotype=""RAMI::CD""><Diagram Name=""Press"" Type=""Logical""/></Package>
   </Package>
   <Diagram Name=""Overview"" Type=""Logical""/>
 </Package></Model>";
@@ -56,7 +59,12 @@ namespace RAMIToolbox.Tests
                 // M6: "Show Step-Through" is hidden, but the step-through window runs it.
                 Assert.False(host.Addin.IsItemVisible(Resources.MenuShowStepThrough));
                 host.Addin.ExecuteCommand(Resources.MenuShowStepThrough, "");
-                Assert.Contains(Application.OpenForms.Cast<Form>(), f => f.Text == Resources.DockableTitle && f.Visible);
+                var window = Application.OpenForms.Cast<Form>().Single(f => f.Text == Resources.DockableTitle && f.Visible);
+
+                // Closed by the user, it is shown again with its steps.
+                window.Close();
+                host.Addin.ExecuteCommand(Resources.MenuShowStepThrough, "");
+                Assert.True(window.Visible && HasStep(host, "cwDesc"));
             }
         }
 
@@ -67,6 +75,7 @@ namespace RAMIToolbox.Tests
             {
                 Assert.True(HasStep(host, "wsfGoTo"));
                 Assert.False(HasStep(host, "wsbGoTo"));
+                Assert.False(HasStep(host, "wsaGoTo"));   // the PPR diagram is in no layer
                 Assert.True(HasStep(host, "cwDesc"));
             }
             using (var host = new AddinHost(Model))
@@ -102,6 +111,12 @@ namespace RAMIToolbox.Tests
 
                 host.OpenDiagram("RAMI 4.0/Overview");
                 Assert.Equal("Desc", Dockable(host).MarkedKey);
+
+                // A diagram in a level package, not in a layer, marks the innermost level.
+                var press = host.OpenDiagram("RAMI 4.0/Station/Press/Press");
+                Assert.Equal("cdDesc", Dockable(host).MarkedKey);
+                host.Addin.EA_OnTabChanged(host.Repository, press.Name, press.DiagramID);
+                Assert.Equal("cdDesc", Dockable(host).MarkedKey);
 
                 host.Repository.OpenDiagram(functions.DiagramID);
                 host.Addin.EA_OnTabChanged(host.Repository, functions.Name, functions.DiagramID);

@@ -87,6 +87,30 @@ namespace RAMIToolbox.Tests
         }
 
         [Fact]
+        public void ProjectFactoryForm_WithoutTheRoot_ShowsTheMessageAndStops()
+        {
+            using (var host = new AddinHost(@"<Model><Package Name=""Factory""/></Model>"))
+            {
+                Dialogs.Answer(f => JobDialogs.MessageText(f) != null && Dialogs.Click(f, "OK"));
+
+                Assert.Equal(DialogResult.Abort, new ProjectFactoryForm(host.Addin, host.Repository).DialogResult);
+            }
+        }
+
+        [Fact]
+        public void ProjectFactoryForm_ListsTheLevelPackagesOfOneNameOnce()
+        {
+            using (var host = new AddinHost(@"<Model><Package Name=""RAMI 4.0"">
+                <Package Name=""Station"" Stereotype=""RAMI::WS""/>
+                <Package Name=""Work Unit"" Stereotype=""RAMI::WU""><Package Name=""Station"" Stereotype=""RAMI::WS""/></Package></Package></Model>"))
+            {
+                var form = new ProjectFactoryForm(host.Addin, host.Repository);
+
+                Assert.Equal(new object[] { "Station" }, form.ComboBoxes[3].Items.Cast<object>());
+            }
+        }
+
+        [Fact]
         public void AddModel_CreatesTheChosenModelKindInTheLayerOfTheStep()
         {
             using (var host = new AddinHost(StationModel, StationSettings))

@@ -98,18 +98,15 @@ namespace RAMIToolbox.Logic
         {
             foreach (EA.Package item in selectedElement.Packages)
             {
-                if (ViewPackageNameToParameter.Contains(item.Name))
-                {
-                    layer = item.Name;
-                }
+                string itemLayer = ViewPackageNameToParameter.Contains(item.Name) ? item.Name : layer;
 
                 // A pair is recorded only when both level and layer are known; with the default
                 // empty level nothing is ever added.
-                if (item.Diagrams.Count > 0 && layer != "" && level != "" && !folders.Contains(level + "," + layer))
+                if (item.Diagrams.Count > 0 && itemLayer != "" && level != "" && !folders.Contains(level + "," + itemLayer))
                 {
-                    folders.Add(level + "," + layer);
+                    folders.Add(level + "," + itemLayer);
                 }
-                findPackagebyStereotype(ref folders, item, level, layer);
+                findPackagebyStereotype(ref folders, item, level, itemLayer);
             }
         }
         /// <summary>

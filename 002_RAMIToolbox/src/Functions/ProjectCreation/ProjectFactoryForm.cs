@@ -89,6 +89,7 @@ namespace RAMIToolbox.Functions.ProjectCreation
                 // Abort lets the caller tell a missing root package apart from a user Cancel.
                 DialogResult = DialogResult.Abort;
                 Close();
+                return;
             }
 
             // This must run before updateComboBoxes. CheckBoxes and ComboBoxes are built from
@@ -427,9 +428,8 @@ namespace RAMIToolbox.Functions.ProjectCreation
         {
             foreach (Choose_Path.PackageNode folderNode in AllFolders.Where(f => f.Stereotype == stereotype).ToArray())
             {
-                // Dictionary.Add throws ArgumentException if two folders with this stereotype
-                // share a name.
-                folders.Add(folderNode.Name, folderNode.Self);
+                // Folders with this stereotype that share a name are listed once.
+                folders[folderNode.Name] = folderNode.Self;
             }
         }
 
