@@ -71,7 +71,7 @@ namespace EA
             () => TagList, (name, value) => new TaggedValue(this, name, value)));
 
         public Collection Attributes => _attributes ?? (_attributes = new Collection(
-            () => AttributeList, (name, type) => new Attribute(this, name, type)));
+            () => AttributeList, (name, type) => new Attribute(name, type)));
 
         /// <summary>Connectors at either end of this element; AddNew makes one with this element as client.</summary>
         public Collection Connectors => _connectors ?? (_connectors = new Collection(
@@ -95,16 +95,6 @@ namespace EA
             if (ElementID == 0)
                 Repo.Add(this);
             return true;
-        }
-
-        internal void RefreshCollections()
-        {
-            _elements?.Refresh();
-            _tags?.Refresh();
-            _tagsEx?.Refresh();
-            _attributes?.Refresh();
-            _connectors?.Refresh();
-            _diagrams?.Refresh();
         }
     }
 }

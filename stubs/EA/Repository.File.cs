@@ -10,7 +10,6 @@
 //         <DiagramObject ElementID Position="l=..;r=..;t=..;b=..;"/>
 //     <Xref XrefID Name Type ... Client Supplier .../>                     (rows of t_xref, one attribute per column)
 // IDs and GUIDs may be left out; missing ones are assigned on loading and written on closing.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -109,7 +108,7 @@ namespace EA
             foreach (var child in xml.Elements("TaggedValue"))
                 element.TagList.Add(new TaggedValue(element, Text(child, "Name"), Text(child, "Value")));
             foreach (var child in xml.Elements("Attribute"))
-                element.AttributeList.Add(new Attribute(element, Text(child, "Name"), Text(child, "Type")) { Default = Text(child, "Default") });
+                element.AttributeList.Add(new Attribute(Text(child, "Name"), Text(child, "Type")) { Default = Text(child, "Default") });
             foreach (var child in xml.Elements("Connector"))
                 connectors.Add((element, child));
             foreach (var child in xml.Elements("Element"))

@@ -25,14 +25,11 @@ namespace EA
         }
     }
 
-    /// <summary>An attribute of an element; it joins the element on its first <see cref="Update"/>.</summary>
+    /// <summary>An attribute of an element.</summary>
     public class Attribute
     {
-        internal readonly Element Owner;
-
-        internal Attribute(Element owner, string name, string type)
+        internal Attribute(string name, string type)
         {
-            Owner = owner;
             Name = name;
             Type = type ?? "";
         }
@@ -42,12 +39,5 @@ namespace EA
         public string Type { get; set; }
 
         public string Default { get; set; } = "";
-
-        public bool Update()
-        {
-            if (!Owner.AttributeList.Contains(this))
-                Owner.AttributeList.Add(this);
-            return true;
-        }
     }
 }

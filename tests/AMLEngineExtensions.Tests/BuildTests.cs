@@ -1,6 +1,5 @@
 using System.Linq;
 
-using AMLEngineExtensions;
 using CAEX_ClassModel;
 using Xunit;
 

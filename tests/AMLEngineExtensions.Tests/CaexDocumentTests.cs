@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 
-using AMLEngineExtensions;
 using CAEX_ClassModel;
 using Xunit;
 
@@ -114,7 +113,7 @@ namespace AMLEngineExtensions.Tests
 
             revision.SetRevisionDate(date.AddDays(1));
             Assert.Equal(date.AddDays(1), revision.GetRevisionDate().ToUniversalTime());
-            revision.RevisionDate.Remove();
+            revision.Node.RemoveChild(revision.RevisionDate.First.Node);
             Assert.Throws<ArgumentException>(() => revision.GetRevisionDate());
         }
     }

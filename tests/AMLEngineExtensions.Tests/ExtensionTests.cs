@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 
-using AMLEngineExtensions;
 using CAEX_ClassModel;
 using CAEX_ClassModel.AutomationMLObjects;
 using Xunit;

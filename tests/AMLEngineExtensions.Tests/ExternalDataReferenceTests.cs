@@ -2,7 +2,6 @@ using System.Linq;
 
 using AML.ExternalDataReference;
 using AML.ListAttribute;
-using AMLEngineExtensions;
 using CAEX_ClassModel;
 using Xunit;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
-using AMLEngineExtensions;
 using CAEX_ClassModel;
 using Xunit;
 
@@ -34,8 +33,8 @@ namespace AMLEngineExtensions.Tests
             var arm = robot.InternalElement.Single();
             Assert.NotEqual("33333333-0000-0000-0000-000000000001", p.ID.Value);
             Assert.Equal("In", p.GetAttribute("Direction").Value);
-            Assert.Equal(p.ID.Value + ":P", robot.InternalLink.Single().RefPartnerSideA.Value);
-            Assert.Equal(arm.ID.Value + ":X", robot.InternalLink.Single().RefPartnerSideB.Value);
+            Assert.Equal(p.ID.Value + ":P", robot.InternalLink.Single().Node.Attributes["RefPartnerSideA"].Value);
+            Assert.Equal(arm.ID.Value + ":X", robot.InternalLink.Single().Node.Attributes["RefPartnerSideB"].Value);
             Assert.Equal(new[] { "Roles/Machine" }, robot.SupportedRoleClass.Select(s => s.RoleReference));
 
             Assert.Equal("In", cell.ExternalInterface.Single().GetAttribute("Direction").Value);

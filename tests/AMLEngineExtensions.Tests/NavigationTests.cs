@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using AMLEngineExtensions;
 using CAEX_ClassModel;
 using Xunit;
 
@@ -51,7 +50,7 @@ namespace AMLEngineExtensions.Tests
             file.ForEachRoleClassLib(l => names.Add(l.Name.Value));
             Assert.Equal(new[] { "HeavyRobot", "Arm", "P", "Roles/Machine", "AutomationMLBaseRoleClassLib", "Roles" }, names);
 
-            var found = file.InstanceHierarchy.First.InternalElementChildren().FirstOrDefaultFromMany(i => i.InternalElementChildren(), i => i.Name.Value == "Looping");
+            var found = file.InstanceHierarchy.First.InternalElement.FirstOrDefaultFromMany(i => i.InternalElementChildren(), i => i.Name.Value == "Looping");
             Assert.Equal("11111111-0000-0000-0000-000000000005", found.ID.Value);
         }
     }

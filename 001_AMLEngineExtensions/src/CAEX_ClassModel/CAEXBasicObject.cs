@@ -156,11 +156,6 @@ namespace CAEX_ClassModel
         {
             return this.GetEnumerator();
         }
-
-        public void Remove()
-        {
-            this.owner.RemoveElement(this.info);
-        }
     }
 
     /// <summary>

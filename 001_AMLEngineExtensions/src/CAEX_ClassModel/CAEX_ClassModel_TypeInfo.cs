@@ -1,7 +1,5 @@
 namespace CAEX_ClassModel
 {
-    using System;
-    using System.Collections.Generic;
     using System.Linq;
     using Altova.TypeInfo;
 

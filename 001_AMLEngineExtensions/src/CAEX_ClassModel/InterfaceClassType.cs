@@ -2,7 +2,6 @@ namespace CAEX_ClassModel
 {
     using System;
     using System.Collections.Generic;
-    using System.Linq;
     using System.Xml;
 
     /// <summary>

@@ -19,11 +19,6 @@ namespace CAEX_ClassModel
             get { return new MemberElement<InternalElementType>(this, "InternalElement", n => new InternalElementType(n)); }
         }
 
-        public IEnumerable<InternalElementType> InternalElementChildren()
-        {
-            return InternalElement;
-        }
-
         /// <summary>
         /// Creates an InternalElement with the given name and a new ID after the existing ones.
         /// </summary>
@@ -127,11 +122,6 @@ namespace CAEX_ClassModel
         public MemberElement<SystemUnitFamilyType> SystemUnitClass
         {
             get { return new MemberElement<SystemUnitFamilyType>(this, "SystemUnitClass", n => new SystemUnitFamilyType(n)); }
-        }
-
-        public IEnumerable<SystemUnitFamilyType> SystemUnitClassChildren()
-        {
-            return SystemUnitClass;
         }
 
         /// <summary>

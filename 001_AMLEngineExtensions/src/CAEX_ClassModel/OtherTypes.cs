@@ -44,11 +44,6 @@ namespace CAEX_ClassModel
         {
             get { return new MemberAttribute(this, "SystemUnitAttributeName"); }
         }
-
-        public MemberAttribute RoleAttributeName
-        {
-            get { return new MemberAttribute(this, "RoleAttributeName"); }
-        }
     }
 
     /// <summary>
@@ -58,16 +53,6 @@ namespace CAEX_ClassModel
     {
         public InternalLinkType(XmlNode init) : base(init)
         {
-        }
-
-        public MemberAttribute RefPartnerSideA
-        {
-            get { return new MemberAttribute(this, "RefPartnerSideA"); }
-        }
-
-        public MemberAttribute RefPartnerSideB
-        {
-            get { return new MemberAttribute(this, "RefPartnerSideB"); }
         }
     }
 

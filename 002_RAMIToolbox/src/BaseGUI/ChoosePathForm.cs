@@ -20,8 +20,6 @@ namespace RAMIToolbox.BaseGUI
 
         private Repository _repository;
 
-        private IToolboxInfo _toolbox;
-
         private PackageProxy _chosenPackage;
 
         private bool _levelRequired;
@@ -44,7 +42,6 @@ namespace RAMIToolbox.BaseGUI
             InitializeComponent();
 
             _repository = repository;
-            _toolbox = toolbox;
             _levelRequired = levelRequired;
 
             Package rootPackage = ChoosePathLogic.FindOrCreateRootPackage(repository);
