@@ -50,12 +50,20 @@ namespace AMLEngineExtensions.Tests
             string path = Path.Combine(CaexDocumentTests.TempDir(), "Main.aml");
             var doc = CAEXDocument.New_CAEXDocument();
             doc.CAEXFile.New_ExternalReferenceHierarchy(CaexDocumentTests.DataFile("Sample.aml"), "ext");
-            doc.CAEXFile.New_InstanceHierarchy("Plant").New_InternalElement("Cell").New_InternalElement("M", true).RefBaseSystemUnitPath.Value = "ext@Units/Robot";
+            var main = doc.CAEXFile.New_InstanceHierarchy("Plant").New_InternalElement("Cell");
+            main.New_InternalElement("M", true).RefBaseSystemUnitPath.Value = "ext@Units/Robot";
+            main.New_ExternalInterface("Port", false).RefBaseClassPath.Value = "ext@Interfaces/Signal";
+            main.New_RoleRequirements("ext@Roles/Machine");
             doc.SaveToFile(path, true);
 
             var cell = CAEXDocument.LoadFromFile(path).CAEXFile.InstanceHierarchy.First.InternalElement.First;
             cell.ResolveInternalElementReferences(new List<string>());
             Assert.Equal("5", cell.InternalElement.Single().GetAttribute("Payload").Value);
+            Assert.Equal("ext@Units/Robot", cell.InternalElement.Single().RefBaseSystemUnitPath.Value);
+            Assert.Equal("In", cell.ExternalInterface.Single().GetAttribute("Direction").Value);
+            var role = cell.RoleRequirements.First;
+            Assert.Equal("ext@Roles/Machine", role.RefBaseRoleClassPath.Value);
+            Assert.Equal(new[] { "Power", "Voltage" }, role.Attribute.Select(a => a.Name.Value));
         }
 
         [Fact]

@@ -30,7 +30,7 @@ namespace CAEX_ClassModel
                 foreach (AttributeType attribute in interfaceToMergeWith.Attribute)
                 {
                     if (GetAttribute(attribute.Name.Value) == null)
-                        Insert_Attribute(new AttributeType(attribute.Node.Clone()));
+                        Insert_Attribute(new AttributeType(Node.OwnerDocument.ImportNode(attribute.Node, true)));
                 }
             }
 

@@ -523,6 +523,7 @@ namespace CAEX_ClassModel
               // The instance built from the class is the target. The element's own content
               // overrides it, including its role, because mergeRole is true.
               derivedFromClass.MergeContent(thisInternalElement, true);
+              derivedFromClass.RefBaseSystemUnitPath.Value = thisInternalElement.RefBaseSystemUnitPath.Value;
               erase.Add(thisInternalElement);
               // Resolved elements are re-added at the end (asFirst false), so their position among
               // siblings can change.
@@ -575,7 +576,8 @@ namespace CAEX_ClassModel
           {
             thisRoleRequirement.ResolveExternalInterfaceReferences();
             RoleFamilyType referencedRoleType = new RoleFamilyType(referencedRole);
-            RoleRequirementsType derivedFromRole = (RoleRequirementsType)referencedRoleType.CreateClassInstance();
+            RoleRequirementsType derivedFromRole = new RoleRequirementsType(Node.OwnerDocument.ImportNode(referencedRoleType.CreateClassInstance().Node, true));
+            derivedFromRole.RefBaseRoleClassPath.Value = thisRoleRequirement.RefBaseRoleClassPath.Value;
             derivedFromRole.MergeContent(thisRoleRequirement);
             erase.Add(thisRoleRequirement);
             insert.Add(derivedFromRole);
