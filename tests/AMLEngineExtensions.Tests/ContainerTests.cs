@@ -69,6 +69,28 @@ namespace AMLEngineExtensions.Tests
         }
 
         [Fact]
+        public void FilesOfOneNameInFoldersOfOneNameGetTheirOwnParts()
+        {
+            foreach (string folder in new[] { "a", "b" })
+            {
+                Directory.CreateDirectory(Path.Combine(dir, folder, "docs"));
+                File.WriteAllText(Path.Combine(dir, folder, "docs", "Notes.txt"), folder);
+            }
+            string plant = Path.Combine(dir, "Plant.aml");
+            File.WriteAllText(plant, File.ReadAllText(plant).Replace("Manual.txt", "a/docs/Notes.txt").Replace("Missing.txt", "b/docs/Notes.txt"));
+            var missingParts = new List<string>();
+            CAEXDocument.LoadFromFile(plant).CreateAMLSelfContainingContainerWithAllReferencesResolved(Path.Combine(dir, "Plant.amlx"), null, missingParts);
+
+            Assert.Empty(missingParts);
+            using (Package package = Package.Open(Path.Combine(dir, "Plant.amlx"), FileMode.Open, FileAccess.Read))
+            {
+                foreach (string folder in new[] { "a", "b" })
+                    using (var reader = new StreamReader(package.GetPart(new Uri("/" + folder + "/docs/Notes.txt", UriKind.Relative)).GetStream()))
+                        Assert.Equal(folder, reader.ReadToEnd());
+            }
+        }
+
+        [Fact]
         public void ResolverStreamsComeFirstAndAFailedAddLeavesNoPart()
         {
             var document = CAEXDocument.LoadFromFile(Path.Combine(dir, "Plant.aml"));

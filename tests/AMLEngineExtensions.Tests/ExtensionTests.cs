@@ -51,6 +51,8 @@ namespace AMLEngineExtensions.Tests
             Assert.True(facet.IsFacet);
             Assert.Equal(new[] { "In" }, facet.NotAssignedParentInterfaces().Select(i => i.Name()));
             Assert.Equal("1.5", facet.GetAttribute("Speed").SourceAttribute().Value);
+            // the same-named attribute of a child that is no facet is no facet attribute
+            Assert.Equal(new[] { facet.GetAttribute("Speed").Node }, Find<InternalElementType>("Plant/Cell").GetAttribute("Speed").FacetAttributes().Select(a => a.Node));
 
             var source = Find<InternalElementType>("Plant/Cell/SourceGroup");
             Assert.True(source.IsGroup);
@@ -80,6 +82,7 @@ namespace AMLEngineExtensions.Tests
             Assert.Equal("MyRoles/Robot", supported.RefRoleClassPath.Value);
 
             Assert.Equal("Props", unit.PropertySetAttributeMapping(unit.GetAttribute("Speed")).Name());
+            Assert.Equal("Props", unit.PropertySetAttributeMapping(unit.GetAttribute("Weight")).Name());
             Assert.Equal(new[] { "Props" }, unit.GetAllPropertySetElementsDeep().Select(e => e.Name()));
             Assert.Throws<ArgumentNullException>(() => cell.HasMappingToSystemUnitAttribute(null));
 
@@ -87,6 +90,10 @@ namespace AMLEngineExtensions.Tests
             cell.RoleRequirements[0].RefBaseRoleClassPath.Value = "MyRoles/Unknown";
             Assert.Equal(-1, cell.InternalElementMappsToSystemUnitClassWithAncestorRole(unit, out supported));
             Assert.Null(supported);
+            // unless a later supported role class has exactly the required path
+            unit.New_SupportedRoleClass("MyRoles/Unknown", false);
+            Assert.Equal(0, cell.InternalElementMappsToSystemUnitClassWithAncestorRole(unit, out supported));
+            Assert.Equal("MyRoles/Unknown", supported.RefRoleClassPath.Value);
         }
 
         [Fact]
@@ -106,6 +113,12 @@ namespace AMLEngineExtensions.Tests
 
             // a path difference is reported without the dictionary as well
             Assert.Equal(CaexObjectComparerResult.PathDiff, cell.CaexEquals(Find<InternalElementType>("Plant/Cell/Mirror"), false));
+
+            // an interface with an additional attribute differs, and so does its element
+            var thirdCell = Load("Extensions.aml").CAEXFile.FindFastByPath("Plant/Cell") as InternalElementType;
+            thirdCell.ExternalInterface.First.New_Attribute("Direction");
+            Assert.True(cell.InternalElementEquals(thirdCell, true).HasFlag(CaexObjectComparerResult.InternalElementDiff));
+            Assert.Equal("In", CaexObjectComparer.DifferentInterfaceClassTypes().Single().Item1.Name());
 
             CaexObjectComparer.ResetComparerResult();
             Assert.Empty(CaexObjectComparer.DifferentAttributeTypes());

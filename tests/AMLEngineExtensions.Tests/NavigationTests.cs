@@ -23,6 +23,11 @@ namespace AMLEngineExtensions.Tests
             Assert.Equal(new[] { "Robot" }, arm.GetAncestors<SystemUnitFamilyType>().Select(s => s.Name.Value));
             Assert.IsType<CAEXFileType>(file.SystemUnitClassLib.First.GetParent());
             Assert.Equal("Units/Robot/Arm", file.HierarchyPath(arm));
+            // outside any CAEX file the walk up ends at the top of the object's own tree
+            var detachedArm = new InternalElementType(arm.Node.ParentNode.CloneNode(true).SelectSingleNode("InternalElement"));
+            Assert.Equal(new[] { "Robot" }, detachedArm.GetAncestors<SystemUnitFamilyType>().Select(s => s.Name.Value));
+            Assert.Null(detachedArm.GetClassLibrary<SystemUnitClassLibType>());
+            Assert.Null(detachedArm.GetLibraryOfCaexObject());
 
             var cell = file.InstanceHierarchy.First.InternalElement.First;
             Assert.Equal(typeof(RoleRequirementsType), cell.RoleRequirements.First.Node.CAEXType());

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Xml;
 
 using CAEX_ClassModel;
+using CAEX_ClassModel.Validation;
 using Xunit;
 
 namespace AMLEngineExtensions.Tests
@@ -50,6 +52,22 @@ namespace AMLEngineExtensions.Tests
             CAEXDocument.CaexDocument(file.Node.OwnerDocument).Tables.UpdateCAEXObjectRegistration(pump, true);
             Assert.Null(file.FindFastByPath("P/Pump/Valve"));
             Assert.Equal(valve.Node, file.FindFastByPath("P/Pump2/Valve").Node);
+        }
+
+        [Fact]
+        public void MovingAKeyKeepsTheElementsRegisteredUnderTheNewKey()
+        {
+            var xml = new XmlDocument();
+            XmlElement pump = xml.CreateElement("InternalElement"), valve = xml.CreateElement("InternalElement");
+            var table = new CAEXTable<XmlElement>();
+            table.Add("P/Pump", new ElementCollection<XmlElement> { pump });
+            table.Add("P/Valve", new ElementCollection<XmlElement> { valve });
+            MethodInfo moveAll = typeof(CAEXTable<XmlElement>).GetMethod("MoveAll", BindingFlags.NonPublic | BindingFlags.Instance);
+
+            moveAll.Invoke(table, new object[] { "P/Pump", "P/Valve" });
+            Assert.Equal(new[] { valve, pump }, table["P/Valve"]);
+            moveAll.Invoke(table, new object[] { "P/Absent", "P/Valve" });
+            Assert.Equal(new[] { valve, pump }, table["P/Valve"]);
         }
 
         [Fact]

@@ -65,7 +65,7 @@ namespace AMLEngineExtensions.Tests
 
             // the obsolete check repairs every issue with the options it offers
             Dictionary<string, CAEXBasicObject> errors = null;
-            Assert.Equal(10, doc.CheckFastMultipleIDs(ref errors, true));
+            Assert.Equal(9, doc.CheckFastMultipleIDs(ref errors, true));
 
             Assert.Empty(doc.ValidateIDsAndNames());
             Assert.Equal("{" + A.ToUpper() + "}", Element(doc, "InstanceHierarchy/InternalElement[@Name='A1']").GetAttribute("ID"));

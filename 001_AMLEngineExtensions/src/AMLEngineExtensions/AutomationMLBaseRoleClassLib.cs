@@ -45,8 +45,8 @@ namespace AMLEngineExtensions
         }
 
         /// <summary>
-        /// Returns true when the role reference starts with the given path, or when the document
-        /// shows that the referenced class derives from it.
+        /// Returns true when the role reference is the given path or a path below it, or when the
+        /// document shows that the referenced class derives from it.
         /// </summary>
         public static bool IsDerivedFromRoleClass(this CAEX_ClassModel.IObjectWithRoleReference roleReference, string roleClassPath)
         {
@@ -65,9 +65,9 @@ namespace AMLEngineExtensions
                 throw new NullReferenceException("no document defined");
             }
 
-            // This is a plain prefix test and is case-sensitive, so a path such as ".../Group2"
-            // also matches Group without any lookup.
-            if (roleReference.RoleReference.StartsWith(roleClassPath))
+            // The path itself or a path below it matches without any lookup; the test is
+            // case-sensitive.
+            if (roleReference.RoleReference == roleClassPath || roleReference.RoleReference.StartsWith(roleClassPath + "/"))
             {
                 return true;
             }

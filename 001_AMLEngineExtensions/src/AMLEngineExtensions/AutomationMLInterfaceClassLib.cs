@@ -83,9 +83,8 @@ namespace AMLEngineExtensions
                 return false;
             }
 
-            // Case-sensitive prefix test; a sibling whose name extends the given path, such as
-            // ".../Order2" for Order, also matches.
-            if (interfaceClass.RefBaseClassPath.Value.StartsWith(interfaceClassPath))
+            // Case-sensitive test for the given path itself or a path below it.
+            if (interfaceClass.RefBaseClassPath.Value == interfaceClassPath || interfaceClass.RefBaseClassPath.Value.StartsWith(interfaceClassPath + "/"))
             {
                 return true;
             }

@@ -201,7 +201,9 @@ namespace AMLEngineExtensions
             if (interfaceClass.CaexEquals(compareWith, UseDictionary).HasFlag(CaexObjectComparerResult.PathDiff))
                 CaexComparedObjects[keyPair] |= CaexObjectComparerResult.InterfaceClassDiff;
 
-            if (interfaceClass.AttributesEquals(compareWith, UseDictionary).HasFlag(CaexObjectComparerResult.AttributeDiff))
+            CaexObjectComparerResult attributeEquals = interfaceClass.AttributesEquals(compareWith, UseDictionary);
+            if (attributeEquals.HasFlag(CaexObjectComparerResult.AttributeDiff)
+                || attributeEquals.HasFlag(CaexObjectComparerResult.AttributeCountDiff))
                 CaexComparedObjects[keyPair] |= CaexObjectComparerResult.InterfaceClassDiff;
 
             return CaexComparedObjects[keyPair];

@@ -50,17 +50,17 @@ namespace AMLEngineExtensions
                                       vElem.CAEXElement);
             }
 
-            // The summary line is itself added to the list, so the returned count includes it when
-            // repairing.
-            if ((IDAndNameErrorList.Count() > 0) && autoRepair)
+            // The summary line is added to the list when repairing, but is not counted.
+            int issueCount = IDAndNameErrorList.Count();
+            if ((issueCount > 0) && autoRepair)
             {
-                AddErrorToIDErrorList(IDAndNameErrorList, "Result: " + IDAndNameErrorList.Count.ToString() + 
+                AddErrorToIDErrorList(IDAndNameErrorList, "Result: " + issueCount.ToString() + 
                     " issues ID issues are found. Most of them are automatically repaired in memory."
                     , null);
             }
 
 
-            return IDAndNameErrorList.Count();
+            return issueCount;
         }
 
         /// <summary>

@@ -106,11 +106,10 @@ namespace AMLEngineExtensions
                 throw new ArgumentNullException("attribute");
             if (!attribute.Name.Exists())
                 throw new ArgumentException("attribute input parameter has no value for name");
-            // Only the first AttributeNameMapping of each MappingObject is checked. A match in a
-            // later entry of the same mapping object is ignored.
+            // Every AttributeNameMapping of each MappingObject is checked.
             return internalElement.MappingObject.Exists && 
                 internalElement.MappingObject.Cast<MappingType>().Any(
-                    mappingObject => mappingObject.AttributeNameMapping.Exists && mappingObject.AttributeNameMapping[0].SystemUnitAttributeName.Exists() && mappingObject.AttributeNameMapping[0].SystemUnitAttributeName.Value == attribute.Name.Value);
+                    mappingObject => mappingObject.AttributeNameMapping.Any(nameMapping => nameMapping.SystemUnitAttributeName.Exists() && nameMapping.SystemUnitAttributeName.Value == attribute.Name.Value));
         }
 
 
@@ -207,10 +206,10 @@ namespace AMLEngineExtensions
                             {
                                 refRoleFamily = internalElement.RoleRequirements[0].getReferencedRoleClass(rolePath);
                                 // If the required role class cannot be resolved, no ancestor
-                                // comparison is possible, so the method returns -1 at once, even
-                                // if a later supported role would have matched the path exactly.
+                                // comparison is possible, so only a later exact path match can
+                                // still be found.
                                 if (null == refRoleFamily)
-                                    return -1;
+                                    continue;
                             }
                             // The hierarchy queue is rebuilt for each supported role because the
                             // loop below consumes it with Dequeue. Entries come out closest first,

@@ -328,15 +328,14 @@ namespace AMLEngineExtensions
             CAEXBasicObject node = obj;
 
             // The loop stops after the CAEXFileType is reached, and it is yielded only if it is a
-            // T. If GetParent returns null before a CAEXFileType is reached, the next call is made
-            // on null.
+            // T. It also stops when GetParent returns null before a CAEXFileType is reached.
             do
             {
                 node = node.GetParent();
                 if ((node != null) && (node is T))
                     yield return (T)node;
 
-            } while (!(node is CAEXFileType));
+            } while (node != null && !(node is CAEXFileType));
         }
 
         /// <summary>
@@ -358,7 +357,7 @@ namespace AMLEngineExtensions
                 if (node is T)
                     return CreateCAEXWrapper<T>(node.Node);
 
-            } while (!(node is CAEXFileType));
+            } while (node != null && !(node is CAEXFileType));
 
             return null;
         }
@@ -442,7 +441,7 @@ namespace AMLEngineExtensions
                 {
                     return (InstanceHierarchyType)node;
                 }
-            } while (!(node is CAEXFileType));
+            } while (node != null && !(node is CAEXFileType));
 
             return null;
         }

@@ -165,6 +165,7 @@ namespace AML.Container
                         dataStream,
                         partUri,
                         root);
+                    dataStream.Dispose();
                 }
 
                 if (dataStream == null || !saved)
@@ -358,7 +359,7 @@ namespace AML.Container
                 return name;
             }
             string newName = node1.Parent.Name + "/" + name;
-            if (node1.Parent == node2.Parent)
+            if (node1.Parent.Name == node2.Parent.Name)
             {
                 return GetUniqueName(node1.Parent, node2.Parent, newName);
             }

@@ -124,8 +124,8 @@ namespace CAEX_ClassModel.AutomationMLObjects
 		}
 
 		/// <summary>
-		/// Only direct internal element children of the owning system unit class are searched, and
-		/// only their top-level attributes. Nested attributes with the same name are not returned.
+		/// Only direct facet children of the owning system unit class are searched, and only their
+		/// top-level attributes. Nested attributes with the same name are not returned.
 		/// </summary>
 		public static IEnumerable<AttributeType> FacetAttributes(this AttributeType sourceAttribute)
 		{
@@ -138,7 +138,7 @@ namespace CAEX_ClassModel.AutomationMLObjects
 			{
 				yield break;
 			}
-			foreach (InternalElementType child in parent.InternalElementChildren())
+			foreach (InternalElementType child in parent.InternalElementChildren().Where(c => c.IsFacet))
 			{
 				foreach (AttributeType attribute in child.Attributes())
 				{

@@ -172,13 +172,18 @@ namespace CAEX_ClassModel.Validation
 				{
 					if (elements != null)
 					{
-						this[newKey] = elements;
+						// Elements already registered under the new key are kept.
+						ElementCollection<T> existing;
+						if (this.TryGetValue(newKey, out existing))
+							existing.AddRange(elements);
+						else
+							this[newKey] = elements;
 						// Moved references point at the old path and are marked invalid.
 						if (typeof(T) == typeof(ReferenceElement)) //Invalidate the reference elements
 							foreach (ReferenceElement element in elements.Cast<ReferenceElement>())
 								element.IsValid = false;
 					}
-					else
+					else if (!this.ContainsKey(newKey))
 						this[newKey] = new ElementCollection<T>();
 				}
 			}

@@ -311,10 +311,10 @@ namespace CAEX_ClassModel.Validation
 
                         string correctedPath = path;
 
-                        // The loop runs at most twice, since r steps by 2 and stops at 2; the
-                        // first pass brackets segments holding '@', '.' or ':', and the second,
-                        // reached only when nothing matched, drops '@' from the set first.
-                        for (int r = 0; r < 2; r++, r++)
+                        // The loop runs at most twice; the first pass brackets segments holding
+                        // '@', '.' or ':', and the second, reached only when nothing matched,
+                        // starts again from the path with '@' dropped from the set.
+                        for (int r = 0; r < 2; r++)
                         {
                             for (int p = 0; p < pathPart.Length; p++)
                             {
@@ -340,7 +340,10 @@ namespace CAEX_ClassModel.Validation
                                 break;
 
                             if (r == 0)
+                            {
                                 needToMach.Remove('@');
+                                correctedPath = path;
+                            }
                         }
                     }
 

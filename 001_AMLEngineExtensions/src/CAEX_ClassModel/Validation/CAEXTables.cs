@@ -167,11 +167,9 @@ namespace CAEX_ClassModel.Validation
                 else if (schema.GetAttributeValue("SchemaVersion") != "2.15" )
                 {
                     ValidationKey key = new ValidationKey(INVALIDSCHEMAKEY, ValidationTypeEnum.AutomationMLMetaDataValidation);
-                    // This issue is attached to the first stored element for SchemaVersion, which
-                    // is the CAEXFile element found above only if it comes first in the list. The
-                    // repair option is None, so a wrong version is reported but no repair is
-                    // offered.
-                    ValidationElement vaild = new ValidationElement(MetaDataTable["SchemaVersion"][0], key)
+                    // This issue is attached to the CAEXFile element found above. The repair
+                    // option is None, so a wrong version is reported but no repair is offered.
+                    ValidationElement vaild = new ValidationElement(schema, key)
                     {ValidatedAttribute = "SchemaVersion", AvailableRepairOptions = RepairTypeEnum.None};
                     yield return vaild;
                 }
