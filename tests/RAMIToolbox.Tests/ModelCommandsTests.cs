@@ -76,6 +76,33 @@ namespace RAMIToolbox.Tests
         }
 
         [Fact]
+        public void ExportMetamodelToAML_GivesALeafConceptItsInheritedAttributesAndItsAncestorsLibrary()
+        {
+            using (var host = new AddinHost(@"<Model><Package Name=""DIAMOND Common Concept Model""><Package Name=""Plant"">
+                <Package Name=""concepts""><Element Name=""Machine"" Type=""Class"" Stereotype=""RAMI::concept"" Alias=""Resource"" ElementID=""1""/></Package>
+                <Package Name=""properties""><Element Name=""Speed"" Type=""Class"" Stereotype=""RAMI::property"" ElementID=""2""><Connector Type=""Aggregation"" Stereotype=""RAMI::is contained"" SupplierID=""1""/></Element></Package>
+                </Package><Package Name=""Shop"">
+                <Package Name=""concepts""><Element Name=""Lathe"" Type=""Class"" Stereotype=""RAMI::concept"" ElementID=""3""><Connector Type=""Generalization"" Stereotype=""RAMI::derivation"" SupplierID=""1""/></Element></Package>
+                </Package></Package></Model>"))
+            using (var file = DesktopFile.OnDesktop("Plant.aml"))
+            {
+                Dialogs.Answer(f => JobDialogs.ChooseFile(f, file.Path));
+
+                host.Addin.EA_MenuClick(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuExportAMLMetamodel);
+
+                var aml = XDocument.Parse(file.Text).Descendants().ToList();
+                XElement Named(string element, string name) => aml.Single(e => e.Name.LocalName == element && (string)e.Attribute("Name") == name);
+                // Lathe of Shop derives from Machine of Plant: its classes are in Plant's libraries, with Machine's Speed.
+                var lathe = Named("SystemUnitClassLib", "DiamantSystemUnitClassLib").Elements().Single(e => (string)e.Attribute("Name") == "Lathe");
+                var instance = lathe.Elements().Single(e => e.Name.LocalName == "InternalElement");
+                Assert.All(new[] { lathe, instance }, e => Assert.Contains(e.Elements(), a => (string)a.Attribute("RefAttributeType") == "PlantAttributeTypeLib/SpeedAttributeType"));
+                Assert.Equal("PlantRoleClassLib/MachineRoleClass/LatheRoleClass", (string)lathe.Elements().Single(e => e.Name.LocalName == "SupportedRoleClass").Attribute("RefRoleClassPath"));
+                Assert.Equal("PlantRoleClassLib", (string)Named("RoleClass", "LatheRoleClass").Parent.Parent.Attribute("Name"));
+                Assert.Equal("PlantSystemUnitClassLib/Lathe", (string)instance.Attribute("RefBaseSystemUnitPath"));
+            }
+        }
+
+        [Fact]
         public void SearchComponent_GivesTheTracedElementTheCatalogueEngineClosestInSpeedWithinThePower()
         {
             using (var host = new AddinHost(@"<Model><Package Name=""Plant"">
@@ -91,7 +118,48 @@ namespace RAMIToolbox.Tests
 
                 var motor = host.Repository.GetElementByID(8);
                 Assert.Equal("Engine 4P 2.2 kW", motor.Name);
-                Assert.Equal(new[] { "1455", 2.2.ToString(), "100" }, motor.TaggedValues.Cast<EA.TaggedValue>().Select(t => t.Value));
+                Assert.Equal(new[] { "1455", "2.2", "100" }, motor.TaggedValues.Cast<EA.TaggedValue>().Select(t => t.Value));
+            }
+        }
+
+        [Fact]
+        public void SearchComponent_KeepsTheDefaultsForEmptyTags()
+        {
+            using (var host = new AddinHost(@"<Model><Package Name=""Plant"">
+                <Element Name=""Drive"" Type=""Class"" Stereotype=""RAMI::Functional Group"">
+                  <TaggedValue Name=""Speed max (rpm)"" Value=""""/><TaggedValue Name=""Power max (kW)"" Value=""""/>
+                  <Connector Type=""Abstraction"" Stereotype=""trace"" SupplierID=""8""/></Element>
+                <Element Name=""Motor"" Type=""Class"" ElementID=""8""><TaggedValue Name=""Speed max (rpm)"" Value=""""/>
+                  <TaggedValue Name=""Power max (kW)"" Value=""""/><TaggedValue Name=""Height"" Value=""""/></Element></Package></Model>"))
+            {
+                host.Select("Plant/Drive");
+
+                host.Addin.EA_MenuClick(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuSearchComponent);
+
+                // Speed 0 and no power limit: the slowest engine of the catalogue.
+                Assert.Equal("Engine 6P 3 kW", host.Repository.GetElementByID(8).Name);
+            }
+        }
+
+        [Theory]
+        [InlineData("0.5", @"<Connector Type=""Abstraction"" Stereotype=""trace"" SupplierID=""8""/>", "No engine within the power limit found!")]
+        [InlineData("3", "", "No trace to a target element found!")]
+        public void SearchComponent_LeavesTheTargetAsItIsWithoutAFittingEngineOrATrace(string power, string trace, string expectedMessage)
+        {
+            using (var host = new AddinHost(@"<Model><Package Name=""Plant"">
+                <Element Name=""Drive"" Type=""Class"" Stereotype=""RAMI::Functional Group"">
+                  <TaggedValue Name=""Speed max (rpm)"" Value=""1500""/><TaggedValue Name=""Power max (kW)"" Value=""" + power + @"""/>" + trace + @"</Element>
+                <Element Name=""Motor"" Type=""Class"" ElementID=""8""><TaggedValue Name=""Speed max (rpm)"" Value=""""/>
+                  <TaggedValue Name=""Power max (kW)"" Value=""""/><TaggedValue Name=""Height"" Value=""""/></Element></Package></Model>"))
+            {
+                host.Select("Plant/Drive");
+                string message = null;
+                Dialogs.Answer(f => (message = JobDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
+
+                host.Addin.EA_MenuClick(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuSearchComponent);
+
+                Assert.Equal(expectedMessage, message);
+                Assert.Equal("Motor", host.Repository.GetElementByID(8).Name);
             }
         }
 

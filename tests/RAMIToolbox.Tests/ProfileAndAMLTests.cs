@@ -123,6 +123,12 @@ namespace RAMIToolbox.Tests
                 Assert.Contains(press.Elements.Cast<EA.Element>(), e => e.Name == "Valve");
                 var synchronized = Named(XDocument.Parse(output.Text), "InternalElement", "Press");
                 Assert.Equal(new[] { "Ram", "Valve" }, synchronized.Elements("InternalElement").Select(e => (string)e.Attribute("Name")).OrderBy(n => n));
+
+                // Synchronizing again with that file finds both parts, Ram of the package by its aggregation.
+                File.Copy(DesktopAml, file.Path, true);
+                Run("Synchronize model with AutomationML file", f => JobDialogs.ChooseFile(f, file.Path));
+                press.Elements.Refresh();
+                Assert.Equal(new[] { "In", "Valve" }, press.Elements.Cast<EA.Element>().Select(e => e.Name).OrderBy(n => n));
             }
         }
 

@@ -341,12 +341,21 @@ namespace RAMIToolbox.Functions.AutomationML
             foreach(InternalElementType ie_children in ie.InternalElement)
             {
                 Element target = null;
-                // Existing children are matched by name among the block's own elements; if several
-                // match, the last one wins.
+                // Existing children are matched by name among the block's own elements and its
+                // aggregated parts; if several match, the last one wins.
                 foreach (EA.Element e in ih.Elements)
                 {
                     if (ie_children.Name.Value == e.Name)
                         target = e;
+                }
+                foreach (EA.Connector con in ih.Connectors)
+                {
+                    if (con.Type == "Aggregation" && con.SupplierID == ih.ElementID)
+                    {
+                        EA.Element a = repository.GetElementByID(con.ClientID);
+                        if (ie_children.Name.Value == a.Name)
+                            target = a;
+                    }
                 }
                 // Only missing blocks get attributes, ports and an aggregation. An existing block
                 // is left unchanged.

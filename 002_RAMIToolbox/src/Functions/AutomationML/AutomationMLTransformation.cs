@@ -6,6 +6,7 @@ using System.Xml;
 using EA;
 using System.Globalization;
 using System.Collections.Generic;
+using System.Windows.Forms;
 
 namespace RAMIToolbox.Functions.AutomationML
 {
@@ -95,25 +96,25 @@ namespace RAMIToolbox.Functions.AutomationML
                     }
 
                     
-                    // These defaults stay in place when the tags are absent. A rotation of 0 then
-                    // favours the slowest engine.
+                    // These defaults stay in place when the tags are absent or empty. A rotation of
+                    // 0 then favours the slowest engine.
                     int rotation = 0;
                     double power = 0;
                     foreach (TaggedValue tav in elem.TaggedValues)
                     {
-                        if (tav.Name == "Speed max (rpm)")
+                        if (tav.Name == "Speed max (rpm)" && tav.Value != "")
                         {
                             rotation = Convert.ToInt32(tav.Value);
                         }
-                        if (tav.Name == "Power max (kW)")
+                        if (tav.Name == "Power max (kW)" && tav.Value != "")
                         {
                             power = Convert.ToDouble(tav.Value, provider);
                         }
                     }
 
                     
-                    // A power of 0 means the tag was missing or zero, and then every engine stays
-                    // a candidate. Otherwise, engines whose power exceeds the limit are removed
+                    // A power of 0 means the tag was missing, empty or zero, and then every engine
+                    // stays a candidate. Otherwise, engines whose power exceeds the limit are removed
                     // from engineSpeed only. The power and height dictionaries keep them, which is
                     // harmless because lookups use the chosen key.
                     if (power != 0)
@@ -144,6 +145,17 @@ namespace RAMIToolbox.Functions.AutomationML
                         }
                     }
 
+                    if (c == null)
+                    {
+                        MessageBox.Show("No trace to a target element found!");
+                        return;
+                    }
+                    if (item.Key == null)
+                    {
+                        MessageBox.Show("No engine within the power limit found!");
+                        return;
+                    }
+
                     Element e1 = Repository.GetElementByID(c.SupplierID);
                     e1.Name = item.Key;
 
@@ -155,7 +167,7 @@ namespace RAMIToolbox.Functions.AutomationML
                     e1.TaggedValues.Refresh();
 
                     TaggedValue modPowerMax = e1.TaggedValues.GetByName("Power max (kW)");                    
-                    modPowerMax.Value = enginePower[item.Key].ToString();
+                    modPowerMax.Value = enginePower[item.Key].ToString(provider);
                     modPowerMax.Update();
                     e1.TaggedValues.Refresh();
 

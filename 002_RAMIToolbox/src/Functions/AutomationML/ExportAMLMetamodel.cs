@@ -418,7 +418,6 @@ namespace RAMIToolbox.Functions.AutomationML
             // tree. Only leaves get an entry in the shared library.
             bool isSubRole = true;
             //add the children via contain relations
-            attributes = new List<String>();
             foreach (Connector relation in element.Connectors)
             {
                 // For "is contained", the client is the contained element. It is exported as an
@@ -476,9 +475,9 @@ namespace RAMIToolbox.Functions.AutomationML
                 // A fresh GUID is generated on every export, so InternalElement IDs differ between
                 // runs. Class IDs reuse the element GUIDs and stay stable.
                 comelem.SetAttribute("ID", Guid.NewGuid().ToString());
-                // Points to the package's own SystemUnitClass for this element. That class is
-                // named element.Name, without a suffix.
-                comelem.SetAttribute("RefBaseSystemUnitPath", temp.Name + "SystemUnitClassLib/" + element.Name);
+                // Points to this element's SystemUnitClass in the library of the package being
+                // exported, where it was placed. That class is named element.Name, without a suffix.
+                comelem.SetAttribute("RefBaseSystemUnitPath", diagramName + "SystemUnitClassLib/" + element.Name);
                 XmlNode irnode = comnode.AppendChild(comelem);
                 comelem = doc.CreateElement("Attribute");
                 comelem.SetAttribute("Name", "Name");
@@ -505,12 +504,12 @@ namespace RAMIToolbox.Functions.AutomationML
                     comelem = doc.CreateElement("Attribute");
                     comelem.SetAttribute("Name", attr + "AttributeType");
                     comelem.SetAttribute("AttributeDataType", "xs:string");
-                    comelem.SetAttribute("RefAttributeType", temp.Name + "AttributeTypeLib/" + attr + "AttributeType");
+                    comelem.SetAttribute("RefAttributeType", diagramName + "AttributeTypeLib/" + attr + "AttributeType");
                     comnode.AppendChild(comelem);
                     comelem = doc.CreateElement("Attribute");
                     comelem.SetAttribute("Name", attr + "AttributeType");
                     comelem.SetAttribute("AttributeDataType", "xs:string");
-                    comelem.SetAttribute("RefAttributeType", temp.Name + "AttributeTypeLib/" + attr + "AttributeType");
+                    comelem.SetAttribute("RefAttributeType", diagramName + "AttributeTypeLib/" + attr + "AttributeType");
                     irnode.AppendChild(comelem);
                 }
 
@@ -678,23 +677,11 @@ namespace RAMIToolbox.Functions.AutomationML
 
         /// <summary>
         /// Returns "&lt;TopPackage&gt;RoleClassLib/" followed by the derivation chain from the root
-        /// ancestor down to this element. For example, if C derives from B, B from A, and C is in
+        /// ancestor down to this element. For example, if C derives from B, B from A, and A is in
         /// package P, the result is "PRoleClassLib/ARoleClass/BRoleClass/CRoleClass".
         /// </summary>
         private String calculaterefPath(Element element)
         {
-            Package temp = repo.GetPackageByID(element.PackageID);
-            Package roottemp = null;
-            while (true)
-            {
-                roottemp = repo.GetPackageByID(temp.ParentID);
-                if (roottemp.Name == "DIAMOND Common Concept Model")
-                {
-                    break;
-                }
-                temp = roottemp;
-            }
-            string rootname = temp.Name;
             string refPath = element.Name + "RoleClass";
             // Walks up one supplier per pass and stops once an element has no outgoing derivation.
             // If an element has several, each pass prepends all of them, but only the last one is
@@ -718,8 +705,20 @@ namespace RAMIToolbox.Functions.AutomationML
                 }
                 tmpelement = element;
             } while (restart);
-            // The library prefix comes from the starting element's package, not from the
-            // ancestors' packages.
+            // The library prefix comes from the root ancestor's package, whose library holds the
+            // whole chain.
+            Package temp = repo.GetPackageByID(element.PackageID);
+            Package roottemp = null;
+            while (true)
+            {
+                roottemp = repo.GetPackageByID(temp.ParentID);
+                if (roottemp.Name == "DIAMOND Common Concept Model")
+                {
+                    break;
+                }
+                temp = roottemp;
+            }
+            string rootname = temp.Name;
             refPath = rootname + "RoleClassLib/" + refPath;
             return refPath;
         }

@@ -76,12 +76,13 @@ namespace RAMIToolbox.Functions.Transformation
                             Element ModeTo = Repository.GetElementByID(item.ClientID);
                             if (ModeTo.Stereotype == "Countermeasure")
                             {
-                                // Every countermeasure gets the same box, l=400..500 on the first
-                                // row, so several of them overlap.
+                                // Countermeasures go on the first row, 250 right of x; each one
+                                // moves x on by 150, so the next one gets its own box.
                                 coords = string.Format("l={0};r={1};t={2};b={3};", x + 250, x + 350, y - 150, y - 50);
                                 var diagCons1 = composite.DiagramObjects.AddNew(coords, "");
                                 diagCons1.ElementID = ModeTo.ElementID;
                                 diagCons1.Update();
+                                x = x + 150;
                                 element = ModeTo;
                             }
                         }
