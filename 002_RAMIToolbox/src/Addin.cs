@@ -459,10 +459,12 @@ namespace RAMIToolbox {
                     case "relation":
                         RAMIToolbox.BaseGUI.ChooseValuefromListForm relationform = new RAMIToolbox.BaseGUI.ChooseValuefromListForm(Model.AMLConstants.AMLInterfaceClasses, ParentElemt, true);
                         relationform.ShowDialog();
+                        relationform.Dispose();
                         break;
                     case "concept":
                         RAMIToolbox.BaseGUI.ChooseValuefromListForm roleform = new RAMIToolbox.BaseGUI.ChooseValuefromListForm(Model.AMLConstants.AMLRoleClasses, ParentElemt, true);
                         roleform.ShowDialog();
+                        roleform.Dispose();
                         // A new concept gets its own composite diagram named after it.
                         EA.Diagram newCCCDiag = ((EA.Diagram)(ParentElemt.Diagrams.AddNew(ParentElemt.Name, "RAMI Diagrams::DIAMOND Common Concept Model")));
                         // The diagram is saved before its GUID is used to link it as the element's
@@ -483,12 +485,14 @@ namespace RAMIToolbox {
                     case "property":
                         RAMIToolbox.BaseGUI.ChooseValuefromListForm attrform = new RAMIToolbox.BaseGUI.ChooseValuefromListForm(Model.AMLConstants.AMLAttributeTypes, ParentElemt, true);
                         attrform.ShowDialog();
+                        attrform.Dispose();
                         break;
                     default:
                         break;
                 }
             }
-            catch (System.Exception) {
+            catch (System.Exception exception) {
+                this.Logger.Error("!! Exception at " + this.Info.GetCurrentMethod() + ": " + exception.Message + " !!");
             }
         }
         

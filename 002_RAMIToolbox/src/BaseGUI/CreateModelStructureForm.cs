@@ -71,6 +71,7 @@ namespace RAMIToolbox.BaseGUI
                 dialogResult = choosePathForm.ShowDialog();
             }
             catch (ObjectDisposedException) { }
+            choosePathForm.Dispose();
             if (dialogResult != DialogResult.None && dialogResult == DialogResult.OK && newPackageProxy != null)
             {
                 _entryPackage = newPackageProxy;

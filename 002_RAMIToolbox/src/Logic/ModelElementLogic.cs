@@ -34,9 +34,8 @@ namespace RAMIToolbox.Logic
             var package = root.Packages.Cast<Package>().FirstOrDefault(p => p.Name == packageName) ?? root.Packages.AddNew(packageName, "Nothing") as Package;
             if (package != null)
                 package.Update();
-            // The condition is true for any non-null stereotype, including an empty one, so the
-            // stereotype is overwritten even for an existing package.
-            if (stereotype != null || stereotype == "")
+            // An empty or null stereotype leaves the package's stereotype as it is.
+            if (stereotype != null && stereotype != "")
             {
                 package.StereotypeEx = stereotype;
                 if (package != null)

@@ -133,9 +133,9 @@ namespace RAMIToolbox.Functions.Choose_Path
                 return false;
 
             EA.IDualPackage currentPackage = package;
-            // The ParentID test reads the start package, not the current one, so the walk ends
-            // only by the stereotype check or a null result.
-            while (currentPackage != null && package.ParentID != 0)
+            // The walk ends at the first package without a RAMI stereotype or at a package
+            // without a parent.
+            while (currentPackage != null)
             {
                 if (!RAMIConstants.RAMIPackageStereotypes.Contains(currentPackage.StereotypeEx))
                 {
@@ -143,7 +143,7 @@ namespace RAMIToolbox.Functions.Choose_Path
                 }
 
                 modelpackages.Add(currentPackage.StereotypeEx, currentPackage.PackageGUID);
-                currentPackage = repository.GetPackageByID(currentPackage.ParentID);
+                currentPackage = currentPackage.ParentID != 0 ? repository.GetPackageByID(currentPackage.ParentID) : null;
             }
 
             return true;

@@ -47,9 +47,9 @@ namespace RAMIToolbox.Functions.Create_Model_Structure
                 // determine the name of the current layer package
                 string packageName = "";
 
-                // if the textbox is empty, use the standard long name
+                // if the textbox is empty, use the standard long name, or the level text if none exists
                 if (aPair.TextBoxPackageName.Text != "") packageName = aPair.TextBoxPackageName.Text;
-                else RAMIConstants.RAMIHierarchyLevelsLongNames.TryGetValue(aPair.LevelText, out packageName);
+                else if (!RAMIConstants.RAMIHierarchyLevelsLongNames.TryGetValue(aPair.LevelText, out packageName)) packageName = aPair.LevelText;
 
                 // apply stereotype
                 EA.Package levelPackage = currentPackage.Packages.AddNew(packageName, EA.ObjectType.otPackage.ToString());
