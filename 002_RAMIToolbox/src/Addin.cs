@@ -360,7 +360,7 @@ namespace RAMIToolbox {
         public void EA_OnPostOpenDiagram(EA.Repository repository, int diagramId) {
             this._commandHandler.IsCurrentDiagramOpen = true;
             repository.GetContextItemType();
-            EA.Diagram diag = ((EA.Diagram)(repository.GetContextObject()));
+            EA.Diagram diag = repository.GetDiagramByID(diagramId);
             EA.Package parentPackage = repository.GetPackageByID(diag.PackageID);
             string activeLevel = "";
             string activeParameter = "";

@@ -50,6 +50,9 @@ namespace EA
         public Package GetPackageByID(int packageId) =>
             PackageList.FirstOrDefault(p => p.PackageID == packageId) ?? throw new ArgumentException("Can't find package with ID " + packageId);
 
+        public Diagram GetDiagramByID(int diagramId) =>
+            DiagramList.FirstOrDefault(d => d.DiagramID == diagramId) ?? throw new ArgumentException("Can't find diagram with ID " + diagramId);
+
         public Package GetPackageByGuid(string guid) =>
             PackageList.FirstOrDefault(p => p.PackageGUID == guid) ?? throw new ArgumentException("Can't find package with GUID " + guid);
 
