@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using RAMIToolbox.Logic;
 using Toolbox.Core.Logic;
@@ -64,6 +65,35 @@ namespace RAMIToolbox.Tests
                 MatrixLogic.RemoveExistingMatrixFromDiagram(host.Repository, diagram.DiagramID, diagram.DiagramGUID);
                 Assert.Equal("", MatrixLogic.CheckForExistingMatrix(host.Repository, diagram.DiagramGUID));
                 Assert.Equal("Not in Matrix!", MatrixLocation(host, StationLayers + "Function Layer/Weld"));
+            }
+        }
+
+        [Fact]
+        public void DBLogic_LocatesTheElementOnEachDiagramInThatDiagramsMatrix()
+        {
+            using (var host = new AddinHost(Model.Replace("</Diagram>", @"</Diagram>
+        <Diagram Name=""Sketch"" Type=""RAMI Layers::RAMI Function Layer"">
+          <DiagramObject ElementID=""20"" Position=""l=400;r=500;t=430;b=470;""/>
+        </Diagram>")))
+            {
+                MatrixLogic.CreateMatrixInDiagram(host.Repository, host.Diagram(StationLayers + "Function Layer/Functions"), "RAMIFunctionLayerMatrix");
+                var messages = new List<string>();
+                Dialogs.Answer(f =>
+                {
+                    var text = JobDialogs.MessageText(f);
+                    if (text == null)
+                        return false;
+                    messages.Add(text);
+                    return Dialogs.Click(f, "OK") && messages.Count == 2;
+                });
+                host.Select(StationLayers + "Function Layer/Weld");
+
+                DBLogic.SearchMatrixLocation(host.Repository);
+
+                // The sketch has no matrix of its own.
+                Assert.Equal(new[] { "Type / Maintenance Usage\nStation", "Not in Matrix!" }, messages);
+                // An element on no diagram is in no matrix.
+                Assert.Equal("Not in Matrix!", MatrixLocation(host, DeviceLayers + "Function Layer/Measure"));
             }
         }
 

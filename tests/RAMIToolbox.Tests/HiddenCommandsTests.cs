@@ -18,9 +18,12 @@ namespace RAMIToolbox.Tests
             using (var host = new AddinHost(@"<Model><Package Name=""Factory"">
                 <Element Name=""Production"" Type=""Class"" Stereotype=""BusinessEntity""><TaggedValue Name=""Employees"" Value=""12""/></Element>
                 <Element Name=""Office"" Type=""Class"" Stereotype=""BusinessEntity""><TaggedValue Name=""Employees"" Value=""36""/></Element>
+                <Element Name=""Visitor"" Type=""Class"" Stereotype=""BusinessEntity""/>
+                <Element Name=""Guest"" Type=""Class"" Stereotype=""BusinessEntity""><TaggedValue Name=""Employees"" Value=""some""/></Element>
                 <Element Name=""Data"" Type=""Note""><TaggedValue Name=""Downtime"" Value=""20""/><TaggedValue Name=""EMR"" Value=""5%""/></Element>
                 <Package Name=""Line""><Element Name=""Mill"" Type=""Activity""><TaggedValue Name=""Time"" Value=""30""/></Element>
-                  <Element Name=""Drill"" Type=""Activity""><TaggedValue Name=""Time"" Value=""15""/></Element></Package></Package></Model>"))
+                  <Element Name=""Drill"" Type=""Activity""><TaggedValue Name=""Time"" Value=""15""/></Element></Package></Package>
+                <Package Name=""Yard""><Element Name=""Load"" Type=""Activity""><TaggedValue Name=""Time"" Value=""10""/></Element></Package></Model>"))
             {
                 host.Select("Factory");
                 string message = null;
@@ -29,6 +32,14 @@ namespace RAMIToolbox.Tests
                 host.Addin.ExecuteCommand(Resources.MenuCalculateKPI, "");
 
                 Assert.Equal("Number of operators in the factory: 25%\nE2E production time: 45 min\nEmergency Maintenance Rate: 5%\nDowntime: 20 min", message);
+
+                // A package without any BusinessEntity has no operators.
+                host.Select("Yard");
+                Dialogs.Answer(f => (message = JobDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
+
+                host.Addin.ExecuteCommand(Resources.MenuCalculateKPI, "");
+
+                Assert.Equal("Number of operators in the factory: 0%\nE2E production time: 10 min\nEmergency Maintenance Rate: \nDowntime:  min", message);
             }
         }
 
@@ -62,12 +73,21 @@ namespace RAMIToolbox.Tests
                   <Element Name=""Oven"" Type=""Class"" Stereotype=""Machine""><TaggedValue Name=""Group"" Value=""3""/></Element></Package></Package></Model>"))
             using (var script = new DesktopFile(@"C:\Users\user01\Desktop\\initialize_env.py",
                 "n = CREATEACTUALNUMBER\norder = [CREATEORDERCOUNT]\ngroups = CREATENUMBEROFGROUPS\n"))
+            using (new DesktopFile(@"C:\Users\user01\Desktop\\initialize_env_template.py", null))
             {
                 host.Select("Factory");
 
                 host.Addin.ExecuteCommand(Resources.MenuScheduleProduction, "");
 
                 Assert.Equal("n = 4\norder = [[0, 1], [2], [3]]\ngroups = [2, 2, 1, 3]\n", script.Text);
+
+                // Run again after the group 2 machines moved to group 1: the script gets the new groups.
+                host.Element("Factory/Press").TaggedValues.GetByName("Group").Value = "1";
+                host.Element("Factory/Hall/Lathe").TaggedValues.GetByName("Group").Value = "1";
+
+                host.Addin.ExecuteCommand(Resources.MenuScheduleProduction, "");
+
+                Assert.Equal("n = 4\norder = [[], [0, 1, 2], [3]]\ngroups = [1, 1, 1, 3]\n", script.Text);
             }
         }
 
@@ -78,14 +98,18 @@ namespace RAMIToolbox.Tests
                 <Element Name=""M1"" Type=""Class"" Stereotype=""Machine""><Connector Type=""Abstraction"" Stereotype=""trace"" SupplierID=""8""/></Element>
                 <Element Name=""Press"" Type=""Class"" ElementID=""8""><Attribute Name=""Length"" Type=""int"" Default=""347""/>
                   <Attribute Name=""Width"" Type=""int"" Default=""121""/><Attribute Name=""Clearance X"" Type=""int"" Default=""50""/>
-                  <Attribute Name=""Clearance Y"" Type=""int"" Default=""60""/></Element></Package></Model>"))
+                  <Attribute Name=""Clearance Y"" Type=""int"" Default=""60""/></Element>
+                <Element Name=""M2"" Type=""Class"" Stereotype=""Machine""><Connector Type=""Abstraction"" Stereotype=""trace"" SupplierID=""9""/></Element>
+                <Element Name=""Saw"" Type=""Class"" ElementID=""9""><Attribute Name=""Length"" Type=""int"" Default=""200""/>
+                  <Attribute Name=""Width"" Type=""int"" Default=""100""/></Element></Package></Model>"))
             using (var csv = new DesktopFile(@"C:\Users\user01\Desktop\\test.csv", null))
             {
                 host.Select("Factory");
 
                 host.Addin.ExecuteCommand(Resources.MenuLayoutOptimization, "");
 
-                Assert.Equal("1,347,121,50,60,350 x 130", csv.Text.TrimEnd());
+                // The saw has no clearances: its fields stay empty.
+                Assert.Equal("1,347,121,50,60,350 x 130\n2,200,100,,,210 x 110", csv.Text.TrimEnd().Replace("\r", ""));
             }
         }
 
@@ -94,7 +118,8 @@ namespace RAMIToolbox.Tests
         {
             using (var host = new AddinHost(@"<Model><Package Name=""Factory"">
                 <Element Name=""Pump"" Type=""Class"" Stereotype=""Machine""><TaggedValue Name=""PA"" Value=""1""/><Connector Type=""Dependency"" SupplierID=""8""/></Element>
-                <Element Name=""Sensor"" Type=""Class"" ElementID=""8""><TaggedValue Name=""Min"" Value=""2""/><TaggedValue Name=""Max"" Value=""9""/></Element></Package></Model>"))
+                <Element Name=""Sensor"" Type=""Class"" ElementID=""8""><TaggedValue Name=""Min"" Value=""2""/><TaggedValue Name=""Max"" Value=""9""/></Element></Package>
+                <Package Name=""Store""><Element Name=""Crane"" Type=""Class"" Stereotype=""Machine""/></Package></Model>"))
             using (var settings = new DesktopFile(@"C:\Users\user01\Desktop\\Settings.xml", "<settings><Min>0</Min></settings>"))
             {
                 host.Select("Factory");
@@ -105,6 +130,14 @@ namespace RAMIToolbox.Tests
 
                 Assert.Equal("Paramters exported!", message);
                 Assert.Contains("<settings><Min>2</Min><Max>9</Max></settings>", settings.Text.Replace("\r", "").Replace("\n", "").Replace(" ", ""));
+
+                // A package whose machines have no PA tag exports nothing and says so.
+                host.Select("Store");
+                Dialogs.Answer(f => (message = JobDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
+
+                host.Addin.ExecuteCommand(Resources.MenuPredictiveMaintenance, "");
+
+                Assert.Equal("No Machine or Process with a PA tag found!", message);
             }
         }
     }

@@ -18,14 +18,16 @@ namespace RAMIToolbox.Tests
         {
             using (var host = new AddinHost(@"<Model><Package Name=""Plant"">
                 <Element Name=""Plater"" Type=""Class"" Stereotype=""SysML1.4::block"">
-                  <TaggedValue Name=""Präfix"" Value=""P1""/><TaggedValue Name=""Anlage"" Value=""A7""/><TaggedValue Name=""Bohrlochreinigung"" Value=""ja""/></Element></Package></Model>"))
+                  <TaggedValue Name=""Präfix"" Value=""P1""/><TaggedValue Name=""Anlage"" Value=""A7""/><TaggedValue Name=""Teiledicke"" Value=""1,5""/>
+                  <TaggedValue Name=""Bohrlochreinigung"" Value=""ja""/></Element></Package></Model>"))
             using (var code = DesktopFile.OnDesktop("Code.csv"))
             {
                 Dialogs.Answer(f => JobDialogs.ChooseFile(f, code.Path));
 
                 host.Addin.ExecuteCommand(Resources.MenuCreateMachineCode, "");
 
-                Assert.Equal("P1, , A7, , , , , , , , , , , ja, ", File.ReadAllLines(code.Path).Single());
+                // A value with a decimal comma is quoted, so it stays one column.
+                Assert.Equal("P1, , A7, , , , , , , , , , \"1,5\", ja, ", File.ReadAllLines(code.Path).Single());
             }
         }
 
@@ -34,6 +36,10 @@ namespace RAMIToolbox.Tests
         {
             using (var host = new AddinHost(@"<Model><Package Name=""RAMI 4.0""/></Model>"))
             {
+                // Cancelling the name dialog creates no metamodel.
+                Dialogs.Answer(f => Dialogs.Click(f, "Cancel"));
+                host.Addin.EA_MenuClick(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuAMLMetamodel);
+
                 Dialogs.Answer(f =>
                 {
                     Dialogs.Find<TextBox>(f).Text = "Plant";
@@ -42,6 +48,7 @@ namespace RAMIToolbox.Tests
 
                 host.Addin.EA_MenuClick(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuAMLMetamodel);
 
+                Assert.Equal(new[] { "Plant" }, host.Package("DIAMOND Common Concept Model").Packages.Cast<EA.Package>().Select(p => p.Name));
                 var metamodel = host.Package("DIAMOND Common Concept Model/Plant");
                 Assert.Equal(new[] { "concepts", "relations", "properties" }, metamodel.Packages.Cast<EA.Package>().Select(p => p.Name));
                 var diagram = host.Repository.GetCurrentDiagram();

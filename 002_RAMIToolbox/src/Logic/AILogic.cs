@@ -35,14 +35,21 @@ namespace RAMIToolbox.Logic
 
             foreach (EA.Element element in operatorelements)
             {
-                taggedValue = element.TaggedValues.GetByName("Employees");
-                // This step has no try block, so a missing Employees tag or a non-numeric value
-                // stops the whole KPI calculation, unlike the Time, Downtime and EMR steps.
-                numberOfPeople += Convert.ToInt32(taggedValue.Value);
-                if (element.Name == "Production")
+                try
                 {
-                    numberOfOperators += Convert.ToInt32(taggedValue.Value);
-                };
+                    taggedValue = element.TaggedValues.GetByName("Employees");
+                    // A BusinessEntity without a numeric Employees tag is skipped by the empty
+                    // catch, like the Time, Downtime and EMR steps.
+                    numberOfPeople += Convert.ToInt32(taggedValue.Value);
+                    if (element.Name == "Production")
+                    {
+                        numberOfOperators += Convert.ToInt32(taggedValue.Value);
+                    };
+                }
+                catch
+                {
+
+                }
             }
             foreach (EA.Element element in timeelements)
             {
@@ -87,9 +94,8 @@ namespace RAMIToolbox.Logic
             // Operators are Employees summed only over elements named "Production", shown as an
             // integer percentage of all Employees. Example: 12 of 48 gives 1200 / 48 = 25%.
             // Multiplying by 100 before dividing keeps the fraction; the other order would give 0
-            // for anything under all. With no BusinessEntity elements numberOfPeople stays 0 and
-            // the division throws.
-            MessageBox.Show("Number of operators in the factory: " + Convert.ToString((numberOfOperators * 100) / numberOfPeople) + "%" + "\nE2E production time: " + Convert.ToString(processTime) + " min" + "\nEmergency Maintenance Rate: " + EMR + "\nDowntime: " + DT + " min");
+            // for anything under all. With no Employees at all the share is shown as 0%.
+            MessageBox.Show("Number of operators in the factory: " + Convert.ToString(numberOfPeople == 0 ? 0 : (numberOfOperators * 100) / numberOfPeople) + "%" + "\nE2E production time: " + Convert.ToString(processTime) + " min" + "\nEmergency Maintenance Rate: " + EMR + "\nDowntime: " + DT + " min");
         }
 
         //finds elements that are of interest to calculate KPI
@@ -125,8 +131,7 @@ namespace RAMIToolbox.Logic
         public static void OptimizePrice(EA.Repository Repository)
         {
             EA.Element selectedElement = Repository.GetContextObject();
-            // Any other stereotype, and any missing tag caught below, ends without a message, so
-            // the user gets no feedback.
+            // Any other stereotype ends without a message, so the user gets no feedback.
             if (selectedElement.Stereotype == "BusinessEntity")
             {
                 try
@@ -151,7 +156,7 @@ namespace RAMIToolbox.Logic
                 }
                 catch
                 {
-
+                    MessageBox.Show("Please fill in the tags unit_cost, a_q, b_q, k, price_max, price_step, q_0 and T!");
                 }
             }
 
@@ -177,8 +182,9 @@ namespace RAMIToolbox.Logic
             // element is then read at j - 1.
             for (int j = 1; j <= machines.Count; j++)
             {
-                // length, width and clearances are declared outside the loop, so a machine missing
-                // an attribute reuses the previous machine's value.
+                // length, width and clearances are cleared for each machine, so a missing attribute
+                // gives an empty field rather than the previous machine's value.
+                length = width = clearanceX = clearanceY = "";
                 foreach (EA.Attribute attribute in machines[j - 1].Attributes)
                 {
                     if (attribute.Name == "Length")
@@ -277,9 +283,8 @@ namespace RAMIToolbox.Logic
 
             for (int i = group2; i < group1 + group2; i++)
             {
-                // The leading ", " assumes group 2 already wrote an entry. If group 2 is empty the
-                // count list starts with "[, 1".
-                sbNumberOfEqualMachines.Append(", 1");
+                // The leading ", " is left out for the very first entry, when group 2 is empty.
+                sbNumberOfEqualMachines.Append(i == 0 ? "1" : ", 1");
                 if (i == group2)
                     sbOrdering.Append(i);
                 else
@@ -290,7 +295,7 @@ namespace RAMIToolbox.Logic
 
             for (int i = group2 + group1; i < group1 + group2 + group3; i++)
             {
-                sbNumberOfEqualMachines.Append(", 3");
+                sbNumberOfEqualMachines.Append(i == 0 ? "3" : ", 3");
                 if (i == group2 + group1)
                     sbOrdering.Append(i);
                 else
@@ -300,14 +305,16 @@ namespace RAMIToolbox.Logic
             sbNumberOfEqualMachines.Append("]");
             sbOrdering.Append("]");
 
-            var scriptPythonText = File.ReadAllText(@"C:\Users\user01\Desktop\\initialize_env.py");
+            // The first run keeps the script with its placeholders as a template beside it, and
+            // every run fills the script from that template, so a later run replaces them again.
+            if (!File.Exists(@"C:\Users\user01\Desktop\\initialize_env_template.py"))
+                File.WriteAllText(@"C:\Users\user01\Desktop\\initialize_env_template.py", File.ReadAllText(@"C:\Users\user01\Desktop\\initialize_env.py"));
+            var scriptPythonText = File.ReadAllText(@"C:\Users\user01\Desktop\\initialize_env_template.py");
             // Values other than 1, 2 and 3 still count in groups.Count but appear in neither list,
             // so the total can exceed the listed entries.
             scriptPythonText = scriptPythonText.Replace("CREATEACTUALNUMBER", groups.Count.ToString());
             scriptPythonText = scriptPythonText.Replace("CREATEORDERCOUNT", sbOrdering.ToString());
             scriptPythonText = scriptPythonText.Replace("CREATENUMBEROFGROUPS", sbNumberOfEqualMachines.ToString());
-            // The template is overwritten in place, so once the placeholders are replaced a second
-            // run finds nothing to replace.
             File.WriteAllText(@"C:\Users\user01\Desktop\\initialize_env.py", scriptPythonText);
         }
 
@@ -354,18 +361,22 @@ namespace RAMIToolbox.Logic
             // the file each time.
             XPathDocument doc = new XPathDocument(@"C:\Users\user01\Desktop\\Settings.xml");
             XPathNavigator nav = doc.CreateNavigator();
-            // Only the first element found with a PA tag is exported. If none is found, indexing
-            // [0] throws.
+            // Only the first element found with a PA tag is exported.
+            if (maintenances.Count == 0)
+            {
+                MessageBox.Show("No Machine or Process with a PA tag found!");
+                return;
+            }
+            bool exported = true;
             foreach (EA.Connector connector in maintenances[0].Connectors)
             {
                 foreach (EA.TaggedValue TV in Repository.GetElementByID(connector.SupplierID).TaggedValues)
                 {
-                    // The return value is ignored, so a failed write still ends with the
-                    // "exported" message.
-                    WriteValueTOXML(TV.Name, TV.Value);
+                    // A failed write is remembered, so the message does not claim it was exported.
+                    exported &= WriteValueTOXML(TV.Name, TV.Value);
                 }
             }
-            MessageBox.Show("Paramters exported!");
+            MessageBox.Show(exported ? "Paramters exported!" : "Not all parameters could be exported!");
 
         }
 

@@ -269,6 +269,11 @@ namespace RAMIToolbox.Logic
             try
             {
                 string modelname = Microsoft.VisualBasic.Interaction.InputBox("Metamodel Name", "Name", "DIAMOND Common Concept Diagram");
+                // A cancelled dialog gives an empty name: nothing is created.
+                if (modelname == "")
+                {
+                    return;
+                }
                 var metamodelpackage = metamodel.Packages.AddNew(modelname, "") as EA.Package;
                 metamodelpackage.Update();
                 metamodel.Packages.Refresh();
@@ -289,8 +294,9 @@ namespace RAMIToolbox.Logic
                 // The diagram is opened only after all packages have been saved.
                 Repository.OpenDiagram(diagram.DiagramID);
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                System.Windows.Forms.MessageBox.Show("Metamodel could not be created: " + exception.Message);
             }
         }
         private void OnExportAMLMetamodel(string parameter)
@@ -322,9 +328,9 @@ namespace RAMIToolbox.Logic
                             break;
                     }
                 }
-                catch (Exception)
+                catch (Exception exception)
                 {
-
+                    System.Windows.Forms.MessageBox.Show("AML base type could not be set: " + exception.Message);
                 }
 
             }

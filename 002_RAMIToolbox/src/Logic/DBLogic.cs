@@ -49,44 +49,50 @@ namespace RAMIToolbox.Logic
                 bottom = row.Element("RectBottom").Value
             });
 
-            // Matrix rows are taken only from the first diagram in boxList; with no diagram
-            // occurrence FirstOrDefault is null and this throws.
-            var matrList = XDocument.Parse(repository.SQLQuery("SELECT Partition, Description FROM t_xref INNER JOIN t_diagram ON t_xref.Client = t_diagram.ea_guid WHERE t_diagram.Diagram_ID = " + boxList.FirstOrDefault().diagid + ";")).Root.Descendants("Row").Select(row => new
+            // An element that is on no diagram is in no matrix.
+            if (!boxList.Any())
             {
-                part = row.Element("Partition").Value,
-                desc = row.Element("Description").Value
-            }).OrderBy(x => x.desc);
-            // After sorting by Description the first four rows are taken as columns and the rest
-            // as rows; the split depends on that sort order.
-            var horiValues = matrList.Take(4).OrderBy(x => x.part);
-            var vertiValues = matrList.Skip(4).OrderBy(x => int.Parse(x.part));
-
-            Dictionary<string, int> horiDict = new Dictionary<string, int>();
-            Dictionary<string, int> vertiDict = new Dictionary<string, int>();
-
-            foreach (var x in horiValues)
-            {
-                var temp = x.desc.Split(',');
-                // Key is fields 1 and 2 joined, width is the third field from the end; e.g.
-                // "a,L1,L2,120,x,y" gives key "L1 / L2" and width 120. Duplicate keys throw.
-                horiDict.Add(temp[1] + " / " + temp[2], int.Parse(temp[temp.Length - 3]));
+                MessageBox.Show("Not in Matrix!");
             }
 
-            foreach (var x in vertiValues)
+            foreach(var box in boxList)
             {
-                var temp = x.desc.Split(',');
-                // Height is the second-to-last field; e.g. "a,R1,80,x" gives key "R1" and height
-                // 80.
-                vertiDict.Add(temp[1], int.Parse(temp[temp.Length - 2]));
-            }
+                // Matrix rows are taken from the diagram of this occurrence.
+                var matrList = XDocument.Parse(repository.SQLQuery("SELECT Partition, Description FROM t_xref INNER JOIN t_diagram ON t_xref.Client = t_diagram.ea_guid WHERE t_diagram.Diagram_ID = " + box.diagid + ";")).Root.Descendants("Row").Select(row => new
+                {
+                    part = row.Element("Partition").Value,
+                    desc = row.Element("Description").Value
+                }).OrderBy(x => x.desc);
+                // After sorting by Description the first four rows are taken as columns and the
+                // rest as rows; the split depends on that sort order.
+                var horiValues = matrList.Take(4).OrderBy(x => x.part);
+                var vertiValues = matrList.Skip(4).OrderBy(x => int.Parse(x.part));
 
-            foreach(var x in boxList)
-            {
+                Dictionary<string, int> horiDict = new Dictionary<string, int>();
+                Dictionary<string, int> vertiDict = new Dictionary<string, int>();
+
+                foreach (var x in horiValues)
+                {
+                    var temp = x.desc.Split(',');
+                    // Key is fields 1 and 2 joined, width is the third field from the end; e.g.
+                    // "a,L1,L2,120,x,y" gives key "L1 / L2" and width 120. Duplicate keys
+                    // throw.
+                    horiDict.Add(temp[1] + " / " + temp[2], int.Parse(temp[temp.Length - 3]));
+                }
+
+                foreach (var x in vertiValues)
+                {
+                    var temp = x.desc.Split(',');
+                    // Height is the second-to-last field; e.g. "a,R1,80,x" gives key "R1" and
+                    // height 80.
+                    vertiDict.Add(temp[1], int.Parse(temp[temp.Length - 2]));
+                }
+
                 // Horizontal centre; left 200, right 300 gives 250.
-                int middleX = Convert.ToInt32(x.right) - (Convert.ToInt32(x.right) - Convert.ToInt32(x.left)) / 2;
+                int middleX = Convert.ToInt32(box.right) - (Convert.ToInt32(box.right) - Convert.ToInt32(box.left)) / 2;
                 // Diagram Y values are negative downward, so this flips them; top -100, bottom
                 // -300 gives 300 - 100 = 200.
-                int middleY = Convert.ToInt32(x.bottom) * -1 - (Convert.ToInt32(x.bottom) - Convert.ToInt32(x.top)) * -1 / 2;
+                int middleY = Convert.ToInt32(box.bottom) * -1 - (Convert.ToInt32(box.bottom) - Convert.ToInt32(box.top)) * -1 / 2;
                 // Matrix origin: columns start at x 160 and rows at y 100, so anything left of or
                 // above those is outside.
                 int actualY = 100;

@@ -42,7 +42,9 @@ namespace RAMIToolbox.Functions.Export
             { foreach (EA.TaggedValue tag in elem.TaggedValuesEx)
                 {
 
-                    if (tag.Name.Equals(_tag)) { return tag.Value + ", "; };
+                    // A value holding a comma or a quote is quoted, its quotes doubled, so it
+                    // stays one field.
+                    if (tag.Name.Equals(_tag)) { return (tag.Value.IndexOfAny(new[] { ',', '"' }) < 0 ? tag.Value : "\"" + tag.Value.Replace("\"", "\"\"") + "\"") + ", "; };
                 }
 
 
