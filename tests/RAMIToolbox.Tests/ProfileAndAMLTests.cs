@@ -28,6 +28,13 @@ namespace RAMIToolbox.Tests
         private static XElement Named(XDocument document, string element, string name) =>
             document.Descendants(element).Single(e => (string)(e.Attribute("Name") ?? e.Attribute("name")) == name);
 
+        /// <summary>The profile read in the encoding its declaration names.</summary>
+        private static XDocument LoadProfile(DesktopFile profile)
+        {
+            using (var stream = File.OpenRead(profile.Path))
+                return XDocument.Load(stream);
+        }
+
         [Fact]
         public void CreateProfile_WritesAStereotypeWithImageAndToolboxEntryPerDiagramElement()
         {
@@ -58,6 +65,28 @@ namespace RAMIToolbox.Tests
         }
 
         [Fact]
+        public void CreateProfile_WritesAnElementWhoseImageIsCancelledWithoutImageAndKeepsItsUmlauts()
+        {
+            using (var host = new AddinHost(@"<Model><Package Name=""Plant""><Element Name=""Stößel"" Type=""Class"" ElementID=""1""/>
+                <Diagram Name=""Parts"" Type=""Logical""><DiagramObject ElementID=""1""/></Diagram></Package></Model>"))
+            using (new DesktopFile(DesktopAml, null))
+            using (var profile = new DesktopFile(MdgProfile, null))
+            {
+                host.OpenDiagram("Plant/Parts");
+                Dialogs.Answer(f => f.Text == "Open" && Dialogs.Click(f, "Cancel"));   // no UML profile
+                Dialogs.Answer(f => f.Text == "Select Image for Stößel" && Dialogs.Click(f, "Cancel"));
+                Dialogs.Answer(f => JobDialogs.MessageText(f) == "UML Profile implemented" && Dialogs.Click(f, "OK"));
+
+                host.Addin.EA_MenuClick(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuCreateProfile);
+
+                var mdg = LoadProfile(profile);
+                Assert.Empty(Named(mdg, "Stereotype", "Stößel").Elements("Image"));
+                Assert.Empty(mdg.Descendants("DataRow"));
+                Assert.Contains(mdg.Descendants("Tag"), t => (string)t.Attribute("name") == "MyProfile::Stößel(UML::Class)");
+            }
+        }
+
+        [Fact]
         public void SaveProfile_AddsTheDiagramsTopBlocksWithTheirPartsAsSystemUnitClasses()
         {
             using (var host = new AddinHost(PressModel))
@@ -70,7 +99,9 @@ namespace RAMIToolbox.Tests
 
                 host.Addin.EA_MenuClick(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuSaveProfile);
 
-                var aml = XDocument.Parse(output.Text);
+                // The chosen file is updated; no desktop file is written instead.
+                Assert.False(File.Exists(output.Path));
+                var aml = XDocument.Parse(input.Text);
                 Assert.NotNull(Named(aml, "InstanceHierarchy", "Kept"));
                 var press = Named(aml, "SystemUnitClassLib", "Profile").Elements("SystemUnitClass").Single();
                 Assert.Equal(("Press", "Ram"), ((string)press.Attribute("Name"), (string)press.Element("InternalElement").Attribute("Name")));
@@ -132,7 +163,7 @@ namespace RAMIToolbox.Tests
             using (var host = new AddinHost(@"<Model><Package Name=""Plant""/></Model>"))
             using (var profile = new DesktopFile(MdgProfile, null))
             using (var input = DesktopFile.OnDesktop("lib.aml", @"<CAEXFile FileName=""lib.aml"" SchemaVersion=""2.15"">
-                    <RoleClassLib Name=""Roles""><RoleClass Name=""Machine""><RoleClass Name=""Press""/></RoleClass></RoleClassLib>
+                    <RoleClassLib Name=""Roles""><RoleClass Name=""Machine""><RoleClass Name=""Press""/><RoleClass Name=""Stößel""/></RoleClass></RoleClassLib>
                     <InterfaceClassLib Name=""Interfaces""><InterfaceClass Name=""Signal""><InterfaceClass Name=""Analog""/></InterfaceClass></InterfaceClassLib></CAEXFile>"))
             {
                 Dialogs.Answer(f => JobDialogs.ChooseFile(f, input.Path));
@@ -140,10 +171,12 @@ namespace RAMIToolbox.Tests
 
                 new Logic.CreateProfileLogic(host.Repository);
 
-                var mdg = XDocument.Parse(profile.Text);
+                var mdg = LoadProfile(profile);
                 Assert.Equal("SysML1.4::block", (string)Named(mdg, "Stereotype", "Press").Attribute("generalizes"));
                 Assert.Equal("ToolboxPage", (string)Named(mdg, "Stereotype", "Machine").Element("AppliesTo").Element("Apply").Attribute("type"));
                 Assert.Equal("Association", (string)Named(mdg, "Stereotype", "Analog").Element("AppliesTo").Element("Apply").Attribute("type"));
+                Assert.Equal(new[] { "MyProfile::Press(UML::Class)", "MyProfile::Stößel(UML::Class)", "MyProfile::Analog(UML::Association)" },
+                    mdg.Descendants("Tag").Select(t => (string)t.Attribute("name")).Where(n => n.StartsWith("MyProfile::")));
             }
         }
     }

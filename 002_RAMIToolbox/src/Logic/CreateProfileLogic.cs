@@ -204,10 +204,9 @@ shape label
                             {
                                 //hier tagvalues
                                 XmlElement tag = construct.CreateElement("Tag");
-                                // Built as "MyProfile::Child(UML::Class", matching the template's
-                                // "UML::Aggregation(UML::Aggregation)" pattern up to the closing
-                                // bracket.
-                                tag.SetAttribute("name", profileName + "::" + child.Name.Value + "(UML::Class");
+                                // Built as "MyProfile::Child(UML::Class)", matching the template's
+                                // "UML::Aggregation(UML::Aggregation)" pattern.
+                                tag.SetAttribute("name", profileName + "::" + child.Name.Value + "(UML::Class)");
                                 tag.SetAttribute("type", "");
                                 tag.SetAttribute("description", "");
                                 tag.SetAttribute("unit", "");
@@ -265,9 +264,9 @@ shape label
                             {
                                 //hier tagvalues
                                 XmlElement tag = construct.CreateElement("Tag");
-                                // Built as "MyProfile::Child(UML::Association", same pattern as
-                                // line 173.
-                                tag.SetAttribute("name", profileName + "::" + child.Name.Value + "(UML::Association");
+                                // Built as "MyProfile::Child(UML::Association)", same pattern as
+                                // the role class tags.
+                                tag.SetAttribute("name", profileName + "::" + child.Name.Value + "(UML::Association)");
                                 tag.SetAttribute("type", "");
                                 tag.SetAttribute("description", "");
                                 tag.SetAttribute("unit", "");
@@ -283,11 +282,11 @@ shape label
                 // Absolute path under Program Files (x86); writing here usually needs elevated
                 // rights, and any existing file of that name is overwritten.
                 construct.Save("C:\\Program Files (x86)\\Sparx Systems\\EA\\MDGTechnologies\\MyProfile.xml");
-                string text = System.IO.File.ReadAllText("C:\\Program Files (x86)\\Sparx Systems\\EA\\MDGTechnologies\\MyProfile.xml");
+                string text = System.IO.File.ReadAllText("C:\\Program Files (x86)\\Sparx Systems\\EA\\MDGTechnologies\\MyProfile.xml", System.Text.Encoding.GetEncoding("windows-1252"));
                 // Textual rewrite of every " dt=" occurrence in the saved file into " dt:dt="; it
                 // touches any attribute text that contains that sequence.
                 text = text.Replace(" dt=", " dt:dt="); 
-                System.IO.File.WriteAllText("C:\\Program Files (x86)\\Sparx Systems\\EA\\MDGTechnologies\\MyProfile.xml", text);
+                System.IO.File.WriteAllText("C:\\Program Files (x86)\\Sparx Systems\\EA\\MDGTechnologies\\MyProfile.xml", text, System.Text.Encoding.GetEncoding("windows-1252"));
                 MessageBox.Show("UML Profile implemented");
             }
         }

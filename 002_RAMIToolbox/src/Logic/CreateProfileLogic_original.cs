@@ -146,34 +146,39 @@ namespace RAMIToolbox.Logic
                             imgName = Path.GetFileNameWithoutExtension(path);
                         }
                     }
-                    // Here the image is required. If the dialog is cancelled, path is empty and
-                    // ReadAllBytes throws, unlike the second pass, which skips the image.
-                    string imgdata = Convert.ToBase64String(File.ReadAllBytes(path));
+                    string imgdata = "";
+                    string datab64 = "";
+                    // An empty name means the dialog was cancelled. As in the second pass, no
+                    // image, script or image row is written, but the stereotype itself still is.
+                    if (imgName != "")
+                    {
+                        imgdata = Convert.ToBase64String(File.ReadAllBytes(path));
                     
 
-                    var temppath = System.IO.Path.GetTempPath();
-                    // The shape script names the image by file name without extension. This must
-                    // match the Name column of the image row added below.
-                    System.Text.StringBuilder replacement = new System.Text.StringBuilder(shapescript);
-                    replacement.Replace("[replace]", imgName);
-                    var repimgscript = replacement.ToString();
-                    // The script is stored as a zip holding one UTF-16 entry "str.dat",
-                    // base64-encoded. A fixed temp file name means a leftover application.zip from
-                    // a failed run makes ZipFile.Open in Create mode throw.
-                    File.WriteAllBytes(temppath + "str.dat", Encoding.Unicode.GetBytes(repimgscript));
-                    using (var archive = ZipFile.Open(temppath + "application.zip", ZipArchiveMode.Create))
-                    {
-                        archive.CreateEntryFromFile(temppath + "str.dat", "str.dat");
+                        var temppath = System.IO.Path.GetTempPath();
+                        // The shape script names the image by file name without extension. This must
+                        // match the Name column of the image row added below.
+                        System.Text.StringBuilder replacement = new System.Text.StringBuilder(shapescript);
+                        replacement.Replace("[replace]", imgName);
+                        var repimgscript = replacement.ToString();
+                        // The script is stored as a zip holding one UTF-16 entry "str.dat",
+                        // base64-encoded. A fixed temp file name means a leftover application.zip from
+                        // a failed run makes ZipFile.Open in Create mode throw.
+                        File.WriteAllBytes(temppath + "str.dat", Encoding.Unicode.GetBytes(repimgscript));
+                        using (var archive = ZipFile.Open(temppath + "application.zip", ZipArchiveMode.Create))
+                        {
+                            archive.CreateEntryFromFile(temppath + "str.dat", "str.dat");
+                        }
+                        datab64 = Convert.ToBase64String(File.ReadAllBytes(temppath+ "application.zip"));
+                        //clear temp folder
+                        File.Delete(temppath + "str.dat");
+                        File.Delete(temppath + "application.zip");
+
+
+                        unit.New_Attribute("image").Value = imgdata;
+
+                        unit.New_Attribute("script").Value = datab64;
                     }
-                    var datab64 = Convert.ToBase64String(File.ReadAllBytes(temppath+ "application.zip"));
-                    //clear temp folder
-                    File.Delete(temppath + "str.dat");
-                    File.Delete(temppath + "application.zip");
-
-
-                    unit.New_Attribute("image").Value = imgdata;
-
-                    unit.New_Attribute("script").Value = datab64;
 
                     // Saved on every iteration, overwriting test.aml on the desktop each time. The
                     // last write holds all classes.
@@ -224,14 +229,17 @@ namespace RAMIToolbox.Logic
                             newElem.SetAttribute("baseStereotypes", "SysML1.4::block");
                             XmlNode newUMLStereotype = elementNode.AppendChild(newElem);
 
-                            XmlElement imageattribute = profileXMI.CreateElement("Image");
-                            imageattribute.SetAttribute("type", "EAShapeScript 1.0");
-                            imageattribute.SetAttribute("xmlns:dt", "urn:schemas-microsoft-com:datatypes");
-                            imageattribute.SetAttribute("dt:dt", "bin.base64");
-                            // The Image element carries the zipped shape script, not the bitmap.
-                            // The bitmap goes into the image table below.
-                            imageattribute.InnerText = datab64;
-                            newUMLStereotype.AppendChild(imageattribute);
+                            if (imgName != "")
+                            {
+                                XmlElement imageattribute = profileXMI.CreateElement("Image");
+                                imageattribute.SetAttribute("type", "EAShapeScript 1.0");
+                                imageattribute.SetAttribute("xmlns:dt", "urn:schemas-microsoft-com:datatypes");
+                                imageattribute.SetAttribute("dt:dt", "bin.base64");
+                                // The Image element carries the zipped shape script, not the bitmap.
+                                // The bitmap goes into the image table below.
+                                imageattribute.InnerText = datab64;
+                                newUMLStereotype.AppendChild(imageattribute);
+                            }
 
 
                             XmlElement appliesto = profileXMI.CreateElement("AppliesTo");
@@ -244,7 +252,7 @@ namespace RAMIToolbox.Logic
                         
                     //Image
 
-                    if (imageList.Name == "DataSet")
+                    if (imageList.Name == "DataSet" && imgName!="")
                     {
                         // Create a node to append.
                         XmlElement newImage = profileXMI.CreateElement("DataRow");
@@ -502,11 +510,11 @@ namespace RAMIToolbox.Logic
             // This needs write access to Program Files.
             profileXMI.Save(@"C:\Program Files (x86)\Sparx Systems\EA\MDGTechnologies\MyProfile.xml");
             var toFix = @"C:\Program Files (x86)\Sparx Systems\EA\MDGTechnologies\MyProfile.xml";
-            var modif = File.ReadAllText(toFix);
+            var modif = File.ReadAllText(toFix, Encoding.GetEncoding("windows-1252"));
             // SetAttribute("dt:dt", ...) on an element without a bound dt prefix serializes as a
             // plain "dt" attribute. This text pass restores the "dt:dt" name the tool expects.
             modif = modif.Replace(" dt=", " dt:dt=");
-            File.WriteAllText(toFix, modif);
+            File.WriteAllText(toFix, modif, Encoding.GetEncoding("windows-1252"));
             MessageBox.Show("UML Profile implemented");
             
 

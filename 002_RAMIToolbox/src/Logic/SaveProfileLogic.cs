@@ -28,8 +28,8 @@ namespace RAMIToolbox.Logic
             if (saveFile.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 CAEXDocument aml = CAEXDocument.New_CAEXDocument();
-                // The first new document is discarded, and the loaded file is extended. The result
-                // goes to test.aml on the desktop, not back to the chosen file.
+                // The first new document is discarded, and the loaded file is extended and saved
+                // back to the chosen file.
                 aml = CAEXDocument.LoadFromFile(saveFile.FileName);
 
                 CAEXFileType caex = aml.CAEXFile;
@@ -67,10 +67,10 @@ namespace RAMIToolbox.Logic
 
                 }
                 
-                aml.SaveToFile(Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\test.aml", true);
-            }
+                aml.SaveToFile(saveFile.FileName, true);
 
-            MessageBox.Show("AML System Unit Class Exported");
+                MessageBox.Show("AML System Unit Class Exported");
+            }
         }
 
         /// <summary>
