@@ -17,10 +17,10 @@ namespace RAMIToolbox.Tests
         private static readonly string DesktopAml = DesktopFile.Desktop + "\\test.aml";
         private const string MdgProfile = @"C:\Program Files (x86)\Sparx Systems\EA\MDGTechnologies\MyProfile.xml";
 
-        /// <summary>A «block» Press holding a port, a tag and an aggregated «block» Ram, shown on a diagram; Ram is connected to Press and its port.</summary>
+        /// <summary>A «block» Press holding a port, a tag and an aggregated «block» Ram, shown on a diagram; Ram is connected to Press and its port, and the port to Ram.</summary>
         private const string PressModel = @"<Model><Package Name=""Plant"">
             <Element Name=""Press"" Type=""Class"" Stereotype=""SysML1.4::block"" ElementID=""1""><TaggedValue Name=""Force"" Value=""100""/>
-              <Element Name=""In"" Type=""Port"" ElementID=""3""/></Element>
+              <Element Name=""In"" Type=""Port"" ElementID=""3""><Connector Type=""Connector"" SupplierID=""2""/></Element></Element>
             <Element Name=""Ram"" Type=""Class"" Stereotype=""SysML1.4::block"" ElementID=""2""><Connector Type=""Aggregation"" SupplierID=""1""/>
               <Connector Type=""Connector"" SupplierID=""1""/><Connector Type=""Connector"" SupplierID=""3""/></Element>
             <Diagram Name=""Blocks"" Type=""Logical""><DiagramObject ElementID=""1""/><DiagramObject ElementID=""2""/></Diagram></Package></Model>";
@@ -134,6 +134,7 @@ namespace RAMIToolbox.Tests
                 Assert.Equal("100", exported.Elements("Attribute").Single(a => (string)a.Attribute("Name") == "Force").Element("Value").Value);
                 Assert.Equal(("In", "Ram"), ((string)exported.Element("ExternalInterface").Attribute("Name"), (string)exported.Element("InternalElement").Attribute("Name")));
                 Assert.Equal(new[] { "In", "Press" }, exported.Element("InternalElement").Elements("InternalLink").Select(l => (string)l.Attribute("Name")).OrderBy(n => n));
+                Assert.Equal("Ram", (string)exported.Elements("InternalLink").Single().Attribute("Name"));
 
                 // (b) that file becomes a model of blocks again.
                 File.Copy(DesktopAml, file.Path);

@@ -220,7 +220,9 @@ namespace RAMIToolbox.Functions.AutomationML
         {
             foreach (EA.Connector c in source.Connectors)
             {
-                if (c.Type == "Connector" && c.ClientID == source.ElementID)
+                // A connector is recorded once, from its client block; one whose client is a port
+                // is recorded from its supplier, since the ports' own connectors are not walked.
+                if (c.Type == "Connector" && (c.ClientID == source.ElementID || repository.GetElementByID(c.ClientID).Type == "Port"))
                 {
                     EA.Element a = repository.GetElementByID(c.ClientID);
                     EA.Element b = repository.GetElementByID(c.SupplierID);
