@@ -93,7 +93,10 @@ namespace RAMIToolbox.Tests
             {
                 Dialogs.Answer(f => JobDialogs.MessageText(f) != null && Dialogs.Click(f, "OK"));
 
-                Assert.Equal(DialogResult.Abort, new ProjectFactoryForm(host.Addin, host.Repository).DialogResult);
+                var form = new ProjectFactoryForm(host.Addin, host.Repository);
+
+                Assert.Equal(DialogResult.Abort, form.DialogResult);
+                Assert.Equal(DialogResult.Abort, form.ShowDialog());   // the caller's dialog closes at once
             }
         }
 

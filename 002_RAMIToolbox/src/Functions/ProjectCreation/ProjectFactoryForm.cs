@@ -87,8 +87,9 @@ namespace RAMIToolbox.Functions.ProjectCreation
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
                 // Abort lets the caller tell a missing root package apart from a user Cancel.
+                // ShowDialog clears the result, so it is set again on Load, which closes the dialog.
                 DialogResult = DialogResult.Abort;
-                Close();
+                Load += (sender, e) => DialogResult = DialogResult.Abort;
                 return;
             }
 
