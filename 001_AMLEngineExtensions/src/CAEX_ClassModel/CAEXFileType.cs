@@ -221,12 +221,12 @@ namespace CAEX_ClassModel
         {
             System.Reflection.Assembly assembly = typeof(CAEXFileType).Assembly;
 
-            string[] rres = assembly.GetManifestResourceNames();
+            string[] resourceNames = assembly.GetManifestResourceNames();
 
             // The resource is chosen by its position in the manifest list, so adding, removing or
             // renaming an embedded resource can change which stream is returned; fewer than three
             // resources throws IndexOutOfRangeException.
-            return assembly.GetManifestResourceStream(rres[2]);
+            return assembly.GetManifestResourceStream(resourceNames[2]);
         }
 
         /// <summary>

@@ -410,11 +410,11 @@ namespace CAEX_ClassModel
 
       // Each interface with a resolvable RefBaseClassPath is filled in place through MergeContent.
       // An unresolvable path is skipped without error and the reference stays.
-      foreach (InterfaceClassType InternalElemet in this.ExternalInterface)
+      foreach (InterfaceClassType externalInterface in this.ExternalInterface)
       {
-        if (InternalElemet.RefBaseClassPath.Exists())
+        if (externalInterface.RefBaseClassPath.Exists())
         {
-          XmlNode referencedInterface = InternalElemet.getReferencedClass(InternalElemet.RefBaseClassPath.Value);
+          XmlNode referencedInterface = externalInterface.getReferencedClass(externalInterface.RefBaseClassPath.Value);
           if (referencedInterface != null)
           {
             InterfaceFamilyType referencedIF = new InterfaceFamilyType(referencedInterface);
@@ -422,7 +422,7 @@ namespace CAEX_ClassModel
             InterfaceClassType newInterfaceClass = (InterfaceClassType)referencedIF.CreateClassInstance() as InterfaceClassType;
 
 
-            InternalElemet.MergeContent(newInterfaceClass);
+            externalInterface.MergeContent(newInterfaceClass);
           }
         }
       }
