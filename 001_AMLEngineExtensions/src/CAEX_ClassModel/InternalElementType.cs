@@ -419,7 +419,7 @@ namespace CAEX_ClassModel
           {
             InterfaceFamilyType referencedIF = new InterfaceFamilyType(referencedInterface);
 
-            InterfaceClassType newInterfaceClass = (InterfaceClassType)referencedIF.CreateClassInstance() as InterfaceClassType;
+            InterfaceClassType newInterfaceClass = (InterfaceClassType)referencedIF.CreateClassInstance();
 
 
             externalInterface.MergeContent(newInterfaceClass);
