@@ -383,7 +383,7 @@ namespace CAEX_ClassModel
 	}
 
 	/// <summary>
-	///  handles new instances methods of class CAEX33_RevisionType
+	///  handles new instances methods of class RevisionType
 	/// </summary>
 	internal interface INewRevisionMethods
 	{
