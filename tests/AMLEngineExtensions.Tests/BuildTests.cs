@@ -6,7 +6,7 @@ using Xunit;
 namespace AMLEngineExtensions.Tests
 {
     /// <summary>
-    /// Building and editing (L7), import (L8) and attribute constraints (L22).
+    /// Building and editing, import and attribute constraints.
     /// </summary>
     public class BuildTests
     {

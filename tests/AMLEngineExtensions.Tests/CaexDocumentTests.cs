@@ -9,7 +9,7 @@ using Xunit;
 namespace AMLEngineExtensions.Tests
 {
     /// <summary>
-    /// Open, create and save (L1), alias references (L20), revisions (L21) and XSD values (L23).
+    /// Open, create and save, alias references, revisions and XSD values.
     /// </summary>
     public class CaexDocumentTests
     {

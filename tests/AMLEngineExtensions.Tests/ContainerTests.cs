@@ -11,7 +11,7 @@ using Xunit;
 namespace AMLEngineExtensions.Tests
 {
     /// <summary>
-    /// The self-contained .amlx container (L19), built from a copy of Data/Container.
+    /// The self-contained .amlx container, built from a copy of Data/Container.
     /// </summary>
     public class ContainerTests : IDisposable
     {

@@ -9,8 +9,8 @@ using Xunit;
 namespace AMLEngineExtensions.Tests
 {
     /// <summary>
-    /// Derivation checks (L10), facets and interlocking groups (L13), mappings (L14) and the
-    /// comparer (L15) on Data/Extensions.aml.
+    /// Derivation checks, facets and interlocking groups, mappings and the
+    /// comparer on Data/Extensions.aml.
     /// </summary>
     public class ExtensionTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace AMLEngineExtensions.Tests
 {
     /// <summary>
-    /// External data references (L17) on Data/Documents.aml, which has a role class derived from
+    /// External data references on Data/Documents.aml, which has a role class derived from
     /// ExternalData and one that is not.
     /// </summary>
     public class ExternalDataReferenceTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace AMLEngineExtensions.Tests
 {
     /// <summary>
-    /// Class instantiation (L9) and the standard role (L11) and interface (L12) libraries on
+    /// Class instantiation and the standard role and interface libraries on
     /// Data/Caex/Sample.aml.
     /// </summary>
     public class InstantiationTests

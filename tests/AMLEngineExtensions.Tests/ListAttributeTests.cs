@@ -7,7 +7,7 @@ using Xunit;
 namespace AMLEngineExtensions.Tests
 {
     /// <summary>
-    /// List attributes (L18) on an element of Data/Documents.aml.
+    /// List attributes on an element of Data/Documents.aml.
     /// </summary>
     public class ListAttributeTests
     {

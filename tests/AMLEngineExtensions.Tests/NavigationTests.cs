@@ -8,7 +8,7 @@ using Xunit;
 namespace AMLEngineExtensions.Tests
 {
     /// <summary>
-    /// Navigation (L5) and actions on children (L6) on Data/Caex/Sample.aml.
+    /// Navigation and actions on children on Data/Caex/Sample.aml.
     /// </summary>
     public class NavigationTests
     {

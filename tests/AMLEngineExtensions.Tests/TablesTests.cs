@@ -11,7 +11,7 @@ using Xunit;
 namespace AMLEngineExtensions.Tests
 {
     /// <summary>
-    /// The ID and path tables behind the fast lookups (L2) and the change events (L4).
+    /// The ID and path tables behind the fast lookups and the change events.
     /// </summary>
     public class TablesTests
     {

@@ -13,7 +13,7 @@ using Xunit;
 namespace AMLEngineExtensions.Tests
 {
     /// <summary>
-    /// Validation and repair (L3) through CAEXTables on small documents built in code.
+    /// Validation and repair through CAEXTables on small documents built in code.
     /// </summary>
     public class ValidationTests
     {
