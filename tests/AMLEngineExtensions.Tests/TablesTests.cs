@@ -20,7 +20,7 @@ namespace AMLEngineExtensions.Tests
         [Fact]
         public void FastLookupByIDAndPathFollowsChangesAndReferencedDocuments()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "h2-" + Guid.NewGuid().ToString("N"));
+            string folder = Path.Combine(Path.GetTempPath(), "caex-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "Lib.aml"), ValidationTests.Xml("<SystemUnitClassLib Name='Lib'><SystemUnitClass Name='Valve' ID='" + B + "' /></SystemUnitClassLib>"));
             File.WriteAllText(Path.Combine(folder, "Main.aml"), ValidationTests.Xml("<ExternalReference Path='Lib.aml' Alias='Ext' />" +

@@ -139,7 +139,7 @@ namespace AMLEngineExtensions.Tests
             Assert.Equal(new[] { "InvalidSchemaVersion", "SchemaLocationNotFound" }, doc.Tables.GetMetaDataValidationIssues().Select(i => i.Key.Key));
 
             // with the embedded schema beside the file all meta data is valid
-            string folder = Path.Combine(Path.GetTempPath(), "h2-" + Guid.NewGuid().ToString("N"));
+            string folder = Path.Combine(Path.GetTempPath(), "caex-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             using (Stream schema = CAEXFileType.SchemaFileStream())
             using (FileStream file = File.Create(Path.Combine(folder, "CAEX_ClassModel_V2.15.xsd")))
