@@ -699,7 +699,7 @@ namespace CAEX_ClassModel.Validation
                 element.SetAttribute(attribute, InterfaceCandidates(element).First());
 
             if (repairType.HasFlag(RepairTypeEnum.CreateAutomationMLVersion))
-                (element.Name == "AdditionalInformation" ? element : NewAdditionalInformation()).SetAttribute("AutomationMLVersion", "2.0");
+                (element.Name == "AdditionalInformation" ? element : NewAdditionalInformation()).SetAttribute("AutomationMLVersion", CAEXDocument.AutomationMLVersion);
             if (repairType.HasFlag(RepairTypeEnum.CreateWriterHeader))
             {
                 XmlElement writerHeader = (XmlElement)NewAdditionalInformation().AppendChild(CAEXFileNode.OwnerDocument.CreateElement("WriterHeader"));
@@ -709,9 +709,9 @@ namespace CAEX_ClassModel.Validation
                     writerHeader.AppendChild(CAEXFileNode.OwnerDocument.CreateElement(item.Item1)).InnerText = item.Item2;
             }
             if (repairType.HasFlag(RepairTypeEnum.SetSchemaVersion))
-                CAEXFileNode.SetAttribute("SchemaVersion", "2.15");
+                CAEXFileNode.SetAttribute("SchemaVersion", CAEXDocument.SchemaVersion);
             if (repairType.HasFlag(RepairTypeEnum.AddSchemaLocation))
-                document.CAEXFile.CaexSchemaLocation = "CAEX_ClassModel_V2.15.xsd";
+                document.CAEXFile.CaexSchemaLocation = CAEXDocument.SchemaFileName;
             if (repairType.HasFlag(RepairTypeEnum.LoadExternalReference))
                 LoadExternalReference(validationElement.Key.Key);
 

@@ -121,7 +121,7 @@ namespace CAEX_ClassModel.Validation
             
             // The version must be the exact string "2.0". Values such as "2.00" or " 2.0" are
             // reported as invalid.
-            if (schema.GetAttributeValue("AutomationMLVersion") != "2.0" )
+            if (schema.GetAttributeValue("AutomationMLVersion") != CAEXDocument.AutomationMLVersion )
             {
                 ValidationKey key = new ValidationKey(INVALIDAMLVERSIONKEY, ValidationTypeEnum.AutomationMLMetaDataValidation);
                 // Unlike the two issues above, this one is attached to the element that carries
@@ -164,7 +164,7 @@ namespace CAEX_ClassModel.Validation
                 
                     yield return vaild;
                 }
-                else if (schema.GetAttributeValue("SchemaVersion") != "2.15" )
+                else if (schema.GetAttributeValue("SchemaVersion") != CAEXDocument.SchemaVersion )
                 {
                     ValidationKey key = new ValidationKey(INVALIDSCHEMAKEY, ValidationTypeEnum.AutomationMLMetaDataValidation);
                     // This issue is attached to the CAEXFile element found above. The repair
@@ -219,7 +219,7 @@ namespace CAEX_ClassModel.Validation
             // The file name alone is compared, ignoring the directory, so
             // "schemas/CAEX_ClassModel_V2.15.xsd" passes this check. The comparison is exact and
             // case-sensitive.
-            if(schemaName!= "CAEX_ClassModel_V2.15.xsd" )
+            if(schemaName!= CAEXDocument.SchemaFileName )
             {
                 ValidationKey key = new ValidationKey(INVALIDSCHEMALOCKEY, ValidationTypeEnum.AutomationMLMetaDataValidation);
                 ValidationElement vaild = new ValidationElement(CAEXFileNode, key)
