@@ -100,9 +100,8 @@ namespace CAEX_ClassModel.Validation
                 // A missing key and a null first entry yield the same NOVERSION issue on the file
                 // node, so callers cannot tell these two cases apart.
                 ValidationKey key = new ValidationKey(NOAMLVERSIONKEY, ValidationTypeEnum.AutomationMLMetaDataValidation);
-                ValidationElement vaild = new ValidationElement(CAEXFileNode, key)
+                yield return new ValidationElement(CAEXFileNode, key)
                 {ValidatedAttribute = "AutomationMLVersion", AvailableRepairOptions = RepairTypeEnum.CreateAutomationMLVersion};
-                yield return vaild;
                 yield break;
             }
 
@@ -112,10 +111,9 @@ namespace CAEX_ClassModel.Validation
             if (schema == null)
             {
                 ValidationKey key = new ValidationKey(NOAMLVERSIONKEY, ValidationTypeEnum.AutomationMLMetaDataValidation);
-                ValidationElement vaild = new ValidationElement(CAEXFileNode, key)
+                yield return new ValidationElement(CAEXFileNode, key)
                 {ValidatedAttribute = "AutomationMLVersion", AvailableRepairOptions = RepairTypeEnum.CreateAutomationMLVersion};
 
-                yield return vaild;
                 yield break;
             }
             
@@ -127,9 +125,8 @@ namespace CAEX_ClassModel.Validation
                 // Unlike the two issues above, this one is attached to the element that carries
                 // the wrong version rather than to the file node, and the offered repair is to
                 // recreate the version.
-                ValidationElement vaild = new ValidationElement(MetaDataTable["AutomationMLVersion"][0], key)
+                yield return new ValidationElement(MetaDataTable["AutomationMLVersion"][0], key)
                 {ValidatedAttribute = "AutomationMLVersion", AvailableRepairOptions = RepairTypeEnum.CreateAutomationMLVersion};
-                yield return vaild;
                 yield break;
             }
         }
@@ -146,9 +143,8 @@ namespace CAEX_ClassModel.Validation
             if (MetaDataTable.ContainsKey("SchemaVersion") == false)
             {
                 ValidationKey key = new ValidationKey(NOSCHEMAKEY, ValidationTypeEnum.AutomationMLMetaDataValidation);
-                ValidationElement vaild = new ValidationElement(CAEXFileNode, key)
+                yield return new ValidationElement(CAEXFileNode, key)
                 {ValidatedAttribute = "SchemaVersion",AvailableRepairOptions=RepairTypeEnum.SetSchemaVersion};
-                yield return vaild;
             }
             else
             {
@@ -159,30 +155,27 @@ namespace CAEX_ClassModel.Validation
                 if (schema == null)
                 {
                     ValidationKey key = new ValidationKey(NOSCHEMAKEY, ValidationTypeEnum.AutomationMLMetaDataValidation);
-                    ValidationElement vaild = new ValidationElement(CAEXFileNode, key)
+                    yield return new ValidationElement(CAEXFileNode, key)
                     {ValidatedAttribute = "SchemaVersion", AvailableRepairOptions = RepairTypeEnum.SetSchemaVersion};
                 
-                    yield return vaild;
                 }
                 else if (schema.GetAttributeValue("SchemaVersion") != CAEXDocument.SchemaVersion )
                 {
                     ValidationKey key = new ValidationKey(INVALIDSCHEMAKEY, ValidationTypeEnum.AutomationMLMetaDataValidation);
                     // This issue is attached to the CAEXFile element found above. The repair
                     // option is None, so a wrong version is reported but no repair is offered.
-                    ValidationElement vaild = new ValidationElement(schema, key)
+                    yield return new ValidationElement(schema, key)
                     {ValidatedAttribute = "SchemaVersion", AvailableRepairOptions = RepairTypeEnum.None};
-                    yield return vaild;
                 }
             }
 
             if (MetaDataTable.ContainsKey("xsi:noNamespaceSchemaLocation") == false)
             {
                 ValidationKey key = new ValidationKey(NOSCHEMALOCKEY, ValidationTypeEnum.AutomationMLMetaDataValidation);
-                ValidationElement vaild = new ValidationElement(CAEXFileNode, key)
+                yield return new ValidationElement(CAEXFileNode, key)
                 {
                     ValidatedAttribute = "xsi:noNamespaceSchemaLocation", AvailableRepairOptions= RepairTypeEnum.AddSchemaLocation
                 };
-                yield return vaild;
                 yield break;
             }
 
@@ -192,12 +185,11 @@ namespace CAEX_ClassModel.Validation
             if (schemaLocation == null)
             {
                 ValidationKey key = new ValidationKey(NOSCHEMALOCKEY, ValidationTypeEnum.AutomationMLMetaDataValidation);
-                ValidationElement vaild = new ValidationElement(CAEXFileNode, key)
+                yield return new ValidationElement(CAEXFileNode, key)
                 {
                     ValidatedAttribute = "xsi:noNamespaceSchemaLocation",
                     AvailableRepairOptions = RepairTypeEnum.AddSchemaLocation
                 };
-                yield return vaild;
                 yield break;
             }
                 
@@ -209,11 +201,10 @@ namespace CAEX_ClassModel.Validation
             if (string.IsNullOrEmpty(filePath) || !File.Exists(NormalizeFilePath(filePath, CAEXFileNode)))
             {
                 ValidationKey key = new ValidationKey(NOTFOUNDSCHEMALOCKEY, ValidationTypeEnum.AutomationMLMetaDataValidation);
-                ValidationElement vaild = new ValidationElement(CAEXFileNode, key)
+                yield return new ValidationElement(CAEXFileNode, key)
                 {
                     ValidatedAttribute = "xsi:noNamespaceSchemaLocation", AvailableRepairOptions = RepairTypeEnum.AddSchemaLocation
                 };
-                yield return vaild;
                 
             }
             // The file name alone is compared, ignoring the directory, so
@@ -222,11 +213,10 @@ namespace CAEX_ClassModel.Validation
             if(schemaName!= CAEXDocument.SchemaFileName )
             {
                 ValidationKey key = new ValidationKey(INVALIDSCHEMALOCKEY, ValidationTypeEnum.AutomationMLMetaDataValidation);
-                ValidationElement vaild = new ValidationElement(CAEXFileNode, key)
+                yield return new ValidationElement(CAEXFileNode, key)
                 {
                     ValidatedAttribute = "xsi:noNamespaceSchemaLocation", AvailableRepairOptions = RepairTypeEnum.AddSchemaLocation
                 };
-                yield return vaild;
                 
             }
         }
