@@ -50,10 +50,10 @@ namespace AML.ExternalDataReference
                     CAEXDocument libCaexDoc = CAEXDocument.LoadFromStream(stream);
                     // If the embedded file holds no library of this name, null is passed on to the
                     // import.
-                    InterfaceClassLibType automationMLBaseRoleClassLibType = myCaexFile.Import_InterfaceClassLibHierarchy(libCaexDoc.CAEXFile.InterfaceClassLibraries().FirstOrDefault(l => l.Name.Value == AutomationMLBPRInterfaceClassLibName));
+                    InterfaceClassLibType automationMLBPRInterfaceClassLibType = myCaexFile.Import_InterfaceClassLibHierarchy(libCaexDoc.CAEXFile.InterfaceClassLibraries().FirstOrDefault(l => l.Name.Value == AutomationMLBPRInterfaceClassLibName));
                     // Registers the imported library in the lookup tables so that later path
                     // searches such as FindFastByPath can find its classes.
-                    CAEXDocument.CaexDocument(myCaexFile.Node.OwnerDocument).Tables.AddCAEXObject(automationMLBaseRoleClassLibType, false);
+                    CAEXDocument.CaexDocument(myCaexFile.Node.OwnerDocument).Tables.AddCAEXObject(automationMLBPRInterfaceClassLibType, false);
                 }
             }
         }
@@ -70,8 +70,8 @@ namespace AML.ExternalDataReference
                 using (Stream stream = typeof(ExternalDataReference).Assembly.GetManifestResourceStream("AMLEngineExtensions.BPR.AutomationMLBPRRoleClassLib.aml"))
                 {
                     CAEXDocument libCaexDoc = CAEXDocument.LoadFromStream(stream);
-                    RoleClassLibType automationMLBaseRoleClassLibType = myCaexFile.Import_RoleClassLibHierarchy(libCaexDoc.CAEXFile.RoleClassLibraries().FirstOrDefault(l => l.Name.Value == AutomationMLBPRRoleClassLibName));
-                    CAEXDocument.CaexDocument(myCaexFile.Node.OwnerDocument).Tables.AddCAEXObject(automationMLBaseRoleClassLibType, false);
+                    RoleClassLibType automationMLBPRRoleClassLibType = myCaexFile.Import_RoleClassLibHierarchy(libCaexDoc.CAEXFile.RoleClassLibraries().FirstOrDefault(l => l.Name.Value == AutomationMLBPRRoleClassLibName));
+                    CAEXDocument.CaexDocument(myCaexFile.Node.OwnerDocument).Tables.AddCAEXObject(automationMLBPRRoleClassLibType, false);
                 }
             }
         }
@@ -362,12 +362,12 @@ namespace AML.ExternalDataReference
         /// <returns>Type: <see cref="RoleFamilyType" />. ExternalData Role class</returns>
         public static RoleFamilyType ExternalDataRoleClass(this RoleClassLibType automationMLBPRRoleClassLib)
         {
-            RoleFamilyType exDataRef = automationMLBPRRoleClassLib.RoleClassChildren().FirstOrDefault(rc => rc.Name.Exists() && rc.Name.Value == ExternalDataRoleClassName);
+            RoleFamilyType exDataRole = automationMLBPRRoleClassLib.RoleClassChildren().FirstOrDefault(rc => rc.Name.Exists() && rc.Name.Value == ExternalDataRoleClassName);
             //check BaseclassLib
-            if (exDataRef.BaseClass == null)
+            if (exDataRole.BaseClass == null)
             {
                 Assembly thisAssembly = typeof(ExternalDataReference).Assembly;
-                CAEXFileType myCAEXFile = CAEXDocument.CaexDocument(exDataRef.Node.OwnerDocument).CAEXFile;
+                CAEXFileType myCAEXFile = CAEXDocument.CaexDocument(exDataRole.Node.OwnerDocument).CAEXFile;
                 //insert coreClassLib
                 using (Stream stream = thisAssembly.GetManifestResourceStream("AMLEngineExtensions.BPR.AutomationMLBPRRoleClassLib.aml"))
                 {
@@ -378,7 +378,7 @@ namespace AML.ExternalDataReference
                     CAEXDocument.CaexDocument(myCAEXFile.Node.OwnerDocument).Tables.AddCAEXObject(automationMLBaseRoleClassLibType, false);
                 }
             }
-            return exDataRef;
+            return exDataRole;
         }
         /// <summary>
         /// Returns ExternalData role class.
