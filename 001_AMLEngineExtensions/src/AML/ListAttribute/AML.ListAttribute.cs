@@ -16,7 +16,10 @@ namespace AML.ListAttribute
     /// The RefSemantic path value is the only marker of a list, so renaming either constant breaks
     /// recognition of lists already written to files.
     /// </summary>
-    public static string ListTypeName = "ListType";     public static string OrderedListTypeName = "OrderedListType";      public static CAEX_ClassModel.AttributeType CreateListAttribute(this IObjectWithAttributes element,  string attributeName,  int itemsCount, string itemType, string itemName = "item", bool isOrderedList = false)
+    public static string ListTypeName = "ListType";
+    public static string OrderedListTypeName = "OrderedListType";
+
+    public static CAEX_ClassModel.AttributeType CreateListAttribute(this IObjectWithAttributes element,  string attributeName,  int itemsCount, string itemType, string itemName = "item", bool isOrderedList = false)
     {
       var listAttribute = element.New_Attribute(attributeName);
       listAttribute.New_RefSemantic(isOrderedList ? OrderedListTypeName : ListTypeName);
