@@ -11,7 +11,7 @@ using Xunit;
 namespace AMLEngineExtensions.Tests
 {
     /// <summary>
-    /// The ID and path tables behind the fast lookups (L2) and the change events (L4).
+    /// The ID and path tables behind the fast lookups and the change events.
     /// </summary>
     public class TablesTests
     {
@@ -20,7 +20,7 @@ namespace AMLEngineExtensions.Tests
         [Fact]
         public void FastLookupByIDAndPathFollowsChangesAndReferencedDocuments()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "h2-" + Guid.NewGuid().ToString("N"));
+            string folder = Path.Combine(Path.GetTempPath(), "caex-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "Lib.aml"), ValidationTests.Xml("<SystemUnitClassLib Name='Lib'><SystemUnitClass Name='Valve' ID='" + B + "' /></SystemUnitClassLib>"));
             File.WriteAllText(Path.Combine(folder, "Main.aml"), ValidationTests.Xml("<ExternalReference Path='Lib.aml' Alias='Ext' />" +
