@@ -23,8 +23,7 @@ namespace AMLEngineExtensions
             if (baseClass == null)
                 return null;
 
-            var result = classWithReference.ClassIsDerivedFrom(baseClass);
-            return result;
+            return classWithReference.ClassIsDerivedFrom(baseClass);
         }
 
         /// <summary>
@@ -37,8 +36,7 @@ namespace AMLEngineExtensions
             if (roleClass == null)
                 return null;
 
-            var result = ((IClassWithBaseClassReference)roleClass).ClassIsDerivedFrom(baseClassPath);
-            return result;
+            return ((IClassWithBaseClassReference)roleClass).ClassIsDerivedFrom(baseClassPath);
         }
 
         /// <summary>
