@@ -81,17 +81,17 @@ namespace AMLEngineExtensions
                 newInstanceHierarchy = instanceHierarchy.Append();
                 // The parent of the freshly appended node is the element that holds the libraries,
                 // so the lookups below search its direct children only.
-                var doc = newInstanceHierarchy.Node.ParentNode;
+                var parent = newInstanceHierarchy.Node.ParentNode;
                 // The first library found by this chain marks the insertion point:
                 // InterfaceClassLib before RoleClassLib before SystemUnitClassLib, so the new
                 // hierarchy lands ahead of every library kind present.
-                var node = doc.SelectSingleNode("InterfaceClassLib");
+                var node = parent.SelectSingleNode("InterfaceClassLib");
                 if (node == null)
                 {
-                    node = doc.SelectSingleNode("RoleClassLib");
+                    node = parent.SelectSingleNode("RoleClassLib");
                     if (node == null)
                     {
-                        node = doc.SelectSingleNode("SystemUnitClassLib");
+                        node = parent.SelectSingleNode("SystemUnitClassLib");
                     }
                 }
 
@@ -100,11 +100,11 @@ namespace AMLEngineExtensions
                 // child just moves it to the end again.
                 if (node != null)
                 {
-                    doc.InsertBefore(newInstanceHierarchy.Node, node);
+                    parent.InsertBefore(newInstanceHierarchy.Node, node);
                 }
                 else
                 {
-                    doc.AppendChild(newInstanceHierarchy.Node);
+                    parent.AppendChild(newInstanceHierarchy.Node);
                 }
             }
 
