@@ -453,7 +453,7 @@ namespace AMLEngineExtensions
         /// e.g. RefBaseClassPath, Value, CDATA ...
         /// Use Node element instead.
         /// </summary>
-        /// <param name="node"></param>
+        /// <param name="obj"></param>
         /// <returns></returns>
         public static T GetParent<T>(this CAEXBasicObject obj) where T : CAEXBasicObject
         {
