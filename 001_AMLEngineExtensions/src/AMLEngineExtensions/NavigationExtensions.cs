@@ -529,11 +529,11 @@ namespace AMLEngineExtensions
 
                     // get the children (direct childs, no ancestors marked as child would be listed here 
                     // that would lead to  an endless loop
-                    var childrenSelecResult = childSelector(currentnode);
+                    var children = childSelector(currentnode);
                     // if we found the next direct children then add them to the iteration stack and move one level
                     // deeper into the hierarchy
-                    if (childrenSelecResult != null)
-                        stack.Push(childrenSelecResult.GetEnumerator());
+                    if (children != null)
+                        stack.Push(children.GetEnumerator());
                     else
                         stack.Push(Enumerable.Empty<TSource>().GetEnumerator());
                 }
