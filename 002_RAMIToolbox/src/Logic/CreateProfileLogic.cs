@@ -156,8 +156,8 @@ shape label
                         // order is Connections, role class pages, then interface class pages.
                         XmlNode anode = xtraclass.AppendChild(element);      //append created xml element to xml structure
                         XmlElement appl = construct.CreateElement("AppliesTo");     // Create AppliesTo Element
-                        // Filled while the children are visited and attached after them (line
-                        // 182), so it ends up after AppliesTo inside the page stereotype.
+                        // Filled while the children are visited and attached after them, so it
+                        // ends up after AppliesTo inside the page stereotype.
                         XmlElement tagvalue = construct.CreateElement("TaggedValues");
 
                         XmlElement app = construct.CreateElement("Apply");          // Create Apply Element
@@ -198,8 +198,8 @@ shape label
                                     anothernode.AppendChild(thatis);
                                 }
                             }
-                            // True only when the walk on line 121 found the toolbox Stereotypes
-                            // node; otherwise no tags are written.
+                            // True only when the walk over the root's children found the toolbox
+                            // Stereotypes node; otherwise no tags are written.
                             if(xtraclass.Name == "Stereotypes")             //Toolbox
                             {
                                 //hier tagvalues
