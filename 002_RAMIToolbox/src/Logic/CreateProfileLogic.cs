@@ -18,7 +18,7 @@ namespace RAMIToolbox.Logic
 
         /// <summary>
         /// Template whose node layout the constructor walks by position (FirstChild/NextSibling),
-        /// so reordering or inserting elements here breaks the lookups for hrcm and xtraclass.
+        /// so reordering or inserting elements here breaks the lookups for umlProfile and toolboxStereotypes.
         /// </summary>
         public string structure = @"<?xml version=""1.0"" encoding=""windows-1252""?>
 <MDG.Technology version=""1.0"">
@@ -120,21 +120,21 @@ shape label
                 XmlElement ema = construct.DocumentElement;
                 // Both start at the root so that, if the expected children are absent, later
                 // appends land on the root instead of failing.
-                XmlNode hrcm = ema;     //gets correct node in xml by iterating the xml
-                XmlNode xtraclass = ema;    //gets other Node in xml by iterating the xml
+                XmlNode umlProfile = ema;     //gets correct node in xml by iterating the xml
+                XmlNode toolboxStereotypes = ema;    //gets other Node in xml by iterating the xml
                 foreach (XmlNode child in ema.ChildNodes)   //iterate through XML Structure to get Path to the right Element in Xml
                 {
                     if (child.Name == "UMLProfiles")
                     {
                         // First child of UMLProfiles is the UMLProfile element, whose children are
                         // Documentation then Content.
-                        hrcm = child.FirstChild;
+                        umlProfile = child.FirstChild;
                     }
                     if (child.Name == "UIToolboxes") 
                     {
                         // UMLProfile -> Documentation -> Content -> Stereotypes; this is the
                         // toolbox Stereotypes list that already holds "Connections".
-                        xtraclass = child.FirstChild.FirstChild.NextSibling.FirstChild;
+                        toolboxStereotypes = child.FirstChild.FirstChild.NextSibling.FirstChild;
                     }
                 }
 
@@ -154,7 +154,7 @@ shape label
                         element.SetAttribute("hideicon", "0");
                         // Appended pages follow the template's "Connections" page, so the toolbox
                         // order is Connections, role class pages, then interface class pages.
-                        XmlNode anode = xtraclass.AppendChild(element);      //append created xml element to xml structure
+                        XmlNode anode = toolboxStereotypes.AppendChild(element);      //append created xml element to xml structure
                         XmlElement appl = construct.CreateElement("AppliesTo");     // Create AppliesTo Element
                         // Filled while the children are visited and attached after them, so it
                         // ends up after AppliesTo inside the page stereotype.
@@ -170,7 +170,7 @@ shape label
                         // deeper descendants get no stereotype of their own.
                         foreach (CAEX_ClassModel.RoleClassType child in pt.Children(pt.GetType()))      //for each child in pt
                         {
-                            foreach (XmlNode childNode in hrcm.ChildNodes)  //search for correct documentation node to store further elements
+                            foreach (XmlNode childNode in umlProfile.ChildNodes)  //search for correct documentation node to store further elements
                             {
                                 // Matches the Documentation whose name is profileName, so this
                                 // body runs once per child with the template as given; renaming
@@ -179,28 +179,28 @@ shape label
                                 {
                                     // Documentation's next sibling is Content, whose first child
                                     // is the profile's Stereotypes list.
-                                    XmlNode yetanothernode = childNode.NextSibling.FirstChild;   //wanted ode to add the element to
-                                    XmlElement el3 = construct.CreateElement("Stereotype");      //create subelement
-                                    el3.SetAttribute("name", child.Name.Value);
-                                    el3.SetAttribute("notes", "");
-                                    el3.SetAttribute("cx", "0");
-                                    el3.SetAttribute("cy", "0");
+                                    XmlNode profileStereotypes = childNode.NextSibling.FirstChild;   //wanted ode to add the element to
+                                    XmlElement childStereotype = construct.CreateElement("Stereotype");      //create subelement
+                                    childStereotype.SetAttribute("name", child.Name.Value);
+                                    childStereotype.SetAttribute("notes", "");
+                                    childStereotype.SetAttribute("cx", "0");
+                                    childStereotype.SetAttribute("cy", "0");
                                     // Every role class stereotype extends the SysML 1.4 block
                                     // stereotype, so the SysML technology must be present for the
                                     // profile to load as intended.
-                                    el3.SetAttribute("generalizes", "SysML1.4::block");
-                                    el3.SetAttribute("baseStereotypes", "SysML1.4::block");
-                                    XmlNode anothernode = yetanothernode.AppendChild(el3);           //appends subelement to subnode
-                                    XmlElement thatis = construct.CreateElement("AppliesTo");        //creates subsubelement
-                                    XmlElement that = construct.CreateElement("Apply");
-                                    that.SetAttribute("type", "Class");
-                                    thatis.AppendChild(that);
-                                    anothernode.AppendChild(thatis);
+                                    childStereotype.SetAttribute("generalizes", "SysML1.4::block");
+                                    childStereotype.SetAttribute("baseStereotypes", "SysML1.4::block");
+                                    XmlNode childStereotypeNode = profileStereotypes.AppendChild(childStereotype);           //appends subelement to subnode
+                                    XmlElement childAppliesTo = construct.CreateElement("AppliesTo");        //creates subsubelement
+                                    XmlElement childApply = construct.CreateElement("Apply");
+                                    childApply.SetAttribute("type", "Class");
+                                    childAppliesTo.AppendChild(childApply);
+                                    childStereotypeNode.AppendChild(childAppliesTo);
                                 }
                             }
                             // True only when the walk over the root's children found the toolbox
                             // Stereotypes node; otherwise no tags are written.
-                            if(xtraclass.Name == "Stereotypes")             //Toolbox
+                            if(toolboxStereotypes.Name == "Stereotypes")             //Toolbox
                             {
                                 //hier tagvalues
                                 XmlElement tag = construct.CreateElement("Tag");
@@ -232,7 +232,7 @@ shape label
                         element.SetAttribute("bordercolor", "-1");
                         element.SetAttribute("borderwidth", "-1");
                         element.SetAttribute("hideicon", "0");
-                        XmlNode anode = xtraclass.AppendChild(element);      //append created xml element to xml structure
+                        XmlNode anode = toolboxStereotypes.AppendChild(element);      //append created xml element to xml structure
                         XmlElement appl = construct.CreateElement("AppliesTo");     // Create AppliesTo Element
                         XmlElement tagvalue = construct.CreateElement("TaggedValues");
                         XmlElement app = construct.CreateElement("Apply");          // Create Apply Element
@@ -242,25 +242,25 @@ shape label
 
                         foreach (InterfaceClassType child in pt.Children(pt.GetType()))      //for each child in pt
                         {
-                            foreach (XmlNode childNode in hrcm.ChildNodes)  //search for correct documentation node to store further elements
+                            foreach (XmlNode childNode in umlProfile.ChildNodes)  //search for correct documentation node to store further elements
                             {
                                 if (childNode.Name == "Documentation" && childNode.Attributes["name"].Value == profileName) //check for documentation element and correct subelement here
                                 {
-                                    XmlNode yetanothernode = childNode.NextSibling.FirstChild;   //wanted ode to add the element to
-                                    XmlElement el3 = construct.CreateElement("Stereotype");      //create subelement
-                                    el3.SetAttribute("name", child.Name.Value);
-                                    el3.SetAttribute("notes", "");
-                                    el3.SetAttribute("cx", "0");
-                                    el3.SetAttribute("cy", "0");
-                                    XmlNode anothernode = yetanothernode.AppendChild(el3);           //appends subelement to subnode
-                                    XmlElement thatis = construct.CreateElement("AppliesTo");        //creates subsubelement
-                                    XmlElement that = construct.CreateElement("Apply");
-                                    that.SetAttribute("type", "Association");
-                                    thatis.AppendChild(that);
-                                    anothernode.AppendChild(thatis);
+                                    XmlNode profileStereotypes = childNode.NextSibling.FirstChild;   //wanted ode to add the element to
+                                    XmlElement childStereotype = construct.CreateElement("Stereotype");      //create subelement
+                                    childStereotype.SetAttribute("name", child.Name.Value);
+                                    childStereotype.SetAttribute("notes", "");
+                                    childStereotype.SetAttribute("cx", "0");
+                                    childStereotype.SetAttribute("cy", "0");
+                                    XmlNode childStereotypeNode = profileStereotypes.AppendChild(childStereotype);           //appends subelement to subnode
+                                    XmlElement childAppliesTo = construct.CreateElement("AppliesTo");        //creates subsubelement
+                                    XmlElement childApply = construct.CreateElement("Apply");
+                                    childApply.SetAttribute("type", "Association");
+                                    childAppliesTo.AppendChild(childApply);
+                                    childStereotypeNode.AppendChild(childAppliesTo);
                                 }
                             }
-                            if(xtraclass.Name == "Stereotypes")         //Toolbox
+                            if(toolboxStereotypes.Name == "Stereotypes")         //Toolbox
                             {
                                 //hier tagvalues
                                 XmlElement tag = construct.CreateElement("Tag");
