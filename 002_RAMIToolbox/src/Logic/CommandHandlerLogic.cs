@@ -627,18 +627,18 @@ namespace RAMIToolbox.Logic
                     matrixType = _diagMatrixType.ElementAt(index - 1).Value;
                 }
 
-                var matrixGuid = global::Toolbox.Core.Logic.MatrixLogic.CheckForExistingMatrix(Repository, diag.DiagramGUID);
+                var existingMatrixType = global::Toolbox.Core.Logic.MatrixLogic.CheckForExistingMatrix(Repository, diag.DiagramGUID);
 
-                // An empty GUID means the diagram has no matrix yet.
-                if (matrixGuid != "")
+                // An empty type means the diagram has no matrix yet.
+                if (existingMatrixType != "")
                 {
-                    _matrixTypeClearname.TryGetValue(matrixGuid, out string currentMatrixType);
+                    _matrixTypeClearname.TryGetValue(existingMatrixType, out string currentMatrixType);
                     _matrixTypeClearname.TryGetValue(matrixType, out string newMatrixType);
                     if (string.IsNullOrEmpty(currentMatrixType) )
                     {
-                        // When no clear name is known for the existing matrix, the raw GUID is
+                        // When no clear name is known for the existing matrix, the raw type is
                         // shown instead.
-                        currentMatrixType = matrixGuid;
+                        currentMatrixType = existingMatrixType;
                     }
                     // The replace prompt and removal happen only when the new type has a clear
                     // name. Otherwise the new matrix is created without removing the existing one.
