@@ -225,11 +225,11 @@ namespace RAMIToolbox.Logic
 
         private void OnCreateProfile(string parameter)
         {
-            var logic = new CreateProfileLogic_original(Repository);
+            new CreateProfileLogic_original(Repository);
         }
         private void OnSaveProfile(string parameter)
         {
-            var logic = new SaveProfileLogic(Repository);
+            new SaveProfileLogic(Repository);
         }
         private void OnAutomationML(string parameter)
         {
@@ -301,7 +301,7 @@ namespace RAMIToolbox.Logic
         }
         private void OnExportAMLMetamodel(string parameter)
         {
-            var exAML = new ExportAMLMetamodel(Repository);
+            new ExportAMLMetamodel(Repository);
         }
         private void OnSetAMLBaseType(string parameter)
         {
@@ -579,7 +579,7 @@ namespace RAMIToolbox.Logic
 
         private void OnMachineCode(string parameter)
         {
-            var exportAutomationML = new ExportMachineCode(Repository);
+            new ExportMachineCode(Repository);
             Logger.Info(">>> " + Toolbox.Info.GetCurrentMethod() + " ");
         }
 
