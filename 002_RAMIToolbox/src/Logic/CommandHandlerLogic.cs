@@ -181,7 +181,7 @@ namespace RAMIToolbox.Logic
             _commandHandlers.Add(Resources.MenuCalculateKPI,
                 new CommandItem(OnCalculateKPI, null, IsDeactivated));
             _commandHandlers.Add(Resources.MenuPrizeOptimization,
-                new CommandItem(OnOptimizePrize, null, IsDeactivated));
+                new CommandItem(OnOptimizePrice, null, IsDeactivated));
             _commandHandlers.Add(Resources.MenuScheduleProduction,
                 new CommandItem(OnScheduleProduction, null, IsDeactivated));
             _commandHandlers.Add(Resources.MenuLayoutOptimization,
@@ -352,7 +352,7 @@ namespace RAMIToolbox.Logic
         {
             AILogic.CalculateKPI(Repository);
         }
-        private void OnOptimizePrize(string parameter)
+        private void OnOptimizePrice(string parameter)
         {
             AILogic.OptimizePrice(Repository);
         }
@@ -468,14 +468,14 @@ namespace RAMIToolbox.Logic
                     {
                         if (attribute[1] != "null")
                         {
-                            var currentLayer = Repository.GetPackageByGuid(attribute[1]);
+                            var levelPackage = Repository.GetPackageByGuid(attribute[1]);
                             // Only the first "Interop Layers" subpackage of each level is
                             // searched.
-                            foreach (EA.Package subpackage in currentLayer.Packages)
+                            foreach (EA.Package subpackage in levelPackage.Packages)
                             {
                                 if (subpackage.StereotypeEx == "Interop Layers")
                                 {
-                                    ModelElementLogic.findPackagebyStereotype(ref alllayers, subpackage, currentLayer.StereotypeEx);
+                                    ModelElementLogic.findPackagebyStereotype(ref alllayers, subpackage, levelPackage.StereotypeEx);
                                     break;
                                 }
                             }
