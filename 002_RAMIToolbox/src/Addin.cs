@@ -452,38 +452,38 @@ namespace RAMIToolbox {
         public void EA_OnPostNewElement(EA.Repository repository, EA.EventProperties info) {
             try {
                 // The first event property holds the ID of the element just added.
-                EA.Element ParentElemt = ((EA.Element)(repository.GetElementByID(info.Get(0).Value)));
+                EA.Element newElement = ((EA.Element)(repository.GetElementByID(info.Get(0).Value)));
                 // Only elements with stereotype "relation", "concept" or "property" prompt for an
                 // AutomationML class. All other elements pass through untouched.
-                switch (ParentElemt.Stereotype) {
+                switch (newElement.Stereotype) {
                     case "relation":
-                        RAMIToolbox.BaseGUI.ChooseValuefromListForm relationform = new RAMIToolbox.BaseGUI.ChooseValuefromListForm(Model.AMLConstants.AMLInterfaceClasses, ParentElemt, true);
+                        RAMIToolbox.BaseGUI.ChooseValuefromListForm relationform = new RAMIToolbox.BaseGUI.ChooseValuefromListForm(Model.AMLConstants.AMLInterfaceClasses, newElement, true);
                         relationform.ShowDialog();
                         relationform.Dispose();
                         break;
                     case "concept":
-                        RAMIToolbox.BaseGUI.ChooseValuefromListForm roleform = new RAMIToolbox.BaseGUI.ChooseValuefromListForm(Model.AMLConstants.AMLRoleClasses, ParentElemt, true);
+                        RAMIToolbox.BaseGUI.ChooseValuefromListForm roleform = new RAMIToolbox.BaseGUI.ChooseValuefromListForm(Model.AMLConstants.AMLRoleClasses, newElement, true);
                         roleform.ShowDialog();
                         roleform.Dispose();
                         // A new concept gets its own composite diagram named after it.
-                        EA.Diagram newCCCDiag = ((EA.Diagram)(ParentElemt.Diagrams.AddNew(ParentElemt.Name, "RAMI Diagrams::DIAMOND Common Concept Model")));
+                        EA.Diagram newCCCDiag = ((EA.Diagram)(newElement.Diagrams.AddNew(newElement.Name, "RAMI Diagrams::DIAMOND Common Concept Model")));
                         // The diagram is saved before its GUID is used to link it as the element's
                         // composite diagram.
                         newCCCDiag.Update();
-                        ParentElemt.SetCompositeDiagram(newCCCDiag.DiagramGUID);
-                        ParentElemt.Update();
+                        newElement.SetCompositeDiagram(newCCCDiag.DiagramGUID);
+                        newElement.Update();
                         // The concept is then placed on its own composite diagram. ElementID is
                         // set after AddNew and before Update so the object is stored with the
                         // element attached.
                         EA.DiagramObject diagobj = ((EA.DiagramObject)(newCCCDiag.DiagramObjects.AddNew("", "")));
-                        diagobj.ElementID = ParentElemt.ElementID;
+                        diagobj.ElementID = newElement.ElementID;
                         diagobj.Update();
                         // Open diagrams are refreshed so the new composite link and diagram object
                         // show immediately.
                         repository.RefreshOpenDiagrams(true);
                         break;
                     case "property":
-                        RAMIToolbox.BaseGUI.ChooseValuefromListForm attrform = new RAMIToolbox.BaseGUI.ChooseValuefromListForm(Model.AMLConstants.AMLAttributeTypes, ParentElemt, true);
+                        RAMIToolbox.BaseGUI.ChooseValuefromListForm attrform = new RAMIToolbox.BaseGUI.ChooseValuefromListForm(Model.AMLConstants.AMLAttributeTypes, newElement, true);
                         attrform.ShowDialog();
                         attrform.Dispose();
                         break;
