@@ -452,7 +452,7 @@ namespace RAMIToolbox {
         public void EA_OnPostNewElement(EA.Repository repository, EA.EventProperties info) {
             try {
                 // The first event property holds the ID of the element just added.
-                EA.Element newElement = ((EA.Element)(repository.GetElementByID(info.Get(0).Value)));
+                EA.Element newElement = repository.GetElementByID(info.Get(0).Value);
                 // Only elements with stereotype "relation", "concept" or "property" prompt for an
                 // AutomationML class. All other elements pass through untouched.
                 switch (newElement.Stereotype) {
@@ -466,7 +466,7 @@ namespace RAMIToolbox {
                         roleform.ShowDialog();
                         roleform.Dispose();
                         // A new concept gets its own composite diagram named after it.
-                        EA.Diagram newCCCDiag = ((EA.Diagram)(newElement.Diagrams.AddNew(newElement.Name, "RAMI Diagrams::DIAMOND Common Concept Model")));
+                        EA.Diagram newCCCDiag = newElement.Diagrams.AddNew(newElement.Name, "RAMI Diagrams::DIAMOND Common Concept Model");
                         // The diagram is saved before its GUID is used to link it as the element's
                         // composite diagram.
                         newCCCDiag.Update();
@@ -475,7 +475,7 @@ namespace RAMIToolbox {
                         // The concept is then placed on its own composite diagram. ElementID is
                         // set after AddNew and before Update so the object is stored with the
                         // element attached.
-                        EA.DiagramObject diagobj = ((EA.DiagramObject)(newCCCDiag.DiagramObjects.AddNew("", "")));
+                        EA.DiagramObject diagobj = newCCCDiag.DiagramObjects.AddNew("", "");
                         diagobj.ElementID = newElement.ElementID;
                         diagobj.Update();
                         // Open diagrams are refreshed so the new composite link and diagram object
