@@ -36,7 +36,7 @@ namespace RAMIToolbox {
         /// Package stereotypes recognised as levels. Matching is exact and case-sensitive, and the
         /// result is lowercased when building a key.
         /// </summary>
-        private static readonly System.Collections.Generic.List<string> ViewPackageNameToLevel = new System.Collections.Generic.List<string>() {
+        private static readonly System.Collections.Generic.List<string> LevelStereotypes = new System.Collections.Generic.List<string>() {
             "CW", "EN", "WU", "WS", "CD", "DE", "PR"
         };
         
@@ -372,7 +372,7 @@ namespace RAMIToolbox {
                     if (ViewPackageNameToParameter.ContainsKey(parentPackage.Name)) {
                         activeParameter = ViewPackageNameToParameter[parentPackage.Name];
                     }
-                    if (activeLevel == "" && ViewPackageNameToLevel.Contains(parentPackage.StereotypeEx)) {
+                    if (activeLevel == "" && LevelStereotypes.Contains(parentPackage.StereotypeEx)) {
                         activeLevel = parentPackage.StereotypeEx;
                     }
                 }
@@ -516,7 +516,7 @@ namespace RAMIToolbox {
                         if (ViewPackageNameToParameter.ContainsKey(parentPackage.Name)) {
                             activeParameter = ViewPackageNameToParameter[parentPackage.Name];
                         }
-                        if (activeLevel == "" && ViewPackageNameToLevel.Contains(parentPackage.StereotypeEx)) {
+                        if (activeLevel == "" && LevelStereotypes.Contains(parentPackage.StereotypeEx)) {
                             activeLevel = parentPackage.StereotypeEx;
                         }
                     }

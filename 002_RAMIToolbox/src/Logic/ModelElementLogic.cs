@@ -16,8 +16,8 @@ namespace RAMIToolbox.Logic
         /// Package names that mark a layer; a package with one of these names sets the layer for
         /// everything below it in findPackagebyStereotype.
         /// </summary>
-        static readonly List<string> ViewPackageNameToParameter = new List<string>() { "Business Layer", "Function Layer", "Information Layer", "Communication Layer", "Integration Layer", "Asset Layer" };
-        static readonly List<string> ViewPackageNameToLevel = new List<string>() { "CW", "EN", "WU", "WS", "CD", "DE", "PR" }; 
+        static readonly List<string> LayerPackageNames = new List<string>() { "Business Layer", "Function Layer", "Information Layer", "Communication Layer", "Integration Layer", "Asset Layer" };
+        static readonly List<string> LevelStereotypes = new List<string>() { "CW", "EN", "WU", "WS", "CD", "DE", "PR" }; 
         
         /// <summary>
         /// Selects or returns a given child of the given root package.
@@ -97,7 +97,7 @@ namespace RAMIToolbox.Logic
         {
             foreach (EA.Package item in selectedElement.Packages)
             {
-                string itemLayer = ViewPackageNameToParameter.Contains(item.Name) ? item.Name : layer;
+                string itemLayer = LayerPackageNames.Contains(item.Name) ? item.Name : layer;
 
                 // A pair is recorded only when both level and layer are known; with the default
                 // empty level nothing is ever added.
