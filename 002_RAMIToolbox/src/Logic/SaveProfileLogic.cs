@@ -110,8 +110,7 @@ namespace RAMIToolbox.Logic
         }
 
         /// <summary>
-        /// Same walk for nested internal elements. The cast to SystemUnitClassType relies on the
-        /// CAEX wrapper types allowing it.
+        /// Same walk for nested internal elements, which are system unit classes themselves.
         /// </summary>
         private void exportChildren(EA.Element element, InternalElementType unit, ref Dictionary<EA.Element, EA.Element> links, ref Dictionary<string, InternalElementType> elements)
         {
@@ -128,7 +127,7 @@ namespace RAMIToolbox.Logic
                 {
                     EA.Element client = repo.GetElementByID(con.ClientID);
 
-                    InternalElementType child = ((SystemUnitClassType)unit).New_InternalElement(client.Name,true);
+                    InternalElementType child = unit.New_InternalElement(client.Name,true);
 
 
                     child.New_SupportedRoleClass(client.StereotypeEx, true);
