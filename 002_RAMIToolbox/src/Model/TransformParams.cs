@@ -36,8 +36,7 @@ namespace RAMIToolbox.Model
 				return;
 			}
 
-			var level = match.Groups[1] + "" + match.Groups[2];
-			Level = level;
+			Level = match.Groups[1] + "" + match.Groups[2];
 			Viewpoint = ViewParameterToPackageName[match.Groups[3].ToString()];
 			Initialized = true;
 		}
