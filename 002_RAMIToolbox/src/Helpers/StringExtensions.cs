@@ -11,8 +11,8 @@ namespace RAMIToolbox.Helpers
         {
             if (pathstring.Length <= maxChars)
                 return pathstring;
-            string takeConsiderate = pathstring;
-            var charsLeft = 0;
+            string shortened = pathstring;
+            var cuts = 0;
 
             if (pathstring.Contains(pathSeparator.ToString()))
             {
@@ -20,41 +20,41 @@ namespace RAMIToolbox.Helpers
                 // With a trailing separator the segment before it is used, e.g. "a/b/" gives "b".
                 if (lastIndexOfSlash != pathstring.Length - 1)
                 {
-                    takeConsiderate = pathstring.Substring(
+                    shortened = pathstring.Substring(
                         lastIndexOfSlash + 1);
                 }
                 else
                 {
-                    takeConsiderate =
+                    shortened =
                         pathstring.Substring(0, pathstring.Length - 1);
-                    lastIndexOfSlash = takeConsiderate.LastIndexOf(pathSeparator);
-                    takeConsiderate =
-                        takeConsiderate.Substring(lastIndexOfSlash + 1);
+                    lastIndexOfSlash = shortened.LastIndexOf(pathSeparator);
+                    shortened =
+                        shortened.Substring(lastIndexOfSlash + 1);
                 }
-                charsLeft++;
+                cuts++;
             }
 
             // With maxChars below 8 the Substring length is negative and throws.
-            if (takeConsiderate.Length > maxChars - 8)
+            if (shortened.Length > maxChars - 8)
             {
-                takeConsiderate = takeConsiderate.Substring(0, maxChars - 8);
-                charsLeft++;
+                shortened = shortened.Substring(0, maxChars - 8);
+                cuts++;
             }
             // The first cut already leaves exactly maxChars - 8 characters, so this branch cannot
             // run after it.
-            if (takeConsiderate.Length > maxChars - 8)
+            if (shortened.Length > maxChars - 8)
             {
-                takeConsiderate = takeConsiderate.Substring(
-                    takeConsiderate.Length -
+                shortened = shortened.Substring(
+                    shortened.Length -
                     (maxChars - 8));
-                charsLeft++;
+                cuts++;
             }
             // E.g. "dir/verylongname" with maxChars 12 gives ".../very".
-            if (charsLeft > 0)
+            if (cuts > 0)
             {
-                takeConsiderate = "..." + pathSeparator + takeConsiderate;
+                shortened = "..." + pathSeparator + shortened;
             }
-            return takeConsiderate;
+            return shortened;
         }
     }
 }
