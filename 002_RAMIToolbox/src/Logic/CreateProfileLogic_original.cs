@@ -78,12 +78,12 @@ namespace RAMIToolbox.Logic
                                             // first child. It keeps only the last ':'-separated
                                             // part, so "UML Standard Profile::UML2
                                             // Metamodel::Class" gives "Class".
-                                            string str = profileElem.FirstChild.FirstChild.FirstChild.FirstChild.Attributes["referentPath"].Value;
-                                            foreach (string code in str.Split(':'))
-                                                str = code;
+                                            string baseType = profileElem.FirstChild.FirstChild.FirstChild.FirstChild.Attributes["referentPath"].Value;
+                                            foreach (string part in baseType.Split(':'))
+                                                baseType = part;
                                             // Keyed by stereotype name, so a duplicate name in the
                                             // profile throws ArgumentException.
-                                            stereotypes.Add(profileElem.Attributes["name"].Value, str);
+                                            stereotypes.Add(profileElem.Attributes["name"].Value, baseType);
                                             xmiIDs.Add(profileElem.Attributes["name"].Value, profileElem.Attributes["xmi:id"].Value);
                                         }
                                     }
