@@ -36,8 +36,7 @@ namespace RAMIToolbox.Logic
 
                 CAEX_ClassModel.CAEXDocument aml = CAEX_ClassModel.CAEXDocument.New_CAEXDocument();
                 var caex = aml.CAEXFile;
-                CAEX_ClassModel.SystemUnitClassLibType profile = null;
-                profile = caex.New_SystemUnitClassLibHierarchy("Profile");
+                CAEX_ClassModel.SystemUnitClassLibType profile = caex.New_SystemUnitClassLibHierarchy("Profile");
 
                 Random random = new Random();
                 Dictionary<string, string> stereotypes = new Dictionary<string, string>();
