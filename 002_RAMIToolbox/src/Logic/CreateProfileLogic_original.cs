@@ -184,15 +184,15 @@ namespace RAMIToolbox.Logic
                     aml.SaveToFile(Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\test.aml", true);
                     
 
-                    XmlElement caexElement = profileXMI.DocumentElement;
+                    XmlElement mdgRoot = profileXMI.DocumentElement;
 
                     // Get the appropriate child elements
-                    XmlNode umlProfileList = caexElement;
-                    XmlNode imageList = caexElement;
-                    XmlNode uiList = caexElement;
+                    XmlNode umlProfileList = mdgRoot;
+                    XmlNode imageList = mdgRoot;
+                    XmlNode uiList = mdgRoot;
                     // Defaults point at the root. If a section is missing, the Name checks below
                     // fail and that part is skipped instead of throwing.
-                    foreach (XmlNode rootNode in caexElement.ChildNodes)
+                    foreach (XmlNode rootNode in mdgRoot.ChildNodes)
                     {
                         if (rootNode.Name == "UMLProfiles")
                         {
@@ -369,13 +369,13 @@ namespace RAMIToolbox.Logic
                     aml.SaveToFile(Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\test.aml", true);
                     
 
-                    XmlElement caexElement = profileXMI.DocumentElement;
+                    XmlElement mdgRoot = profileXMI.DocumentElement;
 
                     // Get the appropriate child elements
-                    XmlNode umlProfileList = caexElement;
-                    XmlNode imageList = caexElement;
-                    XmlNode uiList = caexElement;
-                    foreach (XmlNode rootNode in caexElement.ChildNodes)
+                    XmlNode umlProfileList = mdgRoot;
+                    XmlNode imageList = mdgRoot;
+                    XmlNode uiList = mdgRoot;
+                    foreach (XmlNode rootNode in mdgRoot.ChildNodes)
                     {
                         if (rootNode.Name == "UMLProfiles")
                         {
