@@ -117,12 +117,12 @@ shape label
 
                 XmlDocument construct = new XmlDocument();
                 construct.LoadXml(structure);
-                XmlElement ema = construct.DocumentElement;
+                XmlElement mdgRoot = construct.DocumentElement;
                 // Both start at the root so that, if the expected children are absent, later
                 // appends land on the root instead of failing.
-                XmlNode umlProfile = ema;     //gets correct node in xml by iterating the xml
-                XmlNode toolboxStereotypes = ema;    //gets other Node in xml by iterating the xml
-                foreach (XmlNode child in ema.ChildNodes)   //iterate through XML Structure to get Path to the right Element in Xml
+                XmlNode umlProfile = mdgRoot;     //gets correct node in xml by iterating the xml
+                XmlNode toolboxStereotypes = mdgRoot;    //gets other Node in xml by iterating the xml
+                foreach (XmlNode child in mdgRoot.ChildNodes)   //iterate through XML Structure to get Path to the right Element in Xml
                 {
                     if (child.Name == "UMLProfiles")
                     {
@@ -154,7 +154,7 @@ shape label
                         element.SetAttribute("hideicon", "0");
                         // Appended pages follow the template's "Connections" page, so the toolbox
                         // order is Connections, role class pages, then interface class pages.
-                        XmlNode anode = toolboxStereotypes.AppendChild(element);      //append created xml element to xml structure
+                        XmlNode pageNode = toolboxStereotypes.AppendChild(element);      //append created xml element to xml structure
                         XmlElement appl = construct.CreateElement("AppliesTo");     // Create AppliesTo Element
                         // Filled while the children are visited and attached after them, so it
                         // ends up after AppliesTo inside the page stereotype.
@@ -163,7 +163,7 @@ shape label
                         XmlElement app = construct.CreateElement("Apply");          // Create Apply Element
                         app.SetAttribute("type", "ToolboxPage");
                         appl.AppendChild(app);
-                        anode.AppendChild(appl);        // add Apply Element to AppliesTo
+                        pageNode.AppendChild(appl);        // add Apply Element to AppliesTo
                         
 
                         // Only children whose type equals the parent's runtime type are visited;
@@ -215,7 +215,7 @@ shape label
                                 tagvalue.AppendChild(tag);
                             }
                         }
-                        anode.AppendChild(tagvalue);
+                        pageNode.AppendChild(tagvalue);
                     }
                 }
                 // Mirrors the role class pass, but the child stereotypes apply to Association and
@@ -232,13 +232,13 @@ shape label
                         element.SetAttribute("bordercolor", "-1");
                         element.SetAttribute("borderwidth", "-1");
                         element.SetAttribute("hideicon", "0");
-                        XmlNode anode = toolboxStereotypes.AppendChild(element);      //append created xml element to xml structure
+                        XmlNode pageNode = toolboxStereotypes.AppendChild(element);      //append created xml element to xml structure
                         XmlElement appl = construct.CreateElement("AppliesTo");     // Create AppliesTo Element
                         XmlElement tagvalue = construct.CreateElement("TaggedValues");
                         XmlElement app = construct.CreateElement("Apply");          // Create Apply Element
                         app.SetAttribute("type", "ToolboxPage");
                         appl.AppendChild(app);
-                        anode.AppendChild(appl);        // add Apply Element to AppliesTo
+                        pageNode.AppendChild(appl);        // add Apply Element to AppliesTo
 
                         foreach (InterfaceClassType child in pt.Children(pt.GetType()))      //for each child in pt
                         {
@@ -276,7 +276,7 @@ shape label
                             }
                         }
                         
-                        anode.AppendChild(tagvalue);
+                        pageNode.AppendChild(tagvalue);
                     }
                 }
                 // Absolute path under Program Files (x86); writing here usually needs elevated
