@@ -181,7 +181,7 @@ namespace RAMIToolbox.Logic
             _commandHandlers.Add(Resources.MenuCalculateKPI,
                 new CommandItem(OnCalculateKPI, null, IsDeactivated));
             _commandHandlers.Add(Resources.MenuPrizeOptimization,
-                new CommandItem(OnOptimizePrize, null, IsDeactivated));
+                new CommandItem(OnOptimizePrice, null, IsDeactivated));
             _commandHandlers.Add(Resources.MenuScheduleProduction,
                 new CommandItem(OnScheduleProduction, null, IsDeactivated));
             _commandHandlers.Add(Resources.MenuLayoutOptimization,
@@ -225,11 +225,11 @@ namespace RAMIToolbox.Logic
 
         private void OnCreateProfile(string parameter)
         {
-            var logic = new CreateProfileLogic_original(Repository);
+            new CreateProfileLogic_original(Repository);
         }
         private void OnSaveProfile(string parameter)
         {
-            var logic = new SaveProfileLogic(Repository);
+            new SaveProfileLogic(Repository);
         }
         private void OnAutomationML(string parameter)
         {
@@ -301,7 +301,7 @@ namespace RAMIToolbox.Logic
         }
         private void OnExportAMLMetamodel(string parameter)
         {
-            var exAML = new ExportAMLMetamodel(Repository);
+            new ExportAMLMetamodel(Repository);
         }
         private void OnSetAMLBaseType(string parameter)
         {
@@ -352,7 +352,7 @@ namespace RAMIToolbox.Logic
         {
             AILogic.CalculateKPI(Repository);
         }
-        private void OnOptimizePrize(string parameter)
+        private void OnOptimizePrice(string parameter)
         {
             AILogic.OptimizePrice(Repository);
         }
@@ -468,14 +468,14 @@ namespace RAMIToolbox.Logic
                     {
                         if (attribute[1] != "null")
                         {
-                            var currentLayer = Repository.GetPackageByGuid(attribute[1]);
+                            var levelPackage = Repository.GetPackageByGuid(attribute[1]);
                             // Only the first "Interop Layers" subpackage of each level is
                             // searched.
-                            foreach (EA.Package subpackage in currentLayer.Packages)
+                            foreach (EA.Package subpackage in levelPackage.Packages)
                             {
                                 if (subpackage.StereotypeEx == "Interop Layers")
                                 {
-                                    ModelElementLogic.findPackagebyStereotype(ref alllayers, subpackage, currentLayer.StereotypeEx);
+                                    ModelElementLogic.findPackagebyStereotype(ref alllayers, subpackage, levelPackage.StereotypeEx);
                                     break;
                                 }
                             }
@@ -579,7 +579,7 @@ namespace RAMIToolbox.Logic
 
         private void OnMachineCode(string parameter)
         {
-            var exportAutomationML = new ExportMachineCode(Repository);
+            new ExportMachineCode(Repository);
             Logger.Info(">>> " + Toolbox.Info.GetCurrentMethod() + " ");
         }
 
@@ -627,18 +627,18 @@ namespace RAMIToolbox.Logic
                     matrixType = _diagMatrixType.ElementAt(index - 1).Value;
                 }
 
-                var matrixGuid = global::Toolbox.Core.Logic.MatrixLogic.CheckForExistingMatrix(Repository, diag.DiagramGUID);
+                var existingMatrixType = global::Toolbox.Core.Logic.MatrixLogic.CheckForExistingMatrix(Repository, diag.DiagramGUID);
 
-                // An empty GUID means the diagram has no matrix yet.
-                if (matrixGuid != "")
+                // An empty type means the diagram has no matrix yet.
+                if (existingMatrixType != "")
                 {
-                    _matrixTypeClearname.TryGetValue(matrixGuid, out string currentMatrixType);
+                    _matrixTypeClearname.TryGetValue(existingMatrixType, out string currentMatrixType);
                     _matrixTypeClearname.TryGetValue(matrixType, out string newMatrixType);
                     if (string.IsNullOrEmpty(currentMatrixType) )
                     {
-                        // When no clear name is known for the existing matrix, the raw GUID is
+                        // When no clear name is known for the existing matrix, the raw type is
                         // shown instead.
-                        currentMatrixType = matrixGuid;
+                        currentMatrixType = existingMatrixType;
                     }
                     // The replace prompt and removal happen only when the new type has a clear
                     // name. Otherwise the new matrix is created without removing the existing one.

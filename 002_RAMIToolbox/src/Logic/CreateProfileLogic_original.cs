@@ -36,8 +36,7 @@ namespace RAMIToolbox.Logic
 
                 CAEX_ClassModel.CAEXDocument aml = CAEX_ClassModel.CAEXDocument.New_CAEXDocument();
                 var caex = aml.CAEXFile;
-                CAEX_ClassModel.SystemUnitClassLibType profile = null;
-                profile = caex.New_SystemUnitClassLibHierarchy("Profile");
+                CAEX_ClassModel.SystemUnitClassLibType profile = caex.New_SystemUnitClassLibHierarchy("Profile");
 
                 Random random = new Random();
                 Dictionary<string, string> stereotypes = new Dictionary<string, string>();
@@ -78,12 +77,12 @@ namespace RAMIToolbox.Logic
                                             // first child. It keeps only the last ':'-separated
                                             // part, so "UML Standard Profile::UML2
                                             // Metamodel::Class" gives "Class".
-                                            string str = profileElem.FirstChild.FirstChild.FirstChild.FirstChild.Attributes["referentPath"].Value;
-                                            foreach (string code in str.Split(':'))
-                                                str = code;
+                                            string baseType = profileElem.FirstChild.FirstChild.FirstChild.FirstChild.Attributes["referentPath"].Value;
+                                            foreach (string part in baseType.Split(':'))
+                                                baseType = part;
                                             // Keyed by stereotype name, so a duplicate name in the
                                             // profile throws ArgumentException.
-                                            stereotypes.Add(profileElem.Attributes["name"].Value, str);
+                                            stereotypes.Add(profileElem.Attributes["name"].Value, baseType);
                                             xmiIDs.Add(profileElem.Attributes["name"].Value, profileElem.Attributes["xmi:id"].Value);
                                         }
                                     }
@@ -185,15 +184,15 @@ namespace RAMIToolbox.Logic
                     aml.SaveToFile(Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\test.aml", true);
                     
 
-                    XmlElement caexElement = profileXMI.DocumentElement;
+                    XmlElement mdgRoot = profileXMI.DocumentElement;
 
                     // Get the appropriate child elements
-                    XmlNode umlProfileList = caexElement;
-                    XmlNode imageList = caexElement;
-                    XmlNode uiList = caexElement;
+                    XmlNode umlProfileList = mdgRoot;
+                    XmlNode imageList = mdgRoot;
+                    XmlNode uiList = mdgRoot;
                     // Defaults point at the root. If a section is missing, the Name checks below
                     // fail and that part is skipped instead of throwing.
-                    foreach (XmlNode rootNode in caexElement.ChildNodes)
+                    foreach (XmlNode rootNode in mdgRoot.ChildNodes)
                     {
                         if (rootNode.Name == "UMLProfiles")
                         {
@@ -370,13 +369,13 @@ namespace RAMIToolbox.Logic
                     aml.SaveToFile(Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + "\\test.aml", true);
                     
 
-                    XmlElement caexElement = profileXMI.DocumentElement;
+                    XmlElement mdgRoot = profileXMI.DocumentElement;
 
                     // Get the appropriate child elements
-                    XmlNode umlProfileList = caexElement;
-                    XmlNode imageList = caexElement;
-                    XmlNode uiList = caexElement;
-                    foreach (XmlNode rootNode in caexElement.ChildNodes)
+                    XmlNode umlProfileList = mdgRoot;
+                    XmlNode imageList = mdgRoot;
+                    XmlNode uiList = mdgRoot;
+                    foreach (XmlNode rootNode in mdgRoot.ChildNodes)
                     {
                         if (rootNode.Name == "UMLProfiles")
                         {
