@@ -43,47 +43,47 @@ namespace RAMIToolbox.Functions.AutomationML
                     // is read. Each InternalElement's Name becomes the key in all three
                     // dictionaries. Add throws if two engines share a name, or if one attribute
                     // has more than one child node.
-                    foreach (XmlNode node1 in docElements.DocumentElement.ChildNodes)
+                    foreach (XmlNode libNode in docElements.DocumentElement.ChildNodes)
                     {
-                        if (node1.Name == "SystemUnitClassLib")
+                        if (libNode.Name == "SystemUnitClassLib")
                         {
-                            foreach (XmlNode node2 in node1.ChildNodes)
+                            foreach (XmlNode classNode in libNode.ChildNodes)
                             {
-                                if (node2.Name == "SystemUnitClass")
+                                if (classNode.Name == "SystemUnitClass")
                                 {
-                                    foreach (XmlNode node3 in node2.ChildNodes)
+                                    foreach (XmlNode elementNode in classNode.ChildNodes)
                                     {
-                                        if (node3.Name == "InternalElement")
+                                        if (elementNode.Name == "InternalElement")
                                         {
-                                            foreach (XmlNode node4 in node3.ChildNodes)
+                                            foreach (XmlNode attributeNode in elementNode.ChildNodes)
                                             {
-                                                if (node4.Name == "Attribute")
+                                                if (attributeNode.Name == "Attribute")
                                                 {
-                                                    if (node4.Attributes["Name"]?.InnerText == "Speed max")
+                                                    if (attributeNode.Attributes["Name"]?.InnerText == "Speed max")
                                                     {
-                                                        foreach (XmlNode node5 in node4.ChildNodes)
+                                                        foreach (XmlNode valueNode in attributeNode.ChildNodes)
                                                         {
-                                                            engineSpeed.Add(node3.Attributes["Name"]?.InnerText, Convert.ToInt32(node5.InnerText));
+                                                            engineSpeed.Add(elementNode.Attributes["Name"]?.InnerText, Convert.ToInt32(valueNode.InnerText));
                                                         }
                                                     }
                                                 }
-                                                if (node4.Name == "Attribute")
+                                                if (attributeNode.Name == "Attribute")
                                                 {
-                                                    if (node4.Attributes["Name"]?.InnerText == "Power max")
+                                                    if (attributeNode.Attributes["Name"]?.InnerText == "Power max")
                                                     {
-                                                        foreach (XmlNode node5 in node4.ChildNodes)
+                                                        foreach (XmlNode valueNode in attributeNode.ChildNodes)
                                                         {
-                                                            enginePower.Add(node3.Attributes["Name"]?.InnerText, Convert.ToDouble(node5.InnerText, provider));
+                                                            enginePower.Add(elementNode.Attributes["Name"]?.InnerText, Convert.ToDouble(valueNode.InnerText, provider));
                                                         }
                                                     }
                                                 }
-                                                if (node4.Name == "Attribute")
+                                                if (attributeNode.Name == "Attribute")
                                                 {
-                                                    if (node4.Attributes["Name"]?.InnerText == "Height")
+                                                    if (attributeNode.Attributes["Name"]?.InnerText == "Height")
                                                     {
-                                                        foreach (XmlNode node5 in node4.ChildNodes)
+                                                        foreach (XmlNode valueNode in attributeNode.ChildNodes)
                                                         {
-                                                            engineHeight.Add(node3.Attributes["Name"]?.InnerText, Convert.ToInt32(node5.InnerText));
+                                                            engineHeight.Add(elementNode.Attributes["Name"]?.InnerText, Convert.ToInt32(valueNode.InnerText));
                                                         }
                                                     }
                                                 }
@@ -137,11 +137,11 @@ namespace RAMIToolbox.Functions.AutomationML
                     Connector c = null;
                     // If several trace connectors exist, the last one enumerated decides the
                     // target.
-                    foreach (Connector conector in elem.Connectors)
+                    foreach (Connector connector in elem.Connectors)
                     {
-                        if (conector.Stereotype == "trace")
+                        if (connector.Stereotype == "trace")
                         {
-                            c = conector;
+                            c = connector;
                         }
                     }
 
