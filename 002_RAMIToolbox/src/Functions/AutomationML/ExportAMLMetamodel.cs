@@ -652,24 +652,24 @@ namespace RAMIToolbox.Functions.AutomationML
                         // The client of this derivation is the concept that derives from this one.
                         // It is exported nested beneath it and processed recursively with the
                         // accumulated attribute list.
-                        Element dSuperclass = repo.GetElementByID(relation.ClientID);
+                        Element dSubclass = repo.GetElementByID(relation.ClientID);
                         elem = doc.CreateElement("RoleClass");
-                        elem.SetAttribute("Name", dSuperclass.Name + "RoleClass");
+                        elem.SetAttribute("Name", dSubclass.Name + "RoleClass");
                         syselem = doc.CreateElement("SystemUnitClass");
-                        syselem.SetAttribute("Name", dSuperclass.Name);
-                        syselem.SetAttribute("ID", dSuperclass.ElementGUID);
-                        if (dSuperclass.Alias == "AutomationMLBaseRole")
+                        syselem.SetAttribute("Name", dSubclass.Name);
+                        syselem.SetAttribute("ID", dSubclass.ElementGUID);
+                        if (dSubclass.Alias == "AutomationMLBaseRole")
                         {
                             elem.SetAttribute("RefBaseClassPath", "AutomationMLBaseRoleClassLib/AutomationMLBaseRole");
                         }
-                        else if (dSuperclass.Alias != "")
+                        else if (dSubclass.Alias != "")
                         {
-                            elem.SetAttribute("RefBaseClassPath", "AutomationMLBaseRoleClassLib/AutomationMLBaseRole/" + dSuperclass.Alias);
+                            elem.SetAttribute("RefBaseClassPath", "AutomationMLBaseRoleClassLib/AutomationMLBaseRole/" + dSubclass.Alias);
                         }
 
                         XmlNode dNode = node.AppendChild(elem);
                         XmlNode sdNode = rootnode.AppendChild(syselem);
-                        this.exportChildren(dSuperclass, doc, elem, dNode, diagramName, syselem, sdNode, rootnode, comelem, comnode, comroot, sysAttributes);
+                        this.exportChildren(dSubclass, doc, elem, dNode, diagramName, syselem, sdNode, rootnode, comelem, comnode, comroot, sysAttributes);
                     }
                 }
             }
