@@ -15,90 +15,90 @@ namespace RAMIToolbox.Functions.AutomationML
 
         private void InitializeComponent()
         {
-            this.radioButton1 = new System.Windows.Forms.RadioButton();
-            this.radioButton2 = new System.Windows.Forms.RadioButton();
-            this.radioButton3 = new System.Windows.Forms.RadioButton();
-            this.button1 = new System.Windows.Forms.Button();
-            this.button2 = new System.Windows.Forms.Button();
+            this.radioButtonExport = new System.Windows.Forms.RadioButton();
+            this.radioButtonImport = new System.Windows.Forms.RadioButton();
+            this.radioButtonSynchronize = new System.Windows.Forms.RadioButton();
+            this.buttonCancel = new System.Windows.Forms.Button();
+            this.buttonOK = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
-            // radioButton1
+            // radioButtonExport
             // 
-            this.radioButton1.AutoSize = true;
-            this.radioButton1.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.25F);
-            this.radioButton1.Location = new System.Drawing.Point(45, 30);
-            this.radioButton1.Name = "radioButton1";
-            this.radioButton1.Size = new System.Drawing.Size(258, 21);
-            this.radioButton1.TabIndex = 0;
-            this.radioButton1.TabStop = true;
-            this.radioButton1.Text = "Create AutomationML file from Model";
-            this.radioButton1.UseVisualStyleBackColor = true;
-            this.radioButton1.CheckedChanged += new System.EventHandler(this.radioButton1_CheckedChanged);
+            this.radioButtonExport.AutoSize = true;
+            this.radioButtonExport.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.25F);
+            this.radioButtonExport.Location = new System.Drawing.Point(45, 30);
+            this.radioButtonExport.Name = "radioButtonExport";
+            this.radioButtonExport.Size = new System.Drawing.Size(258, 21);
+            this.radioButtonExport.TabIndex = 0;
+            this.radioButtonExport.TabStop = true;
+            this.radioButtonExport.Text = "Create AutomationML file from Model";
+            this.radioButtonExport.UseVisualStyleBackColor = true;
+            this.radioButtonExport.CheckedChanged += new System.EventHandler(this.radioButtonExport_CheckedChanged);
             // 
-            // radioButton2
+            // radioButtonImport
             // 
-            this.radioButton2.AutoSize = true;
-            this.radioButton2.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.25F);
-            this.radioButton2.Location = new System.Drawing.Point(45, 64);
-            this.radioButton2.Name = "radioButton2";
-            this.radioButton2.Size = new System.Drawing.Size(258, 21);
-            this.radioButton2.TabIndex = 1;
-            this.radioButton2.TabStop = true;
-            this.radioButton2.Text = "Create Model from AutomationML file";
-            this.radioButton2.UseVisualStyleBackColor = true;
+            this.radioButtonImport.AutoSize = true;
+            this.radioButtonImport.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.25F);
+            this.radioButtonImport.Location = new System.Drawing.Point(45, 64);
+            this.radioButtonImport.Name = "radioButtonImport";
+            this.radioButtonImport.Size = new System.Drawing.Size(258, 21);
+            this.radioButtonImport.TabIndex = 1;
+            this.radioButtonImport.TabStop = true;
+            this.radioButtonImport.Text = "Create Model from AutomationML file";
+            this.radioButtonImport.UseVisualStyleBackColor = true;
             // 
-            // radioButton3
+            // radioButtonSynchronize
             // 
-            this.radioButton3.AutoSize = true;
-            this.radioButton3.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.25F);
-            this.radioButton3.Location = new System.Drawing.Point(45, 97);
-            this.radioButton3.Name = "radioButton3";
-            this.radioButton3.Size = new System.Drawing.Size(290, 21);
-            this.radioButton3.TabIndex = 2;
-            this.radioButton3.TabStop = true;
-            this.radioButton3.Text = "Synchronize model with AutomationML file";
-            this.radioButton3.UseVisualStyleBackColor = true;
+            this.radioButtonSynchronize.AutoSize = true;
+            this.radioButtonSynchronize.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.25F);
+            this.radioButtonSynchronize.Location = new System.Drawing.Point(45, 97);
+            this.radioButtonSynchronize.Name = "radioButtonSynchronize";
+            this.radioButtonSynchronize.Size = new System.Drawing.Size(290, 21);
+            this.radioButtonSynchronize.TabIndex = 2;
+            this.radioButtonSynchronize.TabStop = true;
+            this.radioButtonSynchronize.Text = "Synchronize model with AutomationML file";
+            this.radioButtonSynchronize.UseVisualStyleBackColor = true;
             // 
-            // button1
+            // buttonCancel
             // 
-            this.button1.Location = new System.Drawing.Point(296, 147);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(75, 23);
-            this.button1.TabIndex = 3;
-            this.button1.Text = "Cancel";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.buttonCancel.Location = new System.Drawing.Point(296, 147);
+            this.buttonCancel.Name = "buttonCancel";
+            this.buttonCancel.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancel.TabIndex = 3;
+            this.buttonCancel.Text = "Cancel";
+            this.buttonCancel.UseVisualStyleBackColor = true;
+            this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
             // 
-            // button2
+            // buttonOK
             // 
-            this.button2.Location = new System.Drawing.Point(380, 147);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(75, 23);
-            this.button2.TabIndex = 4;
-            this.button2.Text = "OK";
-            this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.button2_Click);
+            this.buttonOK.Location = new System.Drawing.Point(380, 147);
+            this.buttonOK.Name = "buttonOK";
+            this.buttonOK.Size = new System.Drawing.Size(75, 23);
+            this.buttonOK.TabIndex = 4;
+            this.buttonOK.Text = "OK";
+            this.buttonOK.UseVisualStyleBackColor = true;
+            this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
             // 
             // AutomationML
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(467, 179);
-            this.Controls.Add(this.button2);
-            this.Controls.Add(this.button1);
-            this.Controls.Add(this.radioButton3);
-            this.Controls.Add(this.radioButton2);
-            this.Controls.Add(this.radioButton1);
+            this.Controls.Add(this.buttonOK);
+            this.Controls.Add(this.buttonCancel);
+            this.Controls.Add(this.radioButtonSynchronize);
+            this.Controls.Add(this.radioButtonImport);
+            this.Controls.Add(this.radioButtonExport);
             this.Name = "AutomationML";
             this.Text = "AutomationML";
             this.ResumeLayout(false);
             this.PerformLayout();
         }
 
-        private System.Windows.Forms.RadioButton radioButton1;
-        private System.Windows.Forms.RadioButton radioButton2;
-        private System.Windows.Forms.RadioButton radioButton3;
-        private System.Windows.Forms.Button button1;
-        private System.Windows.Forms.Button button2;
+        private System.Windows.Forms.RadioButton radioButtonExport;
+        private System.Windows.Forms.RadioButton radioButtonImport;
+        private System.Windows.Forms.RadioButton radioButtonSynchronize;
+        private System.Windows.Forms.Button buttonCancel;
+        private System.Windows.Forms.Button buttonOK;
     }
 }

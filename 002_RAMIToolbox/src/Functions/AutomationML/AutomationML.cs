@@ -17,20 +17,20 @@ namespace RAMIToolbox.Functions.AutomationML
             repository = _repository;  //Store the currently opened Repository instance in a variable
         }
 
-        private void radioButton1_CheckedChanged(object sender, EventArgs e)
+        private void radioButtonExport_CheckedChanged(object sender, EventArgs e)
         {
 
         }
         //Cancel button
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonCancel_Click(object sender, EventArgs e)
         {
             this.Close();
         }
         //OK button
-        private void button2_Click(object sender, EventArgs e)
+        private void buttonOK_Click(object sender, EventArgs e)
         {
             /////////////////////////////// Model -> aml////////////////////////////////
-            if (radioButton1.Checked == true)
+            if (radioButtonExport.Checked == true)
             {
                 CAEXDocument doc = CAEXDocument.New_CAEXDocument();
                 CAEXFileType file = doc.CAEXFile;
@@ -64,7 +64,7 @@ namespace RAMIToolbox.Functions.AutomationML
                 Close();
             }
             /////////////////////////////// aml -> Model////////////////////////////////
-            else if (radioButton2.Checked == true)
+            else if (radioButtonImport.Checked == true)
             {
                 OpenFileDialog openFileDialog = new OpenFileDialog();
                 openFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
@@ -129,7 +129,7 @@ namespace RAMIToolbox.Functions.AutomationML
                 Close();
             }
             /////////////////////////////// ie synchronisation////////////////////////////////
-            else if (radioButton3.Checked == true)
+            else if (radioButtonSynchronize.Checked == true)
             {
                 Element selectedBlock = repository.GetContextObject();
                 if (selectedBlock.Stereotype == "block" || selectedBlock.StereotypeEx == "block")
