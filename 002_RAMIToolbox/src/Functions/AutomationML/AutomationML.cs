@@ -101,7 +101,7 @@ namespace RAMIToolbox.Functions.AutomationML
                         // so siblings share one position.
                         int left = 200;
                         int top = 30;
-                        string str = String.Format("l={0};r={1};t={2};b={3};", left, left + 100, top, top + 100);
+                        string coords = String.Format("l={0};r={1};t={2};b={3};", left, left + 100, top, top + 100);
 
                         foreach (InternalElementType ie in instance.InternalElement)
                         {
@@ -116,7 +116,7 @@ namespace RAMIToolbox.Functions.AutomationML
                             model.Elements.Refresh();
                             // EA reads the diagram object's position from the name string passed
                             // to AddNew.
-                            EA.DiagramObject diagobj = diag.DiagramObjects.AddNew(str, "");
+                            EA.DiagramObject diagobj = diag.DiagramObjects.AddNew(coords, "");
                             diagobj.ElementID = elem.ElementID;
                             diagobj.Update();
                             importAttributes(ie, elem);
@@ -269,8 +269,8 @@ namespace RAMIToolbox.Functions.AutomationML
                 c.ClientID = childElement.ElementID;
                 c.SupplierID = element.ElementID;
                 c.Update();
-                string str = String.Format("l={0};r={1};t={2};b={3};", left, left + 100, top, top + 100);
-                EA.DiagramObject childDiagElement = diagram.DiagramObjects.AddNew(str, "");
+                string coords = String.Format("l={0};r={1};t={2};b={3};", left, left + 100, top, top + 100);
+                EA.DiagramObject childDiagElement = diagram.DiagramObjects.AddNew(coords, "");
                 childDiagElement.ElementID = childElement.ElementID;
                 childDiagElement.Update();
                 importIEs(childIE, childElement, diagram, left, top + 200);
