@@ -110,8 +110,7 @@ namespace RAMIToolbox.Functions.AutomationML
                             // SupportedRoleClass.First is expected to exist. Its RoleReference
                             // overrides the stereotype set just above, mirroring the export, which
                             // writes StereotypeEx as the role class.
-                            var supRoleClass = ie.SupportedRoleClass.First;
-                            elem.StereotypeEx = supRoleClass.RoleReference;
+                            elem.StereotypeEx = ie.SupportedRoleClass.First.RoleReference;
                             elem.Update();
                             model.Elements.Refresh();
                             // EA reads the diagram object's position from the name string passed
@@ -257,8 +256,7 @@ namespace RAMIToolbox.Functions.AutomationML
                 // nesting.
                 Element childElement = element.Elements.AddNew(childIE.Name.Value, "Block");                
                 childElement.Stereotype = "SysML 1.5::block";
-                var supRoleClass = childIE.SupportedRoleClass.First;
-                childElement.StereotypeEx = supRoleClass.RoleReference;
+                childElement.StereotypeEx = childIE.SupportedRoleClass.First.RoleReference;
                 childElement.Update();                
                 element.Elements.Refresh();
                 importAttributes(childIE, childElement);
@@ -365,8 +363,7 @@ namespace RAMIToolbox.Functions.AutomationML
                 {
                     target = ih.Elements.AddNew(ie_children.Name.Value, "Block");
                     target.Stereotype = "SysML 1.5::block";
-                    var supRoleClass = ie_children.SupportedRoleClass.First;
-                    target.StereotypeEx = supRoleClass.RoleReference;
+                    target.StereotypeEx = ie_children.SupportedRoleClass.First.RoleReference;
                     target.Update();
                     ih.Elements.Refresh();
 
