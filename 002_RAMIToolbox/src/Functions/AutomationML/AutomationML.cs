@@ -17,20 +17,20 @@ namespace RAMIToolbox.Functions.AutomationML
             repository = _repository;  //Store the currently opened Repository instance in a variable
         }
 
-        private void radioButton1_CheckedChanged(object sender, EventArgs e)
+        private void radioButtonExport_CheckedChanged(object sender, EventArgs e)
         {
 
         }
         //Cancel button
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonCancel_Click(object sender, EventArgs e)
         {
             this.Close();
         }
         //OK button
-        private void button2_Click(object sender, EventArgs e)
+        private void buttonOK_Click(object sender, EventArgs e)
         {
             /////////////////////////////// Model -> aml////////////////////////////////
-            if (radioButton1.Checked == true)
+            if (radioButtonExport.Checked == true)
             {
                 CAEXDocument doc = CAEXDocument.New_CAEXDocument();
                 CAEXFileType file = doc.CAEXFile;
@@ -64,7 +64,7 @@ namespace RAMIToolbox.Functions.AutomationML
                 Close();
             }
             /////////////////////////////// aml -> Model////////////////////////////////
-            else if (radioButton2.Checked == true)
+            else if (radioButtonImport.Checked == true)
             {
                 OpenFileDialog openFileDialog = new OpenFileDialog();
                 openFileDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
@@ -101,7 +101,7 @@ namespace RAMIToolbox.Functions.AutomationML
                         // so siblings share one position.
                         int left = 200;
                         int top = 30;
-                        string str = String.Format("l={0};r={1};t={2};b={3};", left, left + 100, top, top + 100);
+                        string coords = String.Format("l={0};r={1};t={2};b={3};", left, left + 100, top, top + 100);
 
                         foreach (InternalElementType ie in instance.InternalElement)
                         {
@@ -110,13 +110,12 @@ namespace RAMIToolbox.Functions.AutomationML
                             // SupportedRoleClass.First is expected to exist. Its RoleReference
                             // overrides the stereotype set just above, mirroring the export, which
                             // writes StereotypeEx as the role class.
-                            var supRoleClass = ie.SupportedRoleClass.First;
-                            elem.StereotypeEx = supRoleClass.RoleReference;
+                            elem.StereotypeEx = ie.SupportedRoleClass.First.RoleReference;
                             elem.Update();
                             model.Elements.Refresh();
                             // EA reads the diagram object's position from the name string passed
                             // to AddNew.
-                            EA.DiagramObject diagobj = diag.DiagramObjects.AddNew(str, "");
+                            EA.DiagramObject diagobj = diag.DiagramObjects.AddNew(coords, "");
                             diagobj.ElementID = elem.ElementID;
                             diagobj.Update();
                             importAttributes(ie, elem);
@@ -129,7 +128,7 @@ namespace RAMIToolbox.Functions.AutomationML
                 Close();
             }
             /////////////////////////////// ie synchronisation////////////////////////////////
-            else if (radioButton3.Checked == true)
+            else if (radioButtonSynchronize.Checked == true)
             {
                 Element selectedBlock = repository.GetContextObject();
                 if (selectedBlock.Stereotype == "block" || selectedBlock.StereotypeEx == "block")
@@ -257,8 +256,7 @@ namespace RAMIToolbox.Functions.AutomationML
                 // nesting.
                 Element childElement = element.Elements.AddNew(childIE.Name.Value, "Block");                
                 childElement.Stereotype = "SysML 1.5::block";
-                var supRoleClass = childIE.SupportedRoleClass.First;
-                childElement.StereotypeEx = supRoleClass.RoleReference;
+                childElement.StereotypeEx = childIE.SupportedRoleClass.First.RoleReference;
                 childElement.Update();                
                 element.Elements.Refresh();
                 importAttributes(childIE, childElement);
@@ -269,8 +267,8 @@ namespace RAMIToolbox.Functions.AutomationML
                 c.ClientID = childElement.ElementID;
                 c.SupplierID = element.ElementID;
                 c.Update();
-                string str = String.Format("l={0};r={1};t={2};b={3};", left, left + 100, top, top + 100);
-                EA.DiagramObject childDiagElement = diagram.DiagramObjects.AddNew(str, "");
+                string coords = String.Format("l={0};r={1};t={2};b={3};", left, left + 100, top, top + 100);
+                EA.DiagramObject childDiagElement = diagram.DiagramObjects.AddNew(coords, "");
                 childDiagElement.ElementID = childElement.ElementID;
                 childDiagElement.Update();
                 importIEs(childIE, childElement, diagram, left, top + 200);
@@ -365,8 +363,7 @@ namespace RAMIToolbox.Functions.AutomationML
                 {
                     target = ih.Elements.AddNew(ie_children.Name.Value, "Block");
                     target.Stereotype = "SysML 1.5::block";
-                    var supRoleClass = ie_children.SupportedRoleClass.First;
-                    target.StereotypeEx = supRoleClass.RoleReference;
+                    target.StereotypeEx = ie_children.SupportedRoleClass.First.RoleReference;
                     target.Update();
                     ih.Elements.Refresh();
 
