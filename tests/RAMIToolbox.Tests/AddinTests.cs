@@ -56,7 +56,7 @@ namespace RAMIToolbox.Tests
                 host.Addin.EA_GetMenuState(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuAMLMetamodel, ref enabled, ref isChecked);
                 Assert.True(enabled);
 
-                // M6: "Show Step-Through" is hidden, but the step-through window runs it.
+                // "Show Step-Through" is hidden, but the step-through window runs it.
                 Assert.False(host.Addin.IsItemVisible(Resources.MenuShowStepThrough));
                 host.Addin.ExecuteCommand(Resources.MenuShowStepThrough, "");
                 var window = Application.OpenForms.Cast<Form>().Single(f => f.Text == Resources.DockableTitle && f.Visible);

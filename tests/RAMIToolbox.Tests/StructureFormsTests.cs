@@ -7,7 +7,7 @@ using Xunit;
 namespace RAMIToolbox.Tests
 {
     /// <summary>
-    /// The model structure jobs and the add-in's own forms: create structure (CreateModelStructureForm
+    /// The model structure commands and the add-in's own forms: create structure (CreateModelStructureForm
     /// with ChoosePathForm), ProjectFactoryForm, add model (SelectModelKinds), the AML type list
     /// and the matrix choice.
     /// </summary>
