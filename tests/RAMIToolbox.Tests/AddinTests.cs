@@ -188,7 +188,7 @@ namespace RAMIToolbox.Tests
             using (var host = new AddinHost(Model))
             {
                 string message = null;
-                Dialogs.Answer(f => (message = JobDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
+                Dialogs.Answer(f => (message = RuntimeDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
 
                 host.Addin.ExecuteCommand("GoTo", "wsf");
 

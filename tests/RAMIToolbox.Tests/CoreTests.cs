@@ -41,7 +41,7 @@ namespace RAMIToolbox.Tests
         private static string MatrixLocation(AddinHost host, string elementPath)
         {
             string text = null;
-            Dialogs.Answer(f => (text = JobDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
+            Dialogs.Answer(f => (text = RuntimeDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
             host.Select(elementPath);
             DBLogic.SearchMatrixLocation(host.Repository);
             return text;
@@ -80,7 +80,7 @@ namespace RAMIToolbox.Tests
                 var messages = new List<string>();
                 Dialogs.Answer(f =>
                 {
-                    var text = JobDialogs.MessageText(f);
+                    var text = RuntimeDialogs.MessageText(f);
                     if (text == null)
                         return false;
                     messages.Add(text);

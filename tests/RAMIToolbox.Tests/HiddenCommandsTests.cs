@@ -27,7 +27,7 @@ namespace RAMIToolbox.Tests
             {
                 host.Select("Factory");
                 string message = null;
-                Dialogs.Answer(f => (message = JobDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
+                Dialogs.Answer(f => (message = RuntimeDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
 
                 host.Addin.ExecuteCommand(Resources.MenuCalculateKPI, "");
 
@@ -35,7 +35,7 @@ namespace RAMIToolbox.Tests
 
                 // A package without any BusinessEntity has no operators.
                 host.Select("Yard");
-                Dialogs.Answer(f => (message = JobDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
+                Dialogs.Answer(f => (message = RuntimeDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
 
                 host.Addin.ExecuteCommand(Resources.MenuCalculateKPI, "");
 
@@ -54,7 +54,7 @@ namespace RAMIToolbox.Tests
             {
                 host.Select("Factory/Product");
                 string message = null;
-                Dialogs.Answer(f => (message = JobDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
+                Dialogs.Answer(f => (message = RuntimeDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
 
                 host.Addin.ExecuteCommand(Resources.MenuPrizeOptimization, "");
 
@@ -124,7 +124,7 @@ namespace RAMIToolbox.Tests
             {
                 host.Select("Factory");
                 string message = null;
-                Dialogs.Answer(f => (message = JobDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
+                Dialogs.Answer(f => (message = RuntimeDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
 
                 host.Addin.ExecuteCommand(Resources.MenuPredictiveMaintenance, "");
 
@@ -133,7 +133,7 @@ namespace RAMIToolbox.Tests
 
                 // A package whose machines have no PA tag exports nothing and says so.
                 host.Select("Store");
-                Dialogs.Answer(f => (message = JobDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
+                Dialogs.Answer(f => (message = RuntimeDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
 
                 host.Addin.ExecuteCommand(Resources.MenuPredictiveMaintenance, "");
 
@@ -175,7 +175,7 @@ namespace RAMIToolbox.Tests
     /// <summary>
     /// What the tests read from and type into the runtime's own dialogs.
     /// </summary>
-    internal static class JobDialogs
+    internal static class RuntimeDialogs
     {
         /// <summary>The text of a message box, null for any other form.</summary>
         public static string MessageText(Form form) =>

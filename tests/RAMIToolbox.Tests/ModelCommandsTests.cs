@@ -22,7 +22,7 @@ namespace RAMIToolbox.Tests
                   <TaggedValue Name=""Bohrlochreinigung"" Value=""ja""/></Element></Package></Model>"))
             using (var code = DesktopFile.OnDesktop("Code.csv"))
             {
-                Dialogs.Answer(f => JobDialogs.ChooseFile(f, code.Path));
+                Dialogs.Answer(f => RuntimeDialogs.ChooseFile(f, code.Path));
 
                 host.Addin.ExecuteCommand(Resources.MenuCreateMachineCode, "");
 
@@ -67,7 +67,7 @@ namespace RAMIToolbox.Tests
                 </Package></Package></Model>"))
             using (var file = DesktopFile.OnDesktop("Plant.aml"))
             {
-                Dialogs.Answer(f => JobDialogs.ChooseFile(f, file.Path));
+                Dialogs.Answer(f => RuntimeDialogs.ChooseFile(f, file.Path));
 
                 host.Addin.EA_MenuClick(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuExportAMLMetamodel);
 
@@ -93,7 +93,7 @@ namespace RAMIToolbox.Tests
                 </Package></Package></Model>"))
             using (var file = DesktopFile.OnDesktop("Plant.aml"))
             {
-                Dialogs.Answer(f => JobDialogs.ChooseFile(f, file.Path));
+                Dialogs.Answer(f => RuntimeDialogs.ChooseFile(f, file.Path));
 
                 host.Addin.EA_MenuClick(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuExportAMLMetamodel);
 
@@ -161,7 +161,7 @@ namespace RAMIToolbox.Tests
             {
                 host.Select("Plant/Drive");
                 string message = null;
-                Dialogs.Answer(f => (message = JobDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
+                Dialogs.Answer(f => (message = RuntimeDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
 
                 host.Addin.EA_MenuClick(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuSearchComponent);
 

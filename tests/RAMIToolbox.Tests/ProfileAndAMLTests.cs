@@ -48,9 +48,9 @@ namespace RAMIToolbox.Tests
             {
                 host.OpenDiagram("Plant/Parts");
                 Dialogs.Answer(f => f.Text == "Open" && Dialogs.Click(f, "Cancel"));   // no UML profile
-                Dialogs.Answer(f => f.Text == "Select Image for Valve" && JobDialogs.ChooseFile(f, image.Path));
+                Dialogs.Answer(f => f.Text == "Select Image for Valve" && RuntimeDialogs.ChooseFile(f, image.Path));
                 string message = null;
-                Dialogs.Answer(f => (message = JobDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
+                Dialogs.Answer(f => (message = RuntimeDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
 
                 host.Addin.EA_MenuClick(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuCreateProfile);
 
@@ -75,7 +75,7 @@ namespace RAMIToolbox.Tests
                 host.OpenDiagram("Plant/Parts");
                 Dialogs.Answer(f => f.Text == "Open" && Dialogs.Click(f, "Cancel"));   // no UML profile
                 Dialogs.Answer(f => f.Text == "Select Image for Stößel" && Dialogs.Click(f, "Cancel"));
-                Dialogs.Answer(f => JobDialogs.MessageText(f) == "UML Profile implemented" && Dialogs.Click(f, "OK"));
+                Dialogs.Answer(f => RuntimeDialogs.MessageText(f) == "UML Profile implemented" && Dialogs.Click(f, "OK"));
 
                 host.Addin.EA_MenuClick(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuCreateProfile);
 
@@ -94,8 +94,8 @@ namespace RAMIToolbox.Tests
             using (var input = DesktopFile.OnDesktop("in.aml", @"<CAEXFile FileName=""in.aml"" SchemaVersion=""2.15""><InstanceHierarchy Name=""Kept""/></CAEXFile>"))
             {
                 host.OpenDiagram("Plant/Blocks");
-                Dialogs.Answer(f => JobDialogs.ChooseFile(f, input.Path));
-                Dialogs.Answer(f => JobDialogs.MessageText(f) == "AML System Unit Class Exported" && Dialogs.Click(f, "OK"));
+                Dialogs.Answer(f => RuntimeDialogs.ChooseFile(f, input.Path));
+                Dialogs.Answer(f => RuntimeDialogs.MessageText(f) == "AML System Unit Class Exported" && Dialogs.Click(f, "OK"));
 
                 host.Addin.EA_MenuClick(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuSaveProfile);
 
@@ -138,7 +138,7 @@ namespace RAMIToolbox.Tests
 
                 // (b) that file becomes a model of blocks again.
                 File.Copy(DesktopAml, file.Path);
-                Run("Create Model from AutomationML file", f => JobDialogs.ChooseFile(f, file.Path));
+                Run("Create Model from AutomationML file", f => RuntimeDialogs.ChooseFile(f, file.Path));
                 host.Package("AML_Import").Packages.Refresh();
                 var imported = host.Element("AML_Import/Plant/Press");
                 Assert.Equal(("block", "100"), (imported.StereotypeEx, ((EA.TaggedValue)imported.TaggedValues.GetByName("Force")).Value));
@@ -149,7 +149,7 @@ namespace RAMIToolbox.Tests
                     <InternalElement Name=""Press"" ID=""1""><InternalElement Name=""Valve"" ID=""2""><SupportedRoleClass RefRoleClassPath=""Lib/Valve""/></InternalElement>
                     </InternalElement></InstanceHierarchy></CAEXFile>");
                 host.Select("Plant/Press");
-                Run("Synchronize model with AutomationML file", f => JobDialogs.ChooseFile(f, file.Path));
+                Run("Synchronize model with AutomationML file", f => RuntimeDialogs.ChooseFile(f, file.Path));
                 var press = host.Element("Plant/Press");
                 press.Elements.Refresh();
                 Assert.Contains(press.Elements.Cast<EA.Element>(), e => e.Name == "Valve");
@@ -158,7 +158,7 @@ namespace RAMIToolbox.Tests
 
                 // Synchronizing again with that file finds both parts, Ram of the package by its aggregation.
                 File.Copy(DesktopAml, file.Path, true);
-                Run("Synchronize model with AutomationML file", f => JobDialogs.ChooseFile(f, file.Path));
+                Run("Synchronize model with AutomationML file", f => RuntimeDialogs.ChooseFile(f, file.Path));
                 press.Elements.Refresh();
                 Assert.Equal(new[] { "In", "Valve" }, press.Elements.Cast<EA.Element>().Select(e => e.Name).OrderBy(n => n));
             }
@@ -173,8 +173,8 @@ namespace RAMIToolbox.Tests
                     <RoleClassLib Name=""Roles""><RoleClass Name=""Machine""><RoleClass Name=""Press""/><RoleClass Name=""Stößel""/></RoleClass></RoleClassLib>
                     <InterfaceClassLib Name=""Interfaces""><InterfaceClass Name=""Signal""><InterfaceClass Name=""Analog""/></InterfaceClass></InterfaceClassLib></CAEXFile>"))
             {
-                Dialogs.Answer(f => JobDialogs.ChooseFile(f, input.Path));
-                Dialogs.Answer(f => JobDialogs.MessageText(f) == "UML Profile implemented" && Dialogs.Click(f, "OK"));
+                Dialogs.Answer(f => RuntimeDialogs.ChooseFile(f, input.Path));
+                Dialogs.Answer(f => RuntimeDialogs.MessageText(f) == "UML Profile implemented" && Dialogs.Click(f, "OK"));
 
                 new Logic.CreateProfileLogic(host.Repository);
 

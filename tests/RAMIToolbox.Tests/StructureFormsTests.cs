@@ -91,7 +91,7 @@ namespace RAMIToolbox.Tests
         {
             using (var host = new AddinHost(@"<Model><Package Name=""Factory""/></Model>"))
             {
-                Dialogs.Answer(f => JobDialogs.MessageText(f) != null && Dialogs.Click(f, "OK"));
+                Dialogs.Answer(f => RuntimeDialogs.MessageText(f) != null && Dialogs.Click(f, "OK"));
 
                 var form = new ProjectFactoryForm(host.Addin, host.Repository);
 
