@@ -56,7 +56,7 @@ namespace RAMIToolbox.Tests
                 host.Addin.EA_GetMenuState(host.Repository, "MainMenu", Resources.MenuHeader, Resources.MenuAMLMetamodel, ref enabled, ref isChecked);
                 Assert.True(enabled);
 
-                // M6: "Show Step-Through" is hidden, but the step-through window runs it.
+                // "Show Step-Through" is hidden, but the step-through window runs it.
                 Assert.False(host.Addin.IsItemVisible(Resources.MenuShowStepThrough));
                 host.Addin.ExecuteCommand(Resources.MenuShowStepThrough, "");
                 var window = Application.OpenForms.Cast<Form>().Single(f => f.Text == Resources.DockableTitle && f.Visible);
@@ -188,7 +188,7 @@ namespace RAMIToolbox.Tests
             using (var host = new AddinHost(Model))
             {
                 string message = null;
-                Dialogs.Answer(f => (message = JobDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
+                Dialogs.Answer(f => (message = RuntimeDialogs.MessageText(f)) != null && Dialogs.Click(f, "OK"));
 
                 host.Addin.ExecuteCommand("GoTo", "wsf");
 

@@ -7,7 +7,7 @@ using Xunit;
 namespace RAMIToolbox.Tests
 {
     /// <summary>
-    /// The model structure jobs and the add-in's own forms: create structure (CreateModelStructureForm
+    /// The model structure commands and the add-in's own forms: create structure (CreateModelStructureForm
     /// with ChoosePathForm), ProjectFactoryForm, add model (SelectModelKinds), the AML type list
     /// and the matrix choice.
     /// </summary>
@@ -91,7 +91,7 @@ namespace RAMIToolbox.Tests
         {
             using (var host = new AddinHost(@"<Model><Package Name=""Factory""/></Model>"))
             {
-                Dialogs.Answer(f => JobDialogs.MessageText(f) != null && Dialogs.Click(f, "OK"));
+                Dialogs.Answer(f => RuntimeDialogs.MessageText(f) != null && Dialogs.Click(f, "OK"));
 
                 var form = new ProjectFactoryForm(host.Addin, host.Repository);
 
